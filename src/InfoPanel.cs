@@ -1,0 +1,100 @@
+using DG.Tweening;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Header with coins, level and experience, re-parented next to whichever panel is current.
+/// </summary>
+public class InfoPanel : BasePanel {
+    public TextMeshProUGUI coinText;
+    public TextMeshProUGUI playerGradeText;
+    public TextMeshProUGUI playerExpText;
+    public GameObject backBtn;
+    public GameObject settingBtn;
+    public Image playerIcon;
+    public Image expSlider;
+    public GameObject longBg;
+
+    public override void Init() {
+        base.Init();
+        SingletonBase<PlayerData>.Instance.CoinChangeEvent += CoinChangeEvent;
+        SingletonBase<PlayerData>.Instance.ExpChangeEvent += ExpChangeEvent;
+    }
+
+    public override void Show() {
+        base.Show();
+        coinText.text = SingletonBase<PlayerData>.Instance.Coin.ToString();
+        backBtn.SetActive(MonoSingletonBase<UIManager>.Instance.curUIPanelType != PanelType.MainUIPanel);
+        settingBtn.SetActive(MonoSingletonBase<UIManager>.Instance.curUIPanelType == PanelType.MainUIPanel);
+        longBg.SetActive(MonoSingletonBase<UIManager>.Instance.curUIPanelType != PanelType.MainUIPanel);
+        // Moved to the current panel's parent and put last among its siblings, so it draws above
+        // that panel.
+        transform.SetParent(MonoSingletonBase<UIManager>.Instance.panelDict[MonoSingletonBase<UIManager>.Instance.curUIPanelType].transform.parent);
+        transform.SetAsLastSibling();
+        // Level 25 and above shows the max-level text and a full bar instead of an exp fraction.
+        if (SingletonBase<PlayerData>.Instance.PlayerLevel >= 25) {
+            playerExpText.text = LocalizationManager.Instance.GetText("已到达满级");
+            expSlider.fillAmount = 1f;
+            playerGradeText.text = $"{LocalizationManager.Instance.GetText("等级")}：{SingletonBase<PlayerData>.Instance.PlayerLevel}";
+        }
+        else {
+            playerGradeText.text = $"{LocalizationManager.Instance.GetText("等级")}:{SingletonBase<PlayerData>.Instance.PlayerLevel}";
+            int curExp = SingletonBase<PlayerData>.Instance.Exp;
+            int totalExp = SingletonBase<PlayerExpData>.Instance.GetLevelNeedExp(SingletonBase<PlayerData>.Instance.PlayerLevel);
+            playerExpText.text = $"{curExp}/{totalExp}";
+            // The ratio fills the bar, e.g. 30 / 120 = 0.25.
+            expSlider.fillAmount = curExp * 1f / totalExp;
+        }
+        ShowAnimation();
+    }
+    void ShowAnimation() {
+        transform.DOKill(true);
+        // From plus relative means the header slides down into place from 100 units above.
+        transform.DOLocalMoveY(100f, 1f).From().SetRelative(true).SetEase(Ease.OutExpo);
+    }
+    private void CoinChangeEvent(int num) {
+        // Counters only animate in "UIScene". Elsewhere the change is ignored and Show reads the
+        // stored coin value.
+        if (SceneManager.GetActiveScene().name == "UIScene") {
+            // The start value is parsed back from the shown text, so coinText must hold a plain
+            // integer.
+            int curNum = int.Parse(coinText.text);
+            DOTween.To(() => curNum, (x) => curNum = x, num, 1f).OnUpdate(() => {
+                coinText.text = curNum.ToString();
+            });
+        }
+    }
+    private void ExpChangeEvent(int num) {
+        if (SceneManager.GetActiveScene().name == "UIScene") {
+            if (SingletonBase<PlayerData>.Instance.PlayerLevel >= 25) {
+                playerExpText.text = LocalizationManager.Instance.GetText("已到达满级");
+                expSlider.fillAmount = 1f;
+                playerGradeText.text = $"{LocalizationManager.Instance.GetText("等级")}：{SingletonBase<PlayerData>.Instance.PlayerLevel}";
+            }
+            else {
+                // Expects the "cur/total" text written by Show or the previous update.
+                string[] texts = playerExpText.text.Split('/');
+                int curNum = int.Parse(texts[0]);
+                int levelNeedTotalExp = SingletonBase<PlayerExpData>.Instance.GetLevelNeedExp(SingletonBase<PlayerData>.Instance.PlayerLevel);
+                // Text and bar both tween to num over the same second.
+                DOTween.To(() => curNum, (x) => curNum = x, num, 1f).OnUpdate(() => {
+                    playerExpText.text = $"{curNum}/{levelNeedTotalExp}";
+                });
+                DOTween.To(() => curNum, (x) => curNum = x, num, 1f).OnUpdate(() => {
+                    expSlider.fillAmount = curNum * 1f / levelNeedTotalExp;
+                });
+                playerGradeText.text = $"{LocalizationManager.Instance.GetText("等级")}：{SingletonBase<PlayerData>.Instance.PlayerLevel}";
+            }
+        }
+    }
+
+    public void SettingBtnClick() {
+        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.SettingPanel);
+    }
+
+    public void BackBtnClick() {
+        MonoSingletonBase<UIManager>.Instance.HidePanel();
+    }
+}

@@ -1,0 +1,31 @@
+using Newtonsoft.Json;
+
+public class LevelJsonData:IJsonData<LevelJsonData>
+{
+
+    public LevelJsonData()
+    {
+
+    }
+    /// <summary>
+    /// 获取关卡数据
+    /// </summary>
+    /// <param name="fileName">Level下的文件名</param>
+    /// <returns></returns>
+    public MapAnimalDataParam GetLevelData(string fileName)
+    {
+        string str = InitData("Level/"+fileName, false, false);
+        MapAnimalDataParam param = JsonConvert.DeserializeObject<MapAnimalDataParam>(str);
+        return param;
+    }
+
+    /// <summary>
+    /// The name is given without extension and ".txt" is appended. The relative path resolves
+    /// against the working directory, which in the Unity editor is the project root.
+    /// </summary>
+    public void SaveEditorData(string fileName, MapAnimalDataParam data)
+    {
+        string temp = JsonConvert.SerializeObject(data);
+        FileTool.createORwriteFile("Assets/Resources/Data/JSON/Level/" + fileName + ".txt", temp);
+    }
+}

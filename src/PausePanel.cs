@@ -1,0 +1,157 @@
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using System;
+
+/// <summary>
+/// In-game pause menu. Showing pauses the game and hiding resumes it.
+/// </summary>
+public class PausePanel : BasePanel
+{
+    public Button goHomeBtn;
+    public Button conclusionBtn;
+    public Button continueBtn;
+    public TextMeshProUGUI title;
+    public TextMeshProUGUI soundName;
+    public TextMeshProUGUI musicName;
+    public TextMeshProUGUI gohomeBtnText;
+    public TextMeshProUGUI conclusionBtnText;
+    public TextMeshProUGUI continueBtnText;
+    public TextMeshProUGUI conclusionBtnTip;
+    public Slider musicSlider;
+    public Slider soundSlider;
+    public Slider sensitiveSlider;
+    public Toggle highToggle;
+    public Toggle midToggle;
+    public Toggle lowToggle;
+
+    public override void Init()
+    {
+        base.Init();
+        musicSlider.value = SingletonBase<SettingData>.Instance.settingData.musicVol;
+        soundSlider.value = SingletonBase<SettingData>.Instance.settingData.soundVol;
+        sensitiveSlider.value = SingletonBase<SettingData>.Instance.Sensitive;
+        // The quality toggles are set from the saved level; the others are left as they are.
+        if (SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.High)
+        {
+            highToggle.isOn = true;
+        }
+        if (SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.Mid)
+        {
+            midToggle.isOn = true;
+        }
+        if (SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.Low)
+        {
+            lowToggle.isOn = true;
+        }
+        // Pushes the saved volumes into the audio manager once at startup.
+        AudioManager.Instance.MusicVolume = musicSlider.value;
+        AudioManager.Instance.SoundVolume = soundSlider.value;
+
+    }
+
+    public override void Show()
+    {
+        base.Show();
+        bool isFreeLevel = MonoSingletonBase<DataManager>.Instance.GetIsFreeLevel(SingletonBase<PlayerData>.Instance.CurSelectLevelId);
+        // Free levels get a settle-up button in place of go-home.
+        conclusionBtn.gameObject.SetActive(isFreeLevel);
+        goHomeBtn.gameObject.SetActive(!isFreeLevel);
+        title.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("暂停");
+        soundName.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("音效");
+        musicName.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("音乐");
+        gohomeBtnText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("返回主界面");
+        conclusionBtnText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("结算");
+        continueBtnText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("继续");
+        conclusionBtnTip.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("回到主界面");
+        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.open_pause_page, null);
+        GameMgr.Instance.GamePause();
+    }
+
+    public override void OnResume()
+    {
+        base.OnResume();
+        // Resuming from a stacked panel pauses again, because that panel may have resumed play.
+        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.open_pause_page, null);
+        GameMgr.Instance.GamePause();
+    }
+
+    public override void Hide()
+    {
+        base.Hide();
+        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.PausePanel_Hide, null);
+        GameMgr.Instance.GameResume();
+    }
+
+    public void GoHomeBtnClick()
+    {
+        // Leaves the level without any result screen.
+        SceneManager.LoadScene("UIScene");
+        LorbetraSdkUtil.GetInstance().LogEvent("Level_Quit", new Dictionary<string, string>() { { "state", SingletonBase<PlayerData>.Instance.CurSelectLevelId.ToString() } });
+    }
+
+    public void ContinueBtnClick()
+    {
+        MonoSingletonBase<UIManager>.Instance.HidePanel();
+    }
+
+    public void ConclusionBtnClick()
+    {
+        // With no kills there is nothing to settle, so this falls back to going home.
+        if (MonoSingletonBase<GameData>.Instance.killAnimalList.Count < 1)
+        {
+            GoHomeBtnClick();
+            return;
+        }
+        LevelConclusionPanel.Instance.SetData(MonoSingletonBase<GameData>.Instance.killAnimalList);
+        // The pause panel is hidden before the conclusion panel opens, and hiding also resumes the
+        // game.
+        MonoSingletonBase<UIManager>.Instance.HidePanel();
+        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.LevelConclusionPanel);
+    }
+
+    /// <summary>
+    /// The int argument is ignored. The volume is read from the slider itself.
+    /// </summary>
+    public void OnSoundSliderValueChange(int value)
+    {
+        AudioManager.Instance.SoundVolume = soundSlider.value;
+        SingletonBase<SettingData>.Instance.settingData.soundVol = soundSlider.value;
+    }
+
+    public void OnMusicSliderValueChange(int value)
+    {
+        AudioManager.Instance.MusicVolume = musicSlider.value;
+        SingletonBase<SettingData>.Instance.settingData.musicVol = musicSlider.value;
+    }
+
+
+    /// <summary>
+    /// Toggle callbacks fire for both on and off. Only the toggle being switched on stores the
+    /// quality level.
+    /// </summary>
+    public void HighQualityOnClick(bool v)
+    {
+        if (v)
+            SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.High;
+
+    }
+    public void MidQualityOnClick(bool v)
+    {
+        if (v)
+            SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.Mid;
+    }
+    public void LowQualityOnClick(bool v)
+    {
+
+        if (v)
+            SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.Low;
+    }
+
+    public void OnSensitiveValueChange(float v)
+    {
+        SingletonBase<SettingData>.Instance.Sensitive = v;
+    }
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class PropData : ICSVData<PropData>
+{
+
+    public PropData()
+    {
+        InitData("PropData");
+    }
+
+    public void RefreshData()
+    {
+        InitData("PropData");
+    }
+
+    public string GetName(int Id)
+    {
+        return GetProperty("Name", Id);
+    }
+
+    /// <summary>
+    /// The icon name is looked up in the UI atlas.
+    /// </summary>
+    public Sprite GetSprite(int ID)
+    {
+        string Name = GetProperty("IconName", ID);
+        Sprite temp = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, Name);
+        return temp;
+    }
+
+    /// <summary>
+    /// Reads the PropDesc column, not a Desc column.
+    /// </summary>
+    public string GetDesc(int id)
+    {
+        return GetProperty("PropDesc", id);
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+
+public class RewardMissionCheckManager : MonoSingletonBase<RewardMissionCheckManager>
+{
+    public Action<int> MissionAcCountChangeEvent;
+    public Action MissionChangeEvent;
+    
+    public override void Init()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+    
+    public void MissionCheck(MissionType missionType, int animalId, int num =1)
+    {
+        RewardMissionInfo missionInfo = SingletonBase<PlayerData>.Instance.playerData.rewardMissionInfo;
+        for (int i = 0; i < missionInfo.rewardMissionInfoParams.Length; i++)
+        {
+            if (missionInfo.rewardMissionInfoParams[i].missionState == MissionState.UnDone)
+            {
+                int targetDid = SingletonBase<RewardMissionData>.Instance.GetTargetDinosaurID(
+                    missionInfo.rewardMissionInfoParams[i].missionID);
+                MissionType type =
+                    SingletonBase<RewardMissionData>.Instance.GetMissionType(
+                        missionInfo.rewardMissionInfoParams[i].missionID);
+                if ((targetDid == animalId && missionType == type) || targetDid == 0)
+                {
+                    missionInfo.rewardMissionInfoParams[i].curKillCount += num;
+                    SingletonBase<PlayerData>.Instance.SaveData();
+                }
+
+            }
+        }
+    }
+}
