@@ -62,7 +62,7 @@ public class BigMapSystem : MapSystemBase, IPointerDownHandler, IPointerUpHandle
         map.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.BigUIAtlas, StringUtils.Format("ditu-{0}", nowScene));
     }
 
-    public void MapUpdate(float dt)
+    public override void MapUpdate(float dt)
     {
         #region 持续更新迷你地图上的物体图标（isInit仅用作单次初始化，isInit只会是true）
         if (isInit == true)

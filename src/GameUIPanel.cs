@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Base;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;

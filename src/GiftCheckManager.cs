@@ -42,9 +42,9 @@ public class GiftCheckManager : MonoSingletonBase<GiftCheckManager>
         {
             return;
         }
-        // No gift is counted until the guide is complete, and never for version A or English
+        // No gift is counted until the guide is complete, and never for the review (ShenHe) version or English
         // builds.
-        if (!SingletonBase<PlayerData>.Instance.GetGuideAllComplishState() || BuildSetting.Instance.giftVersionType == GiftVersionType.A || BuildSetting.Instance.language == LanguageType.EN)
+        if (!SingletonBase<PlayerData>.Instance.GetGuideAllComplishState() || BuildSetting.Instance.giftVersionType == GiftVersionType.ShenHe || BuildSetting.Instance.language == LanguageType.EN)
         {
             return;
         }

@@ -58,7 +58,7 @@ public class GiftItem : MonoBehaviour
     public void BuyClick()
     {
 
-        if (BuildSetting.Instance.giftVersionType == GiftVersionType.Build)
+        if (BuildSetting.Instance.giftVersionType == GiftVersionType.ShenHe)
         {
             GiftPanel.Instance.SetData(giftParam.giftType);
             MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.GiftPanel);

@@ -230,7 +230,7 @@ public class GuideEvent : MonoSingletonBase<GuideEvent>
     /// </summary>
     public void ChangeToHandGunPage()
     {
-        WeaponPanel.Instance.ChangeTab((int)WeaponType.HandGun);
+        WeaponPanel.Instance.ChangeTab((int)GunType.Handgun);
     }
     /// <summary>
     /// 点击第一把手枪

@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using Library;
-using Data;
-using Tools;
 
 public class GunInfoItem : BaseItem
 {

@@ -26,12 +26,12 @@ public class GunItem : BaseItem
     public int gunID;
 
     [HideInInspector]
-    public Data.GunType gunType;
+    public GunType gunType;
 
     public void Init(int gunID)
     {
         this.gunID = gunID;
-        gunType = Data.GunData.Instance.GetGunType(gunID);
+        gunType = GunData.Instance.GetGunType(gunID);
         RefreshSelf();
     }
 
@@ -42,10 +42,10 @@ public class GunItem : BaseItem
     public void RefreshSelf()
     {
         gunName.text = LocalizationManager.Instance.GetText(StringUtils.Format("GunName_{0}", gunID));
-        gunIcon.sprite = Data.GunData.Instance.GetSprite(gunID);
+        gunIcon.sprite = GunData.Instance.GetSprite(gunID);
         gunIcon.SetNativeSize();
-        isbuy = Data.PlayerData.Instance.GetGunIsBuy(gunID);
-        isEquip = Data.PlayerData.Instance.GetGunIsEquipped(gunID);
+        isbuy = PlayerData.Instance.GetGunIsBuy(gunID);
+        isEquip = PlayerData.Instance.GetGunIsEquipped(gunID);
         gunTag.gameObject.SetActive(isEquip);
         tagIcon.gameObject.SetActive(isEquip);
         lockIcon.gameObject.SetActive(!isbuy);

@@ -1,14 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Sound icons point toward where a sound came from, and Dinosaur icons are shown or hidden as a
-/// group.
-/// </summary>
-public enum MapIconType
-{
-    Sound,
-    Dinosaur
-}
 //图标界面中以Item形式的param参数
 [System.Serializable]
 public class MapIconParam

@@ -132,11 +132,11 @@ public class MiniMapSystem : MapSystemBase
     /// 设置小地图中的图标Item的状态
     /// </summary>
     /// <param name="item"></param>
-    public void SetMiniMapIconState(MapIconItem item)
+    public override void SetMiniMapIconState(MapIconItem item)
     {
-        // A Navigation icon moves mapBgTrans itself, while other icons add mapBgTrans's position.
-        // Icons placed before the Navigation one in a frame use the previous offset.
-        if(item.mapIconObj.mapIconParam.category==MapIconType.Navigation)
+        // The player's own (self) icon moves mapBgTrans itself, while other icons add mapBgTrans's position.
+        // Icons placed before the self one in a frame use the previous offset.
+        if(item.mapIconObj.mapIconParam.category==MapIconType.self)
         {
             Vector3 tempPos = GetMiniMapPositionByWorld(item.mapIconObj.transform.position, true);
             // With mapBgTrans at (10,0) and tempPos at (4,0), the offset is (-6,0), and mapBG

@@ -51,11 +51,11 @@ public class PopUpManager : MonoSingletonBase<PopUpManager>
         }
     }
 
-    public void ShowPopUpTip(Data.PopUpType popUpType, string text,Vector3 worldPos)
+    public void ShowPopUpTip(PopUpType popUpType, string text,Vector3 worldPos)
     {
         string popUpText = string.Empty;
         Color textColor = Color.white;
-        Data.PopUpDir dir = Data.PopUpDir.Up;
+        PopUpDir dir = PopUpDir.Up;
         // Spawned hidden. PopUpTip.ShowPopUpTip activates it when it is dequeued.
         var popUpTip = uiItemPool.Spawn("PopUpTip").GetComponent<PopUpTip>();
         popUpTip.gameObject.SetActive(false);
@@ -71,21 +71,21 @@ public class PopUpManager : MonoSingletonBase<PopUpManager>
         Vector3 posOffset = new Vector3(startPos.x + xOffset, startPos.y + yOffset, startPos.z);
         switch (popUpType)
         { 
-            case Data.PopUpType.Damage:
+            case PopUpType.Damage:
                 popUpText = text;
                 textColor = Color.white;
-                dir = Data.PopUpDir.Left;
+                dir = PopUpDir.Left;
                 // Damage arcs up and left, then falls to the lower left.
                 p1Pos = startPos+new Vector3(-100f, 250f, 0) ;
                 endPos = startPos+new Vector3(-200f, -300f, 0);
                 break;
             // Exp and Coin keep the Up direction, which ignores p1 and endPos.
-            case Data.PopUpType.Exp:
+            case PopUpType.Exp:
                 popUpText = StringUtils.Format("{0}+{1}", LocalizationManager.Instance.GetText("经验值"), text);
                 textColor = new Color(183f / 255, 250f / 255, 246f / 255, 1);
                 popScale = Vector3.one;
                 break;
-            case Data.PopUpType.Coin:
+            case PopUpType.Coin:
                 popUpText = StringUtils.Format("{0}+{1}", LocalizationManager.Instance.GetText("金币"), text);
                 textColor = new Color(241f / 255, 215f / 255, 70f / 255, 1);
                 popScale = Vector3.one;
@@ -112,9 +112,9 @@ public class PopUpTipsParam
     public Vector3 p1; 
     public Vector3 endPos;
     public Color color;
-    public Data.PopUpDir animDir;
+    public PopUpDir animDir;
     public Vector3 scale;
-    public PopUpTipsParam(PopUpTip popUpTip, string text, Vector3 startPos,Vector3 p1, Vector3 endPos, Color color, Data.PopUpDir dir, Vector3 scale)
+    public PopUpTipsParam(PopUpTip popUpTip, string text, Vector3 startPos,Vector3 p1, Vector3 endPos, Color color, PopUpDir dir, Vector3 scale)
     {
         this.popUpTip = popUpTip;
         this.text = text;

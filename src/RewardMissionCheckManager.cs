@@ -15,7 +15,7 @@ public class RewardMissionCheckManager : MonoSingletonBase<RewardMissionCheckMan
         RewardMissionInfo missionInfo = SingletonBase<PlayerData>.Instance.playerData.rewardMissionInfo;
         for (int i = 0; i < missionInfo.rewardMissionInfoParams.Length; i++)
         {
-            if (missionInfo.rewardMissionInfoParams[i].missionState == MissionState.UnDone)
+            if (missionInfo.rewardMissionInfoParams[i].missionState == MissionState.UnderWay)
             {
                 int targetDid = SingletonBase<RewardMissionData>.Instance.GetTargetDinosaurID(
                     missionInfo.rewardMissionInfoParams[i].missionID);

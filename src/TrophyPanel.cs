@@ -3,7 +3,6 @@ using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using ExcelConfig;
 using DG.Tweening;
 using System.Text;
 
@@ -124,7 +123,7 @@ public class TrophyPanel : BasePanel
         totalScoreText.text = string.Format("{0}    {1}", totalStr, totalScore);
 
 
-        if (badgeType == BadgeType.none)
+        if (badgeType == BadgeType.None)
         {
             badgeImage.gameObject.SetActive(false);
             badgeText.gameObject.SetActive(false);

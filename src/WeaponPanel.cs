@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Data;
 using Library;
 using System.Collections.Generic;
 using TMPro;
@@ -74,7 +73,7 @@ public class WeaponPanel : BasePanel
         for (int i = 0; i < gunTypeCount; i++)
         {
             // GunType values are taken to run from 1 to the type count, hence i + 1.
-            var gunIDList = GunData.Instance.GetGunIDList((Data.GunType)(i + 1));
+            var gunIDList = GunData.Instance.GetGunIDList((global::GunType)(i + 1));
             for (int j = 0; j < gunIDList.Count; j++)
             {
                 var gunItem = ResourcesManager.Instance.LoadUIItem("GunItem").GetComponent<GunItem>();
@@ -185,7 +184,7 @@ public class WeaponPanel : BasePanel
         }
         gunName.text = LocalizationManager.Instance.GetText(StringUtils.Format("GunName_{0}", gunID));
         gunDesc.text = LocalizationManager.Instance.GetText(StringUtils.Format("GunDesc_{0}", gunID));
-        priceText.text = Data.GunData.Instance.GetGunPrice(gunID).ToString();
+        priceText.text = GunData.Instance.GetGunPrice(gunID).ToString();
         // Clears the old handler before one of BuyBtnClick or EquipClick is added, so repeated
         // refreshes do not stack clicks.
         buyBtn.onClick.RemoveAllListeners();
@@ -209,7 +208,7 @@ public class WeaponPanel : BasePanel
         bool isbuy = PlayerData.Instance.GetGunIsBuy(gunID);
         if (isbuy)
         {
-            bool isEquipped = Data.PlayerData.Instance.GetGunIsEquipped(gunID);
+            bool isEquipped = PlayerData.Instance.GetGunIsEquipped(gunID);
             if (isEquipped)
             {
                 buyBtnText.text = LocalizationManager.Instance.GetText("已装备");
@@ -290,7 +289,7 @@ public class WeaponPanel : BasePanel
     /// </summary>
     public void SelectGunPage(int tabIndex)
     {
-        Data.GunType gunType = (Data.GunType)tabIndex;
+        global::GunType gunType = (global::GunType)tabIndex;
 
         for (int i = 0; i < gunItems.Count; i++)
         {
@@ -335,9 +334,9 @@ public class WeaponPanel : BasePanel
     public void BuyBtnClick()
     {
         Debug.Log("购买枪支 - " + curGunID);
-        var payType = Data.GunData.Instance.GetPayType(curGunID);
-        int price = Data.GunData.Instance.GetGunPrice(curGunID);
-        if (payType == Data.GamePayType.Coin)
+        var payType = GunData.Instance.GetPayType(curGunID);
+        int price = GunData.Instance.GetGunPrice(curGunID);
+        if (payType == GamePayType.Coin)
         {
             if (PlayerData.Instance.Coin >= price)
             {
@@ -350,14 +349,14 @@ public class WeaponPanel : BasePanel
                     // The ad reward only adds coins; the player must press buy again.
                     TipsPanel.Instance.SetAdsData("金币不足", "观看广告获得2000金币", () =>
                     {
-                        AdManager.Instance.PlayerAD(Data.AdType.coinGift, CoinNotEnoughCallBack);
+                        AdManager.Instance.PlayerAD(AdType.coinGift, CoinNotEnoughCallBack);
                     });
-                    UIManager.Instance.ShowPanel(Data.PanelType.TipsPanel);
+                    UIManager.Instance.ShowPanel(PanelType.TipsPanel);
                 }
                 else
                 {
                     TipsPanel.Instance.SetData("提示", "金币不足");
-                    UIManager.Instance.ShowPanel(Data.PanelType.TipsPanel);
+                    UIManager.Instance.ShowPanel(PanelType.TipsPanel);
                 }
                 return;
             }
@@ -372,7 +371,7 @@ public class WeaponPanel : BasePanel
             else
             {
                 TipsPanel.Instance.SetData("提示", "钻石不足");
-                UIManager.Instance.ShowPanel(Data.PanelType.TipsPanel);
+                UIManager.Instance.ShowPanel(PanelType.TipsPanel);
                 return;
             }
         }
@@ -387,7 +386,7 @@ public class WeaponPanel : BasePanel
     public void EquipClick()
     {
         EquipWeaponPanel.Instance.SetData(curGunID);
-        UIManager.Instance.ShowPanel(Data.PanelType.EquipWeaponPanel);
+        UIManager.Instance.ShowPanel(PanelType.EquipWeaponPanel);
     }
 
     /// <summary>

@@ -22,7 +22,7 @@ namespace Library
 
         public Canvas canvas;
         public CanvasGroup canvasGroup;
-        public void ShowPopUpTip(string msg, Vector3 uiPos, Vector3 p1,Vector3 endPos,Color textColor ,Data.PopUpDir dir, Vector3 scale, Camera mainCamera)
+        public void ShowPopUpTip(string msg, Vector3 uiPos, Vector3 p1,Vector3 endPos,Color textColor ,PopUpDir dir, Vector3 scale, Camera mainCamera)
     {
             canvas.worldCamera = mainCamera;
         tipText.text = msg;
@@ -33,15 +33,15 @@ namespace Library
         switch (dir)
         {
             // Left falls through to Right, so both use the same curve.
-            case Data.PopUpDir.Left:
+            case PopUpDir.Left:
 
-            case Data.PopUpDir.Right:
+            case PopUpDir.Right:
                 startPos = uiPos;
                 this.p1 = p1;
                 this.endPos = endPos;
                 isInit = true;
                 break;
-            case Data.PopUpDir.Up:
+            case PopUpDir.Up:
                     // Up ignores the scale argument.
                     transform.localScale = Vector3.one;
                     canvasGroup.alpha = 0;

@@ -1,0 +1,184 @@
+// Stand-in for prefab and scene content the game expects from the Unity editor, written for this project.
+// How it decides:
+// - Resources.Load of a GameObject (prefabs are never on disk here) gives a placeholder template: a hidden
+//   object (never active in the scene, like a prefab asset; Instantiate copies it) named after the last path
+//   part, carrying the game's MonoBehaviour whose class name equals that name (searched in the loaded
+//   assemblies, the Stubs assembly excluded; none if there is no such class). Templates are cached per path.
+// - EngineHost.CreatePlaceholder(name) makes an active scene object that is a placeholder; no component is
+//   added to it (the start adds what it needs).
+// - A placeholder object, and every object made for it (children, copies), answers GetComponent<T>() and
+//   GetComponentInChildren<T>() for a component it lacks by adding it to itself (not for abstract classes or
+//   interfaces: those return the first match or null), GetChild(i) beyond childCount by adding blank children
+//   named "Child<n>", and Transform.Find(path) of a missing path by creating the missing objects.
+// - When a game MonoBehaviour (not one of the stand-ins) is added to a placeholder, before its Awake, each of its
+//   serialized fields that is null or empty is filled. Serialized means: public or [SerializeField], not static,
+//   not readonly, not [NonSerialized], not [HideInInspector] (the editor cannot wire hidden fields, so a real
+//   prefab leaves them empty). Kinds filled: GameObject (a new child named after the field), a concrete
+//   Component type (a new child named after the field carrying that component; Transform/RectTransform: the
+//   child's own), and List<>/arrays of those (children named "<field>_<i>"). Abstract or interface element
+//   types are skipped. Filling goes at most MaxDepth levels of objects below the first placeholder, which
+//   stops cycles (A holds a B that holds an A ...).
+// - List/array count: ListCount (3) children, except where src needs another count (ListCounts below):
+//   LevelConclusionPanel.killListToggles is indexed by kill count (up to 8 kept); SelectLevelPanel.levelItems
+//   pairs item i with chapter level i and each chapter has 8 levels. 3 covers the other lists src indexes:
+//   WeaponPanel.gunInfoItems (row i shows GunInfoType i+1, which has 3 values), SelectLevelPanel.toggles
+//   (3 chapters), the toggles/missionDescList rows of level targets and EquipWeaponPanel.equipGunItems.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Placeholders
+    {
+        const int MaxDepth = 4;
+        const int ListCount = 3;
+
+        static readonly Dictionary<string, int> ListCounts = new Dictionary<string, int>
+        {
+            { "LevelConclusionPanel.killListToggles", 8 },
+            { "SelectLevelPanel.levelItems", 8 },
+        };
+
+        static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
+
+        internal static bool CanAdd(Type t)
+        {
+            return typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface;
+        }
+
+        internal static GameObject LoadTemplate(string path)
+        {
+            string last = path.Substring(path.LastIndexOf('/') + 1);
+            GameObject go = new GameObject(last);
+            go.isAsset = true;
+            go.isPlaceholder = true;
+            Type t = FindGameType(last);
+            if (t != null) go.AddComponent(t);
+            return go;
+        }
+
+        internal static GameObject CreateSceneObject(string name)
+        {
+            GameObject go = new GameObject(name);
+            go.isPlaceholder = true;
+            return go;
+        }
+
+        static Type FindGameType(string name)
+        {
+            Type found;
+            if (typeCache.TryGetValue(name, out found)) return found;
+            Assembly entry = Assembly.GetEntryAssembly();
+            if (entry != null)
+            {
+                foreach (AssemblyName an in entry.GetReferencedAssemblies())
+                {
+                    try { Assembly.Load(an); }
+                    catch (Exception) { }
+                }
+            }
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (a == typeof(Placeholders).Assembly) continue;
+                Type[] types;
+                try { types = a.GetTypes(); }
+                catch (ReflectionTypeLoadException e) { types = e.Types; }
+                foreach (Type t in types)
+                {
+                    if (t != null && t.Name == name && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition)
+                    {
+                        found = t;
+                        break;
+                    }
+                }
+                if (found != null) break;
+            }
+            typeCache[name] = found;
+            return found;
+        }
+
+        internal static Transform NewChild(Transform parent, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.isPlaceholder = true;
+            child.placeholderDepth = parent.go.placeholderDepth + 1;
+            child.transformComp.parentT = parent;
+            parent.children.Add(child.transformComp);
+            return child.transformComp;
+        }
+
+        internal static void EnsureChildCount(Transform t, int count)
+        {
+            while (t.children.Count < count) NewChild(t, "Child" + t.children.Count);
+        }
+
+        internal static void FillFields(MonoBehaviour mb)
+        {
+            Type type = mb.GetType();
+            if (type.Assembly == typeof(Placeholders).Assembly) return;
+            if (mb.go.placeholderDepth >= MaxDepth) return;
+            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                if (t.Assembly == typeof(Placeholders).Assembly) break;
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!IsSerialized(f)) continue;
+                    try { FillField(mb, f); }
+                    catch (Exception e) { Debug.LogException(e); }
+                }
+            }
+        }
+
+#pragma warning disable SYSLIB0050
+        static bool IsSerialized(FieldInfo f)
+        {
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;
+            if (f.IsDefined(typeof(HideInInspector), true)) return false;
+            return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+        }
+#pragma warning restore SYSLIB0050
+
+        static bool Fillable(Type t)
+        {
+            return t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface);
+        }
+
+        static void FillField(MonoBehaviour mb, FieldInfo f)
+        {
+            Type ft = f.FieldType;
+            object value = f.GetValue(mb);
+            if (Fillable(ft))
+            {
+                if (value is Object && !Object.IsNull((Object)value)) return;
+                f.SetValue(mb, Make(mb.transform, f.Name, ft));
+                return;
+            }
+            Type element = null;
+            if (ft.IsArray && ft.GetArrayRank() == 1) element = ft.GetElementType();
+            else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) element = ft.GetGenericArguments()[0];
+            if (element == null || !Fillable(element)) return;
+            if (value != null && ((IList)value).Count > 0) return;
+            int count;
+            if (!ListCounts.TryGetValue(f.DeclaringType.Name + "." + f.Name, out count)) count = ListCount;
+            IList list;
+            if (ft.IsArray) list = Array.CreateInstance(element, count);
+            else list = (IList)(value ?? Activator.CreateInstance(ft));
+            for (int i = 0; i < count; i++)
+            {
+                object item = Make(mb.transform, f.Name + "_" + i, element);
+                if (ft.IsArray) list[i] = item;
+                else list.Add(item);
+            }
+            f.SetValue(mb, list);
+        }
+
+        static object Make(Transform parent, string name, Type type)
+        {
+            Transform child = NewChild(parent, name);
+            if (type == typeof(GameObject)) return child.go;
+            return child.go.AddComponent(type);
+        }
+    }
+}
