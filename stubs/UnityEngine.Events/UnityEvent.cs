@@ -1,7 +1,8 @@
 // Stand-in for Unity's UnityEngine.Events (UnityAction, UnityEvent), written for this project.
 // What it really does: keeps a list of listeners added from code and calls them in order on Invoke.
 // Listeners bound in the Unity inspector do not exist here; the classes stay derivable (the game
-// declares nested handler classes deriving from UnityEvent).
+// declares nested handler classes deriving from UnityEvent). Marked [Serializable] as in Unity, so the
+// engine stand-in's Instantiate gives a copy its own event rather than sharing the original's.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -10,10 +11,12 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0>(T0 arg0);
 
+    [System.Serializable]
     public abstract class UnityEventBase
     {
     }
 
+    [System.Serializable]
     public class UnityEvent : UnityEventBase
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
@@ -43,6 +46,7 @@ namespace UnityEngine.Events
         }
     }
 
+    [System.Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();

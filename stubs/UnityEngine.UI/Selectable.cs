@@ -16,6 +16,7 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
+        [System.Serializable]
         public class ButtonClickedEvent : UnityEvent
         {
         }
@@ -25,6 +26,7 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
+        [System.Serializable]
         public class ToggleEvent : UnityEvent<bool>
         {
         }
@@ -99,6 +101,7 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
+        [System.Serializable]
         public class SliderEvent : UnityEvent<float>
         {
         }
@@ -125,6 +128,7 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
+        [System.Serializable]
         public class ScrollEvent : UnityEvent<float>
         {
         }

@@ -294,6 +294,7 @@ namespace UnityEngine
             go.components.Add(c);
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb == null) return c;
+            Placeholders.CreateSerializableFields(mb);
             if (go.isPlaceholder) Placeholders.FillFields(mb);
             EngineHost.behaviours.Add(mb);
             if (go.activeInHierarchy)

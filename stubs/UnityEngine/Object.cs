@@ -132,6 +132,21 @@ namespace UnityEngine
             }
             return null;
         }
+
+        /// <summary>Every active component of the type, in creation order (the host finds what the player taps with it).</summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>();
+            foreach (GameObject go in EngineHost.SceneObjects())
+            {
+                if (!go.activeInHierarchy) continue;
+                foreach (Component c in go.components)
+                {
+                    if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
+                }
+            }
+            return found.ToArray();
+        }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

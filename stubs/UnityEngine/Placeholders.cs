@@ -54,6 +54,7 @@ namespace UnityEngine
             GameObject go = new GameObject(last);
             go.isAsset = true;
             go.isPlaceholder = true;
+            Lifecycle.AddComponent(go, typeof(RectTransform)); // UI prefabs carry RectTransforms; a Transform swapped later would orphan the fields that hold it
             Type t = FindGameType(last);
             if (t != null) go.AddComponent(t);
             return go;
@@ -63,6 +64,7 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(name);
             go.isPlaceholder = true;
+            Lifecycle.AddComponent(go, typeof(RectTransform)); // UI prefabs carry RectTransforms; a Transform swapped later would orphan the fields that hold it
             return go;
         }
 
@@ -103,6 +105,7 @@ namespace UnityEngine
         {
             GameObject child = new GameObject(name);
             child.isPlaceholder = true;
+            Lifecycle.AddComponent(child, typeof(RectTransform)); // UI prefabs carry RectTransforms; a Transform swapped later would orphan the fields that hold it
             child.placeholderDepth = parent.go.placeholderDepth + 1;
             child.transformComp.parentT = parent;
             parent.children.Add(child.transformComp);
@@ -132,6 +135,24 @@ namespace UnityEngine
         }
 
 #pragma warning disable SYSLIB0050
+        /// <summary>
+        /// As Unity's serializer does for every script, a null serialized field of a [Serializable] plain class
+        /// (an event, a settings block) gets a new instance before Awake.
+        /// </summary>
+        internal static void CreateSerializableFields(MonoBehaviour mb)
+        {
+            for (Type t = mb.GetType(); t != null && t.Assembly != typeof(Placeholders).Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type ft = f.FieldType;
+                    if (!IsSerialized(f) || !ft.IsClass || ft.IsAbstract || typeof(Object).IsAssignableFrom(ft) || !ft.IsSerializable
+                        || ft == typeof(string) || ft.IsArray || ft.IsGenericType || ft.GetConstructor(Type.EmptyTypes) == null) continue;
+                    if (f.GetValue(mb) == null) f.SetValue(mb, Activator.CreateInstance(ft));
+                }
+            }
+        }
+
         static bool IsSerialized(FieldInfo f)
         {
             if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;

@@ -1,0 +1,148 @@
+// The console host: plays the engine's part for the game's scripts. It creates the start object, steps
+// frames at the game's 30 a second, and turns typed commands (standard input) into the player's taps.
+using System;
+using System.Globalization;
+using System.Reflection;
+using System.Text;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public static void Main()
+    {
+        Console.OutputEncoding = Encoding.UTF8;
+        new GameObject("GameStart").AddComponent<GameStart>();
+        EngineHost.Step();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            try
+            {
+                switch (words[0])
+                {
+                    case "step": EngineHost.Step(int.Parse(words[1])); continue;
+                    case "tap": Tap(words); break;
+                    case "fire": Fire(words); break;
+                    case "show": Show(); break;
+                    case "quit": EngineHost.Quit(); return;
+                    default: Console.WriteLine("unknown command: " + words[0]); break;
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("failed: " + (e.InnerException ?? e).Message);
+            }
+            EngineHost.Step();
+        }
+        EngineHost.Quit();
+    }
+
+    /// <summary>"Type[i].rest": the i-th open component of that type (0 when no index), and the rest of the path.</summary>
+    static object Find(string path, out string rest)
+    {
+        int dot = path.IndexOf('.');
+        string head = dot < 0 ? path : path.Substring(0, dot);
+        rest = dot < 0 ? "" : path.Substring(dot + 1);
+        int index = 0;
+        int bracket = head.IndexOf('[');
+        if (bracket >= 0)
+        {
+            index = int.Parse(head.Substring(bracket + 1, head.Length - bracket - 2));
+            head = head.Substring(0, bracket);
+        }
+        Type type = typeof(GameStart).Assembly.GetType(head) ?? typeof(Button).Assembly.GetType(head) ?? throw new Exception("no type " + head);
+        UnityEngine.Object[] open = UnityEngine.Object.FindObjectsOfType(type);
+        if (index >= open.Length) throw new Exception(head + "[" + index + "] is not open (" + open.Length + " open)");
+        return open[index];
+    }
+
+    static object[] Convert(ParameterInfo[] parameters, string[] words, int from)
+    {
+        object[] args = new object[parameters.Length];
+        for (int i = 0; i < parameters.Length; i++)
+        {
+            Type t = parameters[i].ParameterType;
+            string w = from + i < words.Length ? words[from + i] : null;
+            if (w == null) args[i] = parameters[i].HasDefaultValue ? parameters[i].DefaultValue : null;
+            else if (t.IsEnum) args[i] = Enum.Parse(t, w);
+            else args[i] = System.Convert.ChangeType(w, t, CultureInfo.InvariantCulture);
+        }
+        return args;
+    }
+
+    /// <summary>tap Type[i].Method args: calls the handler a prefab would wire to the button.</summary>
+    static void Tap(string[] words)
+    {
+        object target = Find(words[1], out string method);
+        int argCount = words.Length - 2;
+        foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+        {
+            if (m.Name == method && m.GetParameters().Length >= argCount)
+            {
+                object result = m.Invoke(target, Convert(m.GetParameters(), words, 2));
+                if (result != null) Console.WriteLine(result);
+                return;
+            }
+        }
+        throw new Exception(target.GetType().Name + " has no " + method);
+    }
+
+    /// <summary>fire Type[i].field[.field] values: a toggle, slider, button, or a control's event, with its value.</summary>
+    static void Fire(string[] words)
+    {
+        object value = Find(words[1], out string rest);
+        foreach (string name in rest.Split('.', StringSplitOptions.RemoveEmptyEntries))
+        {
+            FieldInfo f = value.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+            value = f != null ? f.GetValue(value) : value.GetType().GetProperty(name).GetValue(value);
+        }
+        if (value is Toggle toggle) toggle.isOn = bool.Parse(words[2]);
+        else if (value is Slider slider) slider.value = float.Parse(words[2], CultureInfo.InvariantCulture);
+        else if (value is Button button) button.onClick.Invoke();
+        else
+        {
+            MethodInfo invoke = value.GetType().GetMethod("Invoke");
+            object[] args = invoke.GetParameters().Length == 0 ? new object[0]
+                : invoke.GetParameters()[0].ParameterType == typeof(Vector2)
+                    ? new object[] { new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)) }
+                    : Convert(invoke.GetParameters(), words, 2);
+            invoke.Invoke(value, args);
+        }
+    }
+
+    /// <summary>Prints each open panel with the texts, toggles and sliders it shows.</summary>
+    static void Show()
+    {
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+        {
+            MonoBehaviour panel = (MonoBehaviour)o;
+            if (!(panel is BasePanel) && !(panel is LoadingPanel)) continue;
+            Console.WriteLine("[" + panel.GetType().Name + "]");
+            foreach (Component c in panel.GetComponentsInChildren<Component>())
+            {
+                string shown = c is TMP_Text text && !string.IsNullOrEmpty(text.text) ? text.text
+                    : c is Toggle t ? "toggle " + t.isOn
+                    : c is Slider s ? "slider " + s.value.ToString("0.##", CultureInfo.InvariantCulture)
+                    : null;
+                if (shown != null) Console.WriteLine("  " + PathOf(c.transform, panel.transform) + ": " + shown);
+            }
+        }
+    }
+
+    static string PathOf(Transform t, Transform root)
+    {
+        string path = t.name;
+        while (t != root && t.parent != null && t.parent != root)
+        {
+            t = t.parent;
+            path = t.name + "/" + path;
+        }
+        return path;
+    }
+}

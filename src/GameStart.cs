@@ -1,0 +1,78 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// 启动：做首个场景做的事。建读条并开始游戏（PublicSceneObj.Init加载UIScene）；
+/// 每个场景加载后建出代码在场景里按名字或标签找的对象，再启动这个场景的管理器。
+/// </summary>
+public class GameStart : MonoBehaviour
+{
+    private void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+        SceneManager.sceneLoaded += OnSceneLoaded;
+        Instantiate(Resources.Load<GameObject>("UI/LoadingPanel")).GetComponent<LoadingPanel>().Init();
+        MonoSingletonBase<PublicSceneObj>.Instance.PlayerDataInit();
+        MonoSingletonBase<PublicSceneObj>.Instance.Init();
+    }
+
+    private void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
+
+    private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        Transform cameras = new GameObject("Camera").transform;
+        NewChild(cameras, "UICamera", "UICamera").AddComponent<Camera>();
+        NewChild(cameras, "UIModelCamera", "Untagged").AddComponent<Camera>();
+        Transform canvas = new GameObject("UICanvas").transform;
+        foreach (PanelLayerType layerType in System.Enum.GetValues(typeof(PanelLayerType)))
+        {
+            NewChild(canvas, layerType.ToString(), "Untagged");
+        }
+        NewChild(NewChild(canvas, "UIModel", "Untagged").transform, "ModelContainer", "Untagged");
+
+        if (scene.name == "UIScene")
+        {
+            MonoSingletonBase<AtlasManager>.Instance.Init();
+            MonoSingletonBase<ResourcesManager>.Instance.Init();
+            AudioManager.Instance.Init();
+            MonoSingletonBase<PopUpManager>.Instance.Init();
+            MonoSingletonBase<UIManager>.Instance.Init();
+            LoadingPanel.Instance.StartLoadUISceneProgress();
+            return;
+        }
+
+        // 地面：动物和玩家站在它的顶面（y=0）上
+        GameObject terrain = new GameObject("Terrain");
+        terrain.tag = "Terrain";
+        terrain.AddComponent<Terrain>();
+        BoxCollider ground = terrain.AddComponent<BoxCollider>();
+        ground.size = new Vector3(2000f, 10f, 2000f);
+        ground.center = new Vector3(0f, -5f, 0f);
+        new GameObject("Directional Light").AddComponent<Light>();
+
+        // 玩家：它的预制体里有这些组件，相机挂在CameraController上
+        GameObject player = EngineHost.CreatePlaceholder("Player");
+        player.tag = "Player";
+        player.layer = 12;
+        player.AddComponent<CapsuleCollider>();
+        player.AddComponent<MapIcon>().mapIconParam.isRotate = true;
+        CameraController cameraController = NewChild(player.transform, "CameraRig", "Untagged").AddComponent<CameraController>();
+        cameraController.FPSCamera.tag = "MainCamera";
+        player.AddComponent<FPSController>();
+        player.AddComponent<GunHanddle>();
+
+        new GameObject("GamePSPool").AddComponent<GamePSPool>();
+        new GameObject("GameMgr").AddComponent<GameMgr>();
+    }
+
+    private static GameObject NewChild(Transform parent, string name, string tag)
+    {
+        GameObject child = EngineHost.CreatePlaceholder(name);
+        child.tag = tag;
+        child.transform.SetParent(parent);
+        return child;
+    }
+}
