@@ -23,6 +23,8 @@ public class GameStart : MonoBehaviour
 
     private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
+        // 上个场景的界面订阅的存档事件随场景销毁，清掉，由新场景的界面重新订阅
+        SingletonBase<PlayerData>.Instance.ClearAction();
         Transform cameras = new GameObject("Camera").transform;
         NewChild(cameras, "UICamera", "UICamera").AddComponent<Camera>();
         NewChild(cameras, "UIModelCamera", "Untagged").AddComponent<Camera>();

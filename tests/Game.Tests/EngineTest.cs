@@ -22,7 +22,7 @@ public abstract class EngineTest : IDisposable
     }
 
     /// <summary>Forgets every SingletonBase instance (tables, save, settings), so the next use loads it again.</summary>
-    static void ResetPlainSingletons()
+    protected static void ResetPlainSingletons()
     {
         foreach (Type type in typeof(PlayerData).Assembly.GetTypes())
         {
