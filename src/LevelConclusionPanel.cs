@@ -94,8 +94,6 @@ public class LevelConclusionPanel : BasePanel
         missionUsedTimeText.text = StringUtils
             .Format("{0}:{1}", (missionUsedTimeSeconds % 3600 / 60).ToString("00"), (missionUsedTimeSeconds % 60).ToString("00"));
         UIModelController.Instance.SelectAnimal(animalID, curRecord);
-        // Rewards are granted on every Show and again on every OnResume, so they are added each
-        // time the panel reappears.
         SingletonBase<PlayerData>.Instance.Exp += rewardExp;
         SingletonBase<PlayerData>.Instance.Coin += rewardCoin;
         //引导流程
@@ -176,9 +174,6 @@ public class LevelConclusionPanel : BasePanel
         missionUsedTimeText.text = StringUtils
             .Format("{0}:{1}", (missionUsedTimeSeconds % 3600 / 60).ToString("00"), (missionUsedTimeSeconds % 60).ToString("00"));
         UIModelController.Instance.SelectAnimal(animalID, curRecord);
-        // Same grant as in Show; each resume adds coin and exp once more.
-        SingletonBase<PlayerData>.Instance.Exp += rewardExp;
-        SingletonBase<PlayerData>.Instance.Coin += rewardCoin;
         //引导流程
         GuideEvent.Instance.BattleGuideOver();
         // 双倍领取按钮 广告标志 是否显示

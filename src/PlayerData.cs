@@ -123,14 +123,13 @@ public class PlayerData : IJsonData<PlayerData>
             {
                 playerData.playerInfo.exp = value;
             }
-            // Each nested call raises the event first, so listeners see the innermost remainder
-            // before the outer, larger value. An exception thrown by a listener is logged and does
-            // not reach the caller.
+            // Listeners get the stored exp (after any level-up). An exception thrown by a listener
+            // is logged and does not reach the caller.
             try
             {
                 if (ExpChangeEvent != null && Application.isPlaying)
                 {
-                    ExpChangeEvent(value);
+                    ExpChangeEvent(playerData.playerInfo.exp);
                 }
             }
             catch (Exception e)

@@ -153,7 +153,7 @@ public class PublicSceneObj : MonoSingletonBase<PublicSceneObj>
     private void OnApplicationQuit()
     {
         SingletonBase<PlayerData>.Instance.SaveData();
-        SingletonBase<PlayerData>.Instance.SaveData();
+        SingletonBase<SettingData>.Instance.SaveData();
     }
 
     /// <summary>
@@ -165,7 +165,7 @@ public class PublicSceneObj : MonoSingletonBase<PublicSceneObj>
         if (pauseStatus)
         {
             SingletonBase<PlayerData>.Instance.SaveData();
-            SingletonBase<PlayerData>.Instance.SaveData();
+            SingletonBase<SettingData>.Instance.SaveData();
         }
     }
 }

@@ -95,14 +95,9 @@ public class RewardMissionItem : BaseItem
 
     public void Hide()
     {
-        // This removal passes a new lambda rather than the stored timeID, so it depends on how
-        // TimeManager matches delegates.
         if (infoParam.missionState == MissionState.CountDown)
         {
-            MonoSingletonBase<TimeManager>.Instance.RemoveTimeTask(() =>
-            {
-                RefreshCountDown();
-            });
+            MonoSingletonBase<TimeManager>.Instance.RemoveTimeTask(timeID);
         }
     }
 
@@ -317,12 +312,9 @@ public class RewardMissionItem : BaseItem
     {
         if (isSuccess)
         {
-            // The cooldown tick is removed by lambda rather than by timeID before the slot is
-            // replaced. SetInfomationShow then handles the new UnderWay state.
-            MonoSingletonBase<TimeManager>.Instance.RemoveTimeTask(() =>
-            {
-                RefreshCountDown();
-            });
+            // The cooldown tick is removed before the slot is replaced. SetInfomationShow then
+            // handles the new UnderWay state.
+            MonoSingletonBase<TimeManager>.Instance.RemoveTimeTask(timeID);
             GetNewMissionBtnClick();
         }
     }

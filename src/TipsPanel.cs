@@ -89,10 +89,11 @@ public class TipsPanel : BasePanel
         {
             expObj.SetActive(false);
         }
-        // Cancel is offered only when a cancel callback is given. The ad button is hidden so a
-        // prior ads setup does not carry over.
+        // Cancel is offered only when a cancel callback is given. The ad button is hidden and the
+        // confirm button shown so a prior ads setup does not carry over.
         cancleBtn.gameObject.SetActive(cancleCb != null);
         adConfirmBtn.gameObject.SetActive(false);
+        confirmBtn.gameObject.SetActive(true);
     }
 
     public void SetAdsData(string title, string tips, Action sureCallback = null, Action cancleCb = null)
@@ -111,8 +112,7 @@ public class TipsPanel : BasePanel
         this.cancleCallback = cancleCb;
         coinObj.gameObject.SetActive(false);
         expObj.gameObject.SetActive(false);
-        // Hides the normal confirm button. SetData never reactivates it, so a later plain dialog
-        // depends on it being shown elsewhere.
+        // Hides the normal confirm button; SetData shows it again.
         confirmBtn.gameObject.SetActive(false);
         cancleBtn.gameObject.SetActive(false);
         adConfirmBtn.gameObject.SetActive(true);

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Animator, Camera, Canvas, CanvasGroup, Light, Terrain, ParticleSystem and
 // TrailRenderer components, written for this project. What it really does: keeps the values the game sets
-// (animator parameters, speed, the last played state; camera depth/field of view; ...); nothing is drawn or
+// (animator parameters, speed, the last played state; clips of a supplied controller that triggers start,
+// with their events sent by name; camera depth/field of view; ...); nothing is drawn or
 // animated. Camera projects with a simple pinhole model from fieldOfView (or orthographicSize) on the fixed
 // 1920x1080 screen; Camera.main is the first active, enabled camera tagged "MainCamera".
 using System;
@@ -60,8 +61,74 @@ namespace UnityEngine
             state.time = normalizedTime;
         }
 
-        /// <summary>Evaluates the animator; nothing is animated here.</summary>
-        public void Update(float deltaTime) { }
+        /// <summary>The animator controller (art in Unity; the game's start supplies what its scripts rely on).</summary>
+        public RuntimeAnimatorController runtimeAnimatorController;
+        AnimationClip playing;
+
+        /// <summary>
+        /// Evaluates the animator: a set trigger that starts one of the controller's clips (with its blend
+        /// parameter at the clip's value) is consumed and the clip plays from its start; play time advances by
+        /// deltaTime * speed and the clip's events are sent by name to the scripts on this object as it passes them.
+        /// </summary>
+        public void Update(float deltaTime)
+        {
+            if (runtimeAnimatorController != null)
+            {
+                foreach (AnimationClip clip in runtimeAnimatorController.animationClips)
+                {
+                    if (!triggers.Contains(clip.trigger) || (clip.blendParameter != null && Math.Abs(GetFloat(clip.blendParameter) - clip.blendValue) > 0.01f)) continue;
+                    triggers.Remove(clip.trigger);
+                    playing = clip;
+                    state.hash = StringToHash(clip.name);
+                    state.time = 0f;
+                    break;
+                }
+            }
+            if (playing == null) return;
+            AnimationClip current = playing;
+            float from = state.time * current.length;
+            float to = from + deltaTime * speed;
+            state.time = current.length > 0f ? to / current.length : 1f;
+            if (to >= current.length) playing = null;
+            foreach (AnimationEvent e in current.events)
+            {
+                if ((e.time > from || from == 0f) && e.time <= to) gameObject.SendMessage(e.functionName);
+            }
+        }
+
+        internal static void UpdateAll(float deltaTime)
+        {
+            foreach (GameObject go in EngineHost.SceneObjects())
+            {
+                if (!go.activeInHierarchy) continue;
+                foreach (Component c in go.components.ToArray())
+                {
+                    Animator a = c as Animator;
+                    if (a != null && !a.destroyed && a.enabled) a.Update(deltaTime);
+                }
+            }
+        }
+    }
+
+    public class AnimationEvent
+    {
+        public string functionName;
+        public float time;
+    }
+
+    /// <summary>A clip of the controller: the trigger (and blend parameter value) that starts it, its length and events.</summary>
+    public class AnimationClip : Object
+    {
+        public string trigger;
+        public string blendParameter;
+        public float blendValue;
+        public float length = 1f;
+        public AnimationEvent[] events = new AnimationEvent[0];
+    }
+
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips = new AnimationClip[0];
     }
 
     public class Camera : Behaviour

@@ -2,7 +2,7 @@
 // What it really does: keeps every GameObject and MonoBehaviour, and EngineHost.Step runs whole frames in
 // Unity's order: pending scene load and async loads; Start for new behaviours; FixedUpdate and the rigidbody
 // step; Update; coroutines (yield null / WaitForSeconds / nested / Coroutine / AsyncOperation); Invoke timers;
-// LateUpdate; the FrameUpdate event; WaitForEndOfFrame coroutines; deferred Destroy. Time is frame based
+// animators (clips and their events); LateUpdate; the FrameUpdate event; WaitForEndOfFrame coroutines; deferred Destroy. Time is frame based
 // (FrameTime a frame), so runs repeat exactly. Script exceptions are logged with Debug.LogError and the loop goes on.
 using System;
 using System.Collections.Generic;
@@ -97,6 +97,7 @@ namespace UnityEngine
             RunMessage("Update");
             Coroutines.RunPhase(false);
             Invokes.Run();
+            Animator.UpdateAll(Time.deltaTime);
             RunMessage("LateUpdate");
 
             Action<float> fu = FrameUpdate;

@@ -18,6 +18,9 @@
 //   child's own), and List<>/arrays of those (children named "<field>_<i>"). Abstract or interface element
 //   types are skipped. Filling goes at most MaxDepth levels of objects below the first placeholder, which
 //   stops cycles (A holds a B that holds an A ...).
+// - A Rigidbody field gets the object's own Rigidbody (a body moves the object it is on; the prefab's script
+//   drives its own root, e.g. a bullet), not a child's.
+// - Fields src reaches through their parent (Held below) are filled inside a holder child of their own.
 // - List/array count: ListCount (3) children, except where src needs another count (ListCounts below):
 //   LevelConclusionPanel.killListToggles is indexed by kill count (up to 8 kept); SelectLevelPanel.levelItems
 //   pairs item i with chapter level i and each chapter has 8 levels. 3 covers the other lists src indexes:
@@ -39,6 +42,14 @@ namespace UnityEngine
         {
             { "LevelConclusionPanel.killListToggles", 8 },
             { "SelectLevelPanel.levelItems", 8 },
+        };
+
+        // Fields src reaches through their parent (x.transform.parent.gameObject.SetActive ...): in the prefab they sit
+        // in a holder of their own (a price block, a button, a count-down frame), so they get one, "<field>Holder".
+        static readonly HashSet<string> Held = new HashSet<string>
+        {
+            "WeaponPanel.priceImage", "LevelInfoGunCTItem.changeBtnText",
+            "GameUIPanel.gameCountDownText", "GameUIPanel.levelEndCountDownText",
         };
 
         static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
@@ -173,7 +184,13 @@ namespace UnityEngine
             if (Fillable(ft))
             {
                 if (value is Object && !Object.IsNull((Object)value)) return;
-                f.SetValue(mb, Make(mb.transform, f.Name, ft));
+                if (ft == typeof(Rigidbody))
+                {
+                    f.SetValue(mb, mb.gameObject.GetComponent<Rigidbody>());
+                    return;
+                }
+                Transform parent = Held.Contains(f.DeclaringType.Name + "." + f.Name) ? NewChild(mb.transform, f.Name + "Holder") : mb.transform;
+                f.SetValue(mb, Make(parent, f.Name, ft));
                 return;
             }
             Type element = null;
