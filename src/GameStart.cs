@@ -65,7 +65,7 @@ public class GameStart : MonoBehaviour
         CameraController cameraController = NewChild(player.transform, "CameraRig", "Untagged").AddComponent<CameraController>();
         cameraController.transform.localPosition = new Vector3(0f, 1.7f, 0f);
         cameraController.FPSCamera.tag = "MainCamera";
-        player.AddComponent<FPSController>();
+        player.AddComponent<FPSController>().cameraTrans = cameraController.transform;
         player.AddComponent<GunHanddle>();
 
         // 预制体里设好的：大地图的类型，恐龙的地图图标类别和模型上的受击部位
@@ -100,7 +100,7 @@ public class GameStart : MonoBehaviour
         RuntimeAnimatorController controller = new RuntimeAnimatorController();
         controller.animationClips = new AnimationClip[]
         {
-            Clip("Attack", "AttackTrigger", null, 0f, 1f, "AttackStart", 0f, "Attack", 0.4f, "AttackEnd", 1f),
+            Clip("Attack", "AttackTrigger", null, 0f, 1f, "AttackStart", 0f, "Attack", 0.3f, "AttackEnd", 1f),
             Clip("Hurt", "ActionTrigger", "ActionBlend", 0f, 1f, "HurtEnd", 1f),
             Clip("Motion", "ActionTrigger", "ActionBlend", 1f, 2f, "MotionEnd", 2f),
             Clip("Yell", "ActionTrigger", "ActionBlend", 2f, 2f, "YellEnd", 2f),

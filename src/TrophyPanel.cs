@@ -161,7 +161,7 @@ public class TrophyPanel : BasePanel
         badgeImage.gameObject.SetActive(false);
         badgeImage.transform.localScale = Vector3.one * 5;
         badgeImage.transform.DOScale(Vector3.one, 0.3f)
-            .OnStart(() => { badgeImage.gameObject.SetActive(true); })
+            .OnStart(() => { badgeImage.gameObject.SetActive(badgeText.gameObject.activeSelf); })
              .OnComplete(() => { MonoSingletonBase<UIPSPool>.Instance.PlayPS(new UIPSParam("TX_UI_over", 1, badgeImage.transform)); })
             .SetEase(Ease.InExpo)
             .SetDelay(1.5f);

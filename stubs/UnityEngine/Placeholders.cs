@@ -8,7 +8,7 @@
 //   added to it (the start adds what it needs).
 // - A placeholder object, and every object made for it (children, copies), answers GetComponent<T>() and
 //   GetComponentInChildren<T>() for a component it lacks by adding it to itself (not for abstract classes or
-//   interfaces: those return the first match or null), GetChild(i) beyond childCount by adding blank children
+//   interfaces or game classes other game classes derive from: those return the first match or null), GetChild(i) beyond childCount by adding blank children
 //   named "Child<n>", and Transform.Find(path) of a missing path by creating the missing objects.
 // - When a game MonoBehaviour (not one of the stand-ins) is added to a placeholder, before its Awake, each of its
 //   serialized fields that is null or empty is filled. Serialized means: public or [SerializeField], not static,
@@ -54,9 +54,27 @@ namespace UnityEngine
 
         static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
 
+        static readonly Dictionary<Type, bool> derivedCache = new Dictionary<Type, bool>();
+
         internal static bool CanAdd(Type t)
         {
-            return typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface;
+            return typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && !IsGameBaseClass(t);
+        }
+
+        /// <summary>
+        /// A game class that other game classes derive from (a hit part base, a panel base): the object would carry one
+        /// of the derived kinds and a blank placeholder cannot know which, so asking for it finds nothing.
+        /// </summary>
+        static bool IsGameBaseClass(Type t)
+        {
+            bool derived;
+            if (t.Assembly == typeof(Placeholders).Assembly) return false;
+            if (!derivedCache.TryGetValue(t, out derived))
+            {
+                derived = Array.Exists(t.Assembly.GetTypes(), x => x.BaseType == t);
+                derivedCache[t] = derived;
+            }
+            return derived;
         }
 
         internal static GameObject LoadTemplate(string path)

@@ -1,52 +1,92 @@
-using System;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>
+/// The tutorial (J16): GuideEvent's checks open GuidePanel's steps, taps run the steps' actions, the guide info is saved.
+/// </summary>
 public class GuideTests : EngineTest
 {
-    private readonly ITestOutputHelper output;
-    public GuideTests(ITestOutputHelper output) { this.output = output; }
+    private static GuideDataParam SavedGuide()
+    {
+        ResetPlainSingletons();
+        return SingletonBase<PlayerData>.Instance.playerData.guideInfo;
+    }
 
     [Fact]
-    public void Explore()
+    public void TutorialLeadsFromTheMenuIntoTheHuntAndIsSavedWhenFinished()
     {
-        PlayerData.Instance.playerData.guideInfo.firstEnterGame = true;
-        PlayerData.Instance.Exp += 2000;
-        PlayerData.Instance.Coin = 100000;
-        PlayerData.Instance.SaveData();
-        ResetPlainSingletons();
         GameDriver.StartToMainMenu();
         GuidePanel guide = GameDriver.Open<GuidePanel>();
-        output.WriteLine("lv " + PlayerData.Instance.PlayerLevel + " guide " + guide?.curGuideId);
-        for (int i = 0; i < 12 && guide.gameObject.activeSelf; i++)
-        {
-            guide.BgBtnClick();
-            GameDriver.Step(3);
-            output.WriteLine("guide " + guide.curGuideId + " open " + guide.gameObject.activeSelf + " top " + MonoSingletonBase<UIManager>.Instance.curUIPanelType);
-        }
-        output.WriteLine("equipped " + string.Join(",", PlayerData.Instance.playerData.WeaponInfo.equippedGunIDList) + " weaponDone " + PlayerData.Instance.playerData.guideInfo.firstEnterWeaponPanel + " coin " + PlayerData.Instance.Coin);
-        MonoSingletonBase<UIManager>.Instance.HidePanel();
-        GameDriver.Step(3);
-        output.WriteLine("top " + MonoSingletonBase<UIManager>.Instance.curUIPanelType + " guide " + guide.curGuideId + " open " + guide.gameObject.activeSelf);
-        for (int i = 0; i < 12 && guide.gameObject.activeSelf; i++)
-        {
-            guide.BgBtnClick();
-            GameDriver.Step(3);
-            output.WriteLine("guide " + guide.curGuideId + " open " + guide.gameObject.activeSelf + " top " + MonoSingletonBase<UIManager>.Instance.curUIPanelType);
-        }
-        output.WriteLine("equipped " + string.Join(",", PlayerData.Instance.playerData.WeaponInfo.equippedGunIDList) + " weaponDone " + PlayerData.Instance.playerData.guideInfo.firstEnterWeaponPanel + " coin " + PlayerData.Instance.Coin + " has31 " + PlayerData.Instance.GetGunIsBuy(31));output.WriteLine("mission done " + PlayerData.Instance.playerData.guideInfo.firstEnterRewardMissionPanel);
-        MonoSingletonBase<UIManager>.Instance.HidePanel();
-        GameDriver.Step(3);
-        GameDriver.Open<MainUIPanel>().HunterBtnClick();
-        GameDriver.Step(3);
-        output.WriteLine("top " + MonoSingletonBase<UIManager>.Instance.curUIPanelType + " guide " + guide.curGuideId + " open " + guide.gameObject.activeSelf);
-        for (int i = 0; i < 12 && guide.gameObject.activeSelf; i++)
-        {
-            guide.BgBtnClick();
-            GameDriver.Step(3);
-            output.WriteLine("guide " + guide.curGuideId + " open " + guide.gameObject.activeSelf + " top " + MonoSingletonBase<UIManager>.Instance.curUIPanelType);
-        }
-        output.WriteLine("hunter done " + PlayerData.Instance.playerData.guideInfo.firstEnterHunterPanel);
+        Assert.Equal(101, guide.curGuideId);
+        guide.BgBtnClick();
+        GameDriver.Step();
+        Assert.Equal(PanelType.SelectLevelPanel, MonoSingletonBase<UIManager>.Instance.curUIPanelType);
+        Assert.Equal(102, guide.curGuideId);
+        // step 102 waits for a tap on its highlighted level
+        guide.BgBtnClick();
+        Assert.Equal(102, guide.curGuideId);
+        guide.TargetBtnClick();
+        GameDriver.Step();
+        Assert.Equal(PanelType.LevelInfoPanel, MonoSingletonBase<UIManager>.Instance.curUIPanelType);
+        guide.BgBtnClick();
+        GameDriver.StepUntil(() => GameDriver.Open<StartGamePanel>() != null && !LoadingPanel.Instance.gameObject.activeSelf);
+
+        GameDriver.Open<StartGamePanel>().StartGameBtnClick();
+        GameDriver.Step();
+        guide = GameDriver.Open<GuidePanel>();
+        Assert.Equal(105, guide.curGuideId);
+        Assert.True(GameUIPanel.Instance.guideObj.activeSelf);
+        Assert.Equal(GameMgr.State.Pause, GameMgr.Instance.gameState);
+        guide.BgBtnClick();
+        GameDriver.Step();
+        Assert.False(GameUIPanel.Instance.guideObj.activeSelf);
+        Assert.Equal(GameMgr.State.Live, GameMgr.Instance.gameState);
+        Assert.Equal(106, guide.curGuideId);
+        guide.BgBtnClick();
+        GameDriver.Step();
+        Assert.False(guide.gameObject.activeSelf);
+
+        // saved: the battle guide done and step 106's award
+        Assert.True(SavedGuide().firstEnterGame);
+        Assert.Equal(1000, SingletonBase<PlayerData>.Instance.Coin);
+    }
+
+    [Fact]
+    public void TraceAndTrophyGuidesPopUpOnceAndPauseTheHunt()
+    {
+        PlayerData player = SingletonBase<PlayerData>.Instance;
+        player.SetGuideActive(false);
+        player.playerData.guideInfo.firstShowTraceGuide = false;
+        player.playerData.guideInfo.firstShowTrophyGuide = false;
+        player.SaveData();
+        ResetPlainSingletons();
+        GameDriver.StartToMainMenu();
+        GameDriver.EnterLevel(101).StartGameBtnClick();
+        GameDriver.Step();
+
+        // near a dinosaur, it is heard within half a second
+        EnemyAnimal animal = MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList()[0];
+        FPSController.Instance.transform.position = animal.transform.position + new Vector3(10f, 0f, 0f);
+        GameDriver.StepUntil(() => GameDriver.Open<DinosaurTraceGuidePanel>() != null, 30);
+        Assert.Equal(GameMgr.State.Pause, GameMgr.Instance.gameState);
+        GameDriver.Open<DinosaurTraceGuidePanel>().CloseBtnClick();
+        GameDriver.Step();
+        Assert.Equal(GameMgr.State.Live, GameMgr.Instance.gameState);
+
+        // a second after the first kill
+        AfterKillTests.Kill(animal);
+        GameDriver.StepUntil(() => GameDriver.Open<DinosaurTrophyGuidePanel>() != null, 40);
+        Assert.Equal(GameMgr.State.Pause, GameMgr.Instance.gameState);
+        GameDriver.Open<DinosaurTrophyGuidePanel>().CloseBtnClick();
+        GameDriver.Step();
+
+        AfterKillTests.Kill(MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList()[0]);
+        GameDriver.Step(60);
+        Assert.Null(GameDriver.Open<DinosaurTrophyGuidePanel>());
+        Assert.Null(GameDriver.Open<DinosaurTraceGuidePanel>());
+        EngineHost.Quit();
+        GuideDataParam saved = SavedGuide();
+        Assert.True(saved.firstShowTraceGuide);
+        Assert.True(saved.firstShowTrophyGuide);
     }
 }

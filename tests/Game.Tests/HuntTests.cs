@@ -1,13 +1,12 @@
-using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>
+/// Entering a level and hunting in it (jobs J4, J5), through the HUD's controls as the player uses them.
+/// </summary>
 public class HuntTests : EngineTest
 {
-    private readonly ITestOutputHelper output;
-    public HuntTests(ITestOutputHelper output) { this.output = output; }
-
     private static GameUIPanel StartHunt(int levelId)
     {
         SingletonBase<PlayerData>.Instance.SetGuideActive(false);
@@ -15,11 +14,16 @@ public class HuntTests : EngineTest
         ResetPlainSingletons();
         GameDriver.StartToMainMenu();
         GameDriver.EnterLevel(levelId).StartGameBtnClick();
-        GameDriver.Step();
+        GameDriver.Step(20);
         return GameUIPanel.Instance;
     }
 
-    /// <summary>Turns the view to the point by dragging the touch pad, as the player does.</summary>
+    private static EnemyAnimal Animal(int i)
+    {
+        return MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList()[i];
+    }
+
+    /// <summary>Turns the view to the point by dragging the touch pad.</summary>
     private static void AimAt(GameUIPanel ui, Vector3 target)
     {
         Transform eye = Camera.main.transform;
@@ -27,37 +31,170 @@ public class HuntTests : EngineTest
         float yaw = Mathf.Atan2(dir.x, dir.z) * Mathf.Rad2Deg;
         float pitch = -Mathf.Atan2(dir.y, new Vector2(dir.x, dir.z).magnitude) * Mathf.Rad2Deg;
         float k = FPSController.Instance.aimSpeed * SingletonBase<SettingData>.Instance.Sensitive;
-        float dYaw = Mathf.DeltaAngle(eye.eulerAngles.y, yaw);
-        float dPitch = Mathf.DeltaAngle(eye.eulerAngles.x, pitch);
-        ui.touchPad.onMove.Invoke(new Vector2(dYaw / k, -dPitch / k));
+        ui.touchPad.onMove.Invoke(new Vector2(Turn(eye.eulerAngles.y, yaw) / k, -Turn(eye.eulerAngles.x, pitch) / k));
+    }
+
+    private static float Turn(float from, float to)
+    {
+        float d = (to - from) % 360f;
+        return d > 180f ? d - 360f : d < -180f ? d + 360f : d;
+    }
+
+    /// <summary>Faces the point and walks with the joystick until within the distance of it.</summary>
+    private static void WalkTo(GameUIPanel ui, Vector3 target, float distance)
+    {
+        Transform player = FPSController.Instance.transform;
+        AimAt(ui, target);
+        ui.joystick.onMoveStart.Invoke();
+        ui.joystick.onMove.Invoke(new Vector2(0f, 1f));
+        GameDriver.StepUntil(() => Vector3.Distance(player.position, new Vector3(target.x, 0f, target.z)) < distance);
+        ui.joystick.onMoveEnd.Invoke();
+    }
+
+    private static void Shoot(GameUIPanel ui, EnemyAnimal animal, Vector3 part)
+    {
+        AimAt(ui, animal.transform.TransformPoint(part));
+        ui.shootBtn.onDown.Invoke();
+        GameDriver.Step(5);
     }
 
     [Fact]
-    public void Explore()
+    public void ALevelStartsWithThePlayerAndAnimalsWhereItsFilePutsThemAndTheTimerRuns()
     {
         GameUIPanel ui = StartHunt(101);
-        EnemyAnimal a = MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList()[0];
-        output.WriteLine("player " + FPSController.Instance.transform.position + " eye " + Camera.main.transform.position);
+
+        MapAnimalDataParam file = SingletonBase<LevelJsonData>.Instance.GetLevelData("101");
+        Vector3 playerPos = FPSController.Instance.transform.position;
+        Assert.Equal(new Vector2(file.playerPos.x, file.playerPos.z), new Vector2(playerPos.x, playerPos.z));
+        Assert.Equal(0f, playerPos.y);
+        List<MapAnimalSingleDataParam> spawns = file.AnimalGroupList[0].AnimalList;
+        Assert.Equal(spawns.Count, MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList().Count);
+        for (int i = 0; i < spawns.Count; i++)
+        {
+            Assert.Equal("1", Animal(i).id);
+            Assert.True(Vector3.Distance(spawns[i].pos, Animal(i).transform.position) < 0.01f);
+        }
+        Assert.Equal(GameMgr.State.Live, GameMgr.Instance.gameState);
+        Assert.Equal(PanelType.GameUIPanel, MonoSingletonBase<UIManager>.Instance.curUIPanelType);
+        Assert.Contains("(<color=red>0</color>/<color=green>2</color>)", ui.missionDescList[0].text);
+        GameDriver.Step(30);
+        Assert.Equal("19:59", ui.gameCountDownText.text);
+    }
+
+    [Fact]
+    public void ShootingSpendsAmmoAndReloadRefillsFromTheReserveAfterItsCooldown()
+    {
+        GameUIPanel ui = StartHunt(101);
+        GunCTItem slot = GameDriver.Open<GunCTItem>();
+        Gun gun = ui.GetGun(11);
+        ui.reloadBtn.onDown.Invoke();
+        Assert.False(gun.isReloading);
+
+        ui.shootBtn.onDown.Invoke();
+        Assert.Equal("4/30", slot.bulletCount.text);
+        ui.shootBtn.onDown.Invoke();
+        Assert.Equal(4, gun.curClip);
+
+        ui.reloadBtn.onDown.Invoke();
+        Assert.True(ui.reloadCDImage.gameObject.activeSelf);
+        Assert.False(ui.reloadBtn.activated);
+        GameDriver.Step(70);
+        Assert.Equal(4, gun.curClip);
+        GameDriver.Step(10);
+        Assert.Equal("5/29", slot.bulletCount.text);
+        Assert.True(ui.reloadBtn.activated);
+
+        // Out of ammo: the slot warns, and neither shot nor reload does anything.
+        gun.curClip = 0;
+        gun.AllClipNum = 0;
+        ui.shootBtn.onDown.Invoke();
+        ui.reloadBtn.onDown.Invoke();
+        Assert.Equal("0/0", slot.bulletCount.text);
+        Assert.True(slot.notEnoughTip.activeSelf);
+        Assert.False(gun.isReloading);
+    }
+
+    [Fact]
+    public void ABulletDamagesTheAnimalByThePartsShareAndAKillIsRecordedWithItsRewards()
+    {
+        GameUIPanel ui = StartHunt(101);
+        EnemyAnimal animal = Animal(0);
         ui.zoomBtn.onDown.Invoke();
         GameDriver.Step(15);
-        AimAt(ui, a.transform.TransformPoint(new Vector3(0, 0.35f, 0)));
-        output.WriteLine("fwd " + Camera.main.transform.forward + " a " + a.transform.position + " zoom " + GunHanddle.Instance.isZooming);
-        ui.shootBtn.onDown.Invoke();
-        Gun gun = GunHanddle.Instance.GetGun(11);
-        output.WriteLine("clip " + gun.curClip + "/" + gun.AllClipNum);
-        for (int f = 0; f < 8; f++)
+
+        Shoot(ui, animal, new Vector3(0f, 0.35f, 0f));
+        Assert.Equal(100f - 120f * 0.6f, animal.curHp, 3);
+        Assert.Equal(HitPartType.Leg, animal.killAnimalRecord.hitPartType);
+        Assert.Equal(StateType.Hurt, animal.curStateType);
+        GameDriver.Step(40);
+        Assert.Equal(StateType.Escape, animal.curStateType);
+
+        Shoot(ui, animal, new Vector3(0f, 1.1f, 0f));
+        Assert.True(animal.isDead);
+        KillAnimalRecord kill = Assert.Single(MonoSingletonBase<GameData>.Instance.killAnimalList);
+        Assert.Equal(DeadType.KillByBullet, kill.deadType);
+        Assert.Equal(50f, kill.expReward);
+        Assert.Equal(100f, kill.coinReward);
+        Assert.Contains("(<color=red>1</color>/<color=green>2</color>)", ui.missionDescList[0].text);
+
+        // Near the corpse the trophy can be inspected.
+        WalkTo(ui, animal.transform.position, 8f);
+        GameDriver.Step();
+        Assert.True(ui.checkTrophyBtn.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AnAggressiveDinosaurSmellsThePlayerRoarsChargesAndBitesUntilTheHuntEnds()
+    {
+        GameUIPanel ui = StartHunt(203);
+        EnemyAnimal animal = Animal(0);
+        Assert.Equal(EnemyAnimalType.Aggressive, animal.enemyAnimalType);
+
+        WalkTo(ui, animal.transform.position, animal.smellRange - 2f);
+        GameDriver.StepUntil(() => animal.curStateType == StateType.Yell, 30);
+        GameDriver.StepUntil(() => animal.curStateType == StateType.Chase, 120);
+        GameDriver.StepUntil(() => FPSController.Instance.isDead, 1500);
+        Assert.Equal(GameMgr.State.End, GameMgr.Instance.gameState);
+        GameDriver.Step(35);
+        Assert.Equal(PanelType.LevelEndPanel, MonoSingletonBase<UIManager>.Instance.curUIPanelType);
+    }
+
+    [Fact]
+    public void APatrollingDinosaurLeavesFootprintsThatAreLabelledWhenThePlayerComesNear()
+    {
+        GameUIPanel ui = StartHunt(101);
+        GameDriver.StepUntil(() => GameDriver.Open<Footprint>() != null, 900);
+        GameDriver.Step();
+        Footprint print = GameDriver.Open<Footprint>();
+
+        WalkTo(ui, print.transform.position, 8f);
+        GameDriver.StepUntil(() => GameDriver.Open<TraceUI>() != null, 30);
+        TraceUI label = GameDriver.Open<TraceUI>();
+        Assert.Equal("槽齿龙", label.dinosaurName.text);
+        Assert.Contains(label.timeText.text, new[] { "刚刚", "不久之前" });
+        Assert.Equal("西南", label.directionText.text);
+        Assert.Equal("zuji", label.bg.sprite.name);
+    }
+
+    [Fact]
+    public void TheBigMapPlacesAMarkerAndThePreyTipShowsEveryDinosaurForFiveMinutes()
+    {
+        GameUIPanel ui = StartHunt(101);
+        ui.ShowBigMapBtnClick();
+        GameDriver.Step();
+        Assert.True(ui.bigMapSystem.gameObject.activeSelf);
+        Assert.False(ui.miniMapSystem.gameObject.activeSelf);
+        ui.CloseBigMapBtnClick();
+
+        ui.DinosaurPosTipBtnClick();
+        GameDriver.Step(31);
+        Assert.False(ui.dinosaurPosTipsBtn.interactable);
+        Assert.Equal("倒计时 : 4:59", ui.dinosaurPosTipCDText.text);
+        int shown = 0;
+        foreach (MapIconItem item in Object.FindObjectsOfType(typeof(MapIconItem)))
         {
-            GameDriver.Step(5);
-            output.WriteLine(f + " hp=" + a.curHp + " st=" + a.curStateType + " rec=" + (a.killAnimalRecord == null ? "-" : a.killAnimalRecord.hitPartType.ToString()));
+            if (item.mapIconObj.mapIconParam.category == MapIconType.Dinosaur) shown++;
         }
-        GameDriver.Step(30);
-        AimAt(ui, a.transform.TransformPoint(new Vector3(0, 1.1f, 0)));
-        ui.shootBtn.onDown.Invoke();
-        for (int f = 0; f < 8; f++)
-        {
-            GameDriver.Step(5);
-            output.WriteLine(f + " hp=" + a.curHp + " st=" + a.curStateType + " dead=" + a.isDead + " kills=" + MonoSingletonBase<GameData>.Instance.killAnimalList.Count);
-        }
-        output.WriteLine(ui.missionDescList[0].text);
+        Assert.Equal(3, shown);
     }
 }
