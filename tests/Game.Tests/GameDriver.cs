@@ -50,6 +50,7 @@ public static class GameDriver
         LevelInfoPanel.Instance.SetData(levelId);
         MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.LevelInfoPanel);
         Step();
+        AnimalPrefabs.Prepare();
         LevelInfoPanel.Instance.StartBtnClick();
         StepUntil(() => Open<StartGamePanel>() != null && !LoadingPanel.Instance.gameObject.activeSelf);
         return Open<StartGamePanel>();
