@@ -6,8 +6,7 @@
 //   SendMessage(callbackMethod, position + "|0") to the GameObject named callbackObject;
 // - unityIsEnabledAd: true; unityLogEventMap: a map object whose "put" calls are printed;
 // - Pay(payCode, callbackObject, callbackMethod): on the next frame reports the purchase as NOT paid
-//   ("Fail"; PayBuildPayManage.CallBack treats only "Success" as paid), unless a test set
-//   PayAnswersPaid;
+//   ("Fail"; PayBuildPayManage.CallBack treats only "Success" as paid);
 // - Call<T> of any other method prints it and returns default(T).
 using System;
 using System.Collections.Generic;
@@ -17,9 +16,6 @@ namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        /// <summary>Tests only: when true, "Pay" reports the purchase as paid. Nothing else sets it.</summary>
-        public static bool PayAnswersPaid = false;
-
         static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
 
         readonly string className;
@@ -56,8 +52,7 @@ namespace UnityEngine
                     {
                         string callbackObject = (string)args[1];
                         string callbackMethod = (string)args[2];
-                        string result = PayAnswersPaid ? "Success" : "Fail";
-                        Later(() => Reply(callbackObject, callbackMethod, result));
+                        Later(() => Reply(callbackObject, callbackMethod, "Fail"));
                         break;
                     }
             }

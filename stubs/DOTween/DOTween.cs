@@ -214,9 +214,11 @@ namespace DG.Tweening
             EngineHost.ResetState += OnReset;
         }
 
+        /// <summary>Kills every tween (on EngineHost.Reset).</summary>
         static void OnReset()
         {
-            KillAll();
+            foreach (Tween tween in tweens) tween.active = false;
+            tweens.Clear();
         }
 
         static void Update(float deltaTime)
@@ -261,20 +263,6 @@ namespace DG.Tweening
                     count++;
                 }
             }
-            return count;
-        }
-
-        /// <summary>Kills every tween (also done on EngineHost.Reset).</summary>
-        public static int KillAll(bool complete = false)
-        {
-            int count = 0;
-            foreach (Tween tween in tweens.ToArray())
-            {
-                if (!tween.active) continue;
-                Stop(tween, complete);
-                count++;
-            }
-            tweens.Clear();
             return count;
         }
 
@@ -375,7 +363,7 @@ namespace DG.Tweening
             return DOTween.Kill(target, complete);
         }
 
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             return new TweenerCore<Vector3>(() => target.localPosition, v => target.localPosition = v,
                 endValue, duration, Lerp.V3, (a, b) => a + b, target);
@@ -401,7 +389,7 @@ namespace DG.Tweening
             }, endValue, duration, Lerp.Float, (a, b) => a + b, target);
         }
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
             return new TweenerCore<float>(() => target.position.y, v =>
             {
@@ -412,7 +400,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Tweens the local Euler angles (the game uses it relative, for full turns).</summary>
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
             return new TweenerCore<Vector3>(() => target.localEulerAngles, v => target.localEulerAngles = v,
                 endValue, duration, Lerp.V3, (a, b) => a + b, target);

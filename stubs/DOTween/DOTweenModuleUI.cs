@@ -18,13 +18,13 @@ namespace DG.Tweening
             }, endValue, duration, Lerp.Float, (a, b) => a + b, target);
         }
 
-        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
         {
             return new TweenerCore<Vector2>(() => target.anchoredPosition, v => target.anchoredPosition = v,
                 endValue, duration, Lerp.V2, (a, b) => a + b, target);
         }
 
-        public static Tweener DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration)
         {
             return new TweenerCore<Vector3>(() => target.anchoredPosition3D, v => target.anchoredPosition3D = v,
                 endValue, duration, Lerp.V3, (a, b) => a + b, target);

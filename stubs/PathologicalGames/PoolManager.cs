@@ -2,7 +2,7 @@
 // What it really does: PoolManager.Pools["name"] gives the pool of that name, creating it (a GameObject
 // carrying a SpawnPool) on first use or after its object was destroyed. Spawn(prefabName) reuses a
 // despawned instance of that prefab if there is one, else loads the prefab with
-// Resources.Load<GameObject>(prefabPath + prefabName) (the engine stand-in gives a placeholder for a
+// Resources.Load<GameObject>(prefabName) (the engine stand-in gives a placeholder for a
 // prefab not on disk) and instantiates it; the instance is put under the pool's transform at the world
 // origin and activated. Despawn deactivates the instance (after moving it under the given parent) and
 // keeps it for reuse.
@@ -40,9 +40,6 @@ namespace PathologicalGames
     {
         public string poolName = "";
 
-        /// <summary>Resources folder (with a trailing '/') the prefabs are loaded from; empty = the Resources root.</summary>
-        public string prefabPath = "";
-
         readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         readonly Dictionary<Transform, string> spawned = new Dictionary<Transform, string>();
         readonly Dictionary<string, List<Transform>> despawned = new Dictionary<string, List<Transform>>();
@@ -60,7 +57,7 @@ namespace PathologicalGames
                 GameObject prefab;
                 if (!prefabs.TryGetValue(prefabName, out prefab) || prefab == null)
                 {
-                    prefab = Resources.Load<GameObject>(prefabPath + prefabName);
+                    prefab = Resources.Load<GameObject>(prefabName);
                     if (prefab == null) return null;
                     prefabs[prefabName] = prefab;
                 }

@@ -1,19 +1,11 @@
-// Stand-in for Unity's UnityEngine.EventSystems (UIBehaviour, pointer event data, handler
-// interfaces), written for this project.
-// What it really does: UIBehaviour is the MonoBehaviour base of the UI components; PointerEventData
-// carries the positions a caller fills in; the handler interfaces are the ones the game implements.
+// Stand-in for Unity's UnityEngine.EventSystems (pointer event data, handler interfaces), written
+// for this project.
+// What it really does: PointerEventData carries the positions a caller fills in; the handler
+// interfaces are the ones the game implements.
 // There is no event system dispatching touches: a host or test calls the handlers directly.
 namespace UnityEngine.EventSystems
 {
-    public abstract class UIBehaviour : MonoBehaviour
-    {
-    }
-
-    public class BaseEventData
-    {
-    }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         /// <summary>Screen position where the press started.</summary>
         public Vector2 pressPosition;
@@ -25,41 +17,37 @@ namespace UnityEngine.EventSystems
         public Vector2 delta;
     }
 
-    public interface IEventSystemHandler
-    {
-    }
-
-    public interface IPointerDownHandler : IEventSystemHandler
+    public interface IPointerDownHandler
     {
         void OnPointerDown(PointerEventData eventData);
     }
 
-    public interface IPointerUpHandler : IEventSystemHandler
+    public interface IPointerUpHandler
     {
         void OnPointerUp(PointerEventData eventData);
     }
 
-    public interface IPointerEnterHandler : IEventSystemHandler
+    public interface IPointerEnterHandler
     {
         void OnPointerEnter(PointerEventData eventData);
     }
 
-    public interface IPointerExitHandler : IEventSystemHandler
+    public interface IPointerExitHandler
     {
         void OnPointerExit(PointerEventData eventData);
     }
 
-    public interface IBeginDragHandler : IEventSystemHandler
+    public interface IBeginDragHandler
     {
         void OnBeginDrag(PointerEventData eventData);
     }
 
-    public interface IDragHandler : IEventSystemHandler
+    public interface IDragHandler
     {
         void OnDrag(PointerEventData eventData);
     }
 
-    public interface IEndDragHandler : IEventSystemHandler
+    public interface IEndDragHandler
     {
         void OnEndDrag(PointerEventData eventData);
     }

@@ -1,14 +1,12 @@
-// Stand-in for Unity's UI graphics (Graphic, MaskableGraphic, Image, RawImage, Mask), written for
+// Stand-in for Unity's UI graphics (Graphic, Image, RawImage, Mask), written for
 // this project.
 // What it really does: keeps the values the game sets and reads (colour, sprite, fill amount) on
 // components of a UI object. Nothing is drawn; SetNativeSize leaves the size as it is, since sprites
 // here carry no pixel size.
-using UnityEngine.EventSystems;
-
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
-    public abstract class Graphic : UIBehaviour
+    public abstract class Graphic : MonoBehaviour
     {
         Color graphicColor = Color.white;
 
@@ -24,11 +22,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Image : MaskableGraphic, ICanvasRaycastFilter
+    public class Image : Graphic, ICanvasRaycastFilter
     {
         float imageFillAmount = 1f;
 
@@ -51,12 +45,12 @@ namespace UnityEngine.UI
         }
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
     }
 
     [RequireComponent(typeof(RectTransform))]
-    public class Mask : UIBehaviour
+    public class Mask : MonoBehaviour
     {
     }
 }

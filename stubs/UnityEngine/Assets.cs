@@ -1,9 +1,9 @@
 // Stand-in for the Unity engine's assets and Resources loading, written for this project.
 // What it really does: Resources.Load reads files under EngineHost.ResourcesPath by path without extension:
-// TextAsset from any file with that name (text and bytes; missing -> null); ScriptableObject subclasses are
+// TextAsset from any file with that name (missing -> null); ScriptableObject subclasses are
 // created with their field defaults and, when <path>.json exists, filled from it (Newtonsoft PopulateObject);
-// GameObjects become placeholder templates (Placeholders.cs); Sprite/Texture/Material/... are blank objects
-// named after the path. Loaded assets are cached per path and type.
+// GameObjects become placeholder templates (Placeholders.cs); Sprites are blank objects named after the path.
+// Materials keep nothing (nothing is drawn). Loaded assets are cached per path and type.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,27 +13,11 @@ namespace UnityEngine
 {
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-            so.name = "";
-            return so;
-        }
     }
 
     public class TextAsset : Object
     {
         readonly byte[] data;
-
-        public TextAsset(string text)
-        {
-            data = Encoding.UTF8.GetBytes(text ?? "");
-        }
 
         internal TextAsset(byte[] bytes)
         {
@@ -49,25 +33,15 @@ namespace UnityEngine
             }
         }
 
-        public byte[] bytes { get { return data; } }
-
         public override string ToString() { return text; }
     }
 
     public class Texture : Object
     {
-        public virtual int width { get { return 0; } set { } }
-        public virtual int height { get { return 0; } set { } }
-    }
-
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height) { }
     }
 
     public class RenderTexture : Texture
     {
-        public RenderTexture(int width, int height, int depth) { }
     }
 
     public class Sprite : Object
@@ -76,22 +50,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-
-        public Material() { }
-
-        public Material(Material source)
-        {
-            if (source != null) foreach (KeyValuePair<string, float> kv in source.floats) floats[kv.Key] = kv.Value;
-        }
-
-        public void SetFloat(string name, float value) { floats[name] = value; }
-
-        public float GetFloat(string name)
-        {
-            float v;
-            return floats.TryGetValue(name, out v) ? v : 0f;
-        }
+        public void SetFloat(string name, float value) { }
     }
 
     public static class Resources
@@ -103,14 +62,8 @@ namespace UnityEngine
             return Load(path, typeof(T)) as T;
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         public static Object Load(string path, Type systemTypeInstance)
         {
-            if (path == null) return null;
             string key = systemTypeInstance.FullName + ":" + path;
             Object cached;
             if (cache.TryGetValue(key, out cached) && cached) return cached;
@@ -121,37 +74,28 @@ namespace UnityEngine
 
         static Object LoadUncached(string path, Type type)
         {
-            string file = FindFile(path);
             string last = path.Substring(path.LastIndexOf('/') + 1);
-            if (type == typeof(TextAsset) || (type == typeof(Object) && file != null))
+            if (type == typeof(TextAsset))
             {
+                string file = FindFile(path);
                 if (file == null) return null;
                 TextAsset ta = new TextAsset(File.ReadAllBytes(file));
                 ta.name = last;
                 return ta;
             }
-            if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract)
+            if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
-                ScriptableObject so = ScriptableObject.CreateInstance(type);
+                ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
                 so.name = last;
                 string json = Path.Combine(EngineHost.ResourcesPath, path + ".json");
                 if (File.Exists(json)) Newtonsoft.Json.JsonConvert.PopulateObject(File.ReadAllText(json), so);
                 return so;
             }
-            if (type == typeof(GameObject) || type == typeof(Object))
+            if (type == typeof(GameObject))
             {
                 return Placeholders.LoadTemplate(path);
             }
-            if (typeof(Component).IsAssignableFrom(type))
-            {
-                GameObject go = (GameObject)Load(path, typeof(GameObject));
-                return go != null ? go.GetComponent(type) : null;
-            }
-            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
-            Object blank;
-            if (type == typeof(Texture2D)) blank = new Texture2D(0, 0);
-            else if (type == typeof(RenderTexture)) blank = new RenderTexture(0, 0, 0);
-            else blank = (Object)Activator.CreateInstance(type, true);
+            Object blank = (Object)Activator.CreateInstance(type, true);
             blank.name = last;
             return blank;
         }

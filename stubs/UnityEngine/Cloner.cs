@@ -24,19 +24,10 @@ namespace UnityEngine
             public int GetHashCode(object o) { return RuntimeHelpers.GetHashCode(o); }
         }
 
-        internal static Object Clone(Object original, Transform parent, bool setPose, Vector3 pos, Quaternion rot)
+        internal static GameObject Clone(GameObject srcGo)
         {
-            if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject srcGo = original as GameObject;
-            if (srcGo == null && original is Component) srcGo = ((Component)original).gameObject;
+            if (Object.IsNull(srcGo)) throw new ArgumentException("The Object you want to instantiate is null.");
             Dictionary<object, object> map = new Dictionary<object, object>(new RefEq());
-            if (srcGo == null)
-            {
-                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, original.GetType(), typeof(Object), map);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
 
             List<GameObject> sources = new List<GameObject>();
             srcGo.transformComp.CollectSubtree(sources);
@@ -88,16 +79,6 @@ namespace UnityEngine
 
             GameObject root = (GameObject)map[srcGo];
             root.name = srcGo.name + "(Clone)";
-            if (parent != null)
-            {
-                root.transformComp.parentT = parent;
-                parent.children.Add(root.transformComp);
-            }
-            if (setPose)
-            {
-                root.transformComp.position = pos;
-                root.transformComp.rotation = rot;
-            }
 
             foreach (KeyValuePair<Component, Component> p in pairs)
             {
@@ -109,8 +90,7 @@ namespace UnityEngine
                 GameObject c = (GameObject)map[s];
                 if (!c.destroyed && c.activeInHierarchy) Lifecycle.Activated(c);
             }
-            object result;
-            return map.TryGetValue(original, out result) ? (Object)result : root;
+            return root;
         }
 
         static void CopyFields(object src, object dst, Type type, Type stop, Dictionary<object, object> map)

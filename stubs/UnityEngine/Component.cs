@@ -30,23 +30,13 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
 
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
 
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
 
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
-
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -63,8 +53,6 @@ namespace UnityEngine
                 Lifecycle.EnabledChanged(this);
             }
         }
-
-        public bool isActiveAndEnabled { get { return enabledFlag && go != null && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -84,24 +72,12 @@ namespace UnityEngine
             return Coroutines.Start(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, routine); }
-
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, routine); }
-
-        public void StopAllCoroutines() { Coroutines.StopAll(this); }
-
         public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time, -1f); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Invokes.Add(this, methodName, time, repeatRate); }
 
-        public void CancelInvoke() { Invokes.Cancel(this, null); }
-
         public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
 
-        public bool IsInvoking() { return Invokes.IsInvoking(this, null); }
-
         public bool IsInvoking(string methodName) { return Invokes.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

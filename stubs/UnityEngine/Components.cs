@@ -2,7 +2,7 @@
 // TrailRenderer components, written for this project. What it really does: keeps the values the game sets
 // (animator parameters, speed, the last played state; clips of a supplied controller that triggers start,
 // with their events sent by name; camera depth/field of view; ...); nothing is drawn or
-// animated. Camera projects with a simple pinhole model from fieldOfView (or orthographicSize) on the fixed
+// animated. Camera projects with a simple pinhole model from fieldOfView on the fixed
 // 1920x1080 screen; Camera.main is the first active, enabled camera tagged "MainCamera".
 using System;
 using System.Collections.Generic;
@@ -15,17 +15,13 @@ namespace UnityEngine
         internal float time;
 
         public int fullPathHash { get { return hash; } }
-        public int shortNameHash { get { return hash; } }
         public float normalizedTime { get { return time; } }
-
-        public bool IsName(string name) { return Animator.StringToHash(name) == hash; }
     }
 
     public class Animator : Behaviour
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         readonly HashSet<string> triggers = new HashSet<string>();
         AnimatorStateInfo state;
 
@@ -45,15 +41,9 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
-        public void SetInteger(string name, int value) { ints[name] = value; }
-        public int GetInteger(string name) { int v; return ints.TryGetValue(name, out v) ? v : 0; }
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return state; }
-
-        public void Play(string stateName) { Play(StringToHash(stateName), 0, 0f); }
 
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
@@ -135,10 +125,6 @@ namespace UnityEngine
     {
         public float depth;
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public bool orthographic;
-        public float orthographicSize = 5f;
 
         public static Camera main
         {
@@ -160,19 +146,10 @@ namespace UnityEngine
         {
             Transform t = transform;
             Vector3 l = Quaternion.Inverse(t.rotation) * (position - t.position);
-            float nx, ny;
-            if (orthographic)
-            {
-                nx = l.x / (orthographicSize * aspect);
-                ny = l.y / orthographicSize;
-            }
-            else
-            {
-                float f = 1f / (float)Math.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f);
-                float z = Math.Abs(l.z) < 1e-6f ? 1e-6f : l.z;
-                nx = l.x * f / aspect / z;
-                ny = l.y * f / z;
-            }
+            float f = 1f / (float)Math.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f);
+            float z = Math.Abs(l.z) < 1e-6f ? 1e-6f : l.z;
+            float nx = l.x * f / aspect / z;
+            float ny = l.y * f / z;
             return new Vector3((nx + 1f) * 0.5f * Screen.width, (ny + 1f) * 0.5f * Screen.height, l.z);
         }
 
@@ -180,22 +157,9 @@ namespace UnityEngine
         {
             float nx = position.x / Screen.width * 2f - 1f;
             float ny = position.y / Screen.height * 2f - 1f;
-            Vector3 l;
-            if (orthographic)
-            {
-                l = new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, position.z);
-            }
-            else
-            {
-                float f = 1f / (float)Math.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f);
-                l = new Vector3(nx * position.z * aspect / f, ny * position.z / f, position.z);
-            }
+            float f = 1f / (float)Math.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f);
+            Vector3 l = new Vector3(nx * position.z * aspect / f, ny * position.z / f, position.z);
             return transform.position + transform.rotation * l;
-        }
-
-        public Vector3 ViewportToWorldPoint(Vector3 position)
-        {
-            return ScreenToWorldPoint(new Vector3(position.x * Screen.width, position.y * Screen.height, position.z));
         }
     }
 
@@ -204,30 +168,19 @@ namespace UnityEngine
         bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera);
     }
 
-    public enum RenderMode
-    {
-        ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
-        WorldSpace = 2
-    }
-
     public sealed class Canvas : Behaviour
     {
         public Camera worldCamera;
-        public RenderMode renderMode;
     }
 
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     public enum LightShadows
     {
         None = 0,
-        Hard = 1,
         Soft = 2
     }
 
@@ -244,20 +197,13 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        bool playing;
-        bool paused;
-
-        public bool isPlaying { get { return playing && !paused; } }
-        public bool isPaused { get { return paused; } }
-
-        public void Play() { playing = true; paused = false; }
-        public void Pause() { paused = true; }
-        public void Stop() { playing = false; paused = false; }
+        /// <summary>Nothing is emitted here.</summary>
+        public void Play() { }
+        public void Pause() { }
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material instance;
 
         /// <summary>This renderer's own material (made on first use, as Unity copies the shared one).</summary>

@@ -1,8 +1,7 @@
 // Stand-in for the Unity engine's coroutines and Invoke timers, written for this project.
 // What it really does: StartCoroutine runs the enumerator to its first yield at once; EngineHost.Step then
-// resumes it after Update (yield null, WaitForSeconds on scaled time, a nested IEnumerator, another Coroutine,
-// an AsyncOperation) or at the end of the frame (WaitForEndOfFrame). Coroutines end when their object is
-// deactivated or destroyed. Invoke/InvokeRepeating call the named method when scaled time reaches it.
+// resumes it after Update (yield null, a nested IEnumerator, another Coroutine, an AsyncOperation) or at the
+// end of the frame (WaitForEndOfFrame). Coroutines end when their object is deactivated or destroyed. Invoke/InvokeRepeating call the named method when scaled time reaches it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,32 +9,19 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitFor;
-        internal float resumeTime;
         internal int yieldFrame;
         internal bool done;
 
         internal Coroutine() { }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
     internal static class Coroutines
@@ -46,7 +32,6 @@ namespace UnityEngine
         {
             Coroutine co = new Coroutine();
             co.owner = owner;
-            co.root = routine;
             co.stack.Push(routine);
             running.Add(co);
             Advance(co);
@@ -91,7 +76,6 @@ namespace UnityEngine
                 }
                 co.waitFor = cur;
                 co.yieldFrame = Time.frameCount;
-                if (cur is WaitForSeconds) co.resumeTime = Time.time + ((WaitForSeconds)cur).seconds;
                 return;
             }
         }
@@ -101,7 +85,6 @@ namespace UnityEngine
             object w = co.waitFor;
             if (w is WaitForEndOfFrame) return false;
             if (co.yieldFrame >= Time.frameCount) return false;
-            if (w is WaitForSeconds) return Time.time >= co.resumeTime - 1e-5f;
             if (w is Coroutine) return ((Coroutine)w).done;
             if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
             return true;
@@ -116,19 +99,6 @@ namespace UnityEngine
                 if (co.owner.destroyed || !co.owner.go.activeInHierarchy) { Finish(co); continue; }
                 bool ready = endOfFrame ? co.waitFor is WaitForEndOfFrame : Ready(co);
                 if (ready) Advance(co);
-            }
-        }
-
-        internal static void Stop(MonoBehaviour owner, Coroutine co)
-        {
-            if (co != null && co.owner == owner) Finish(co);
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in running.ToArray())
-            {
-                if (co.owner == owner && co.root == routine) Finish(co);
             }
         }
 
@@ -170,13 +140,12 @@ namespace UnityEngine
 
         internal static void Cancel(MonoBehaviour owner, string method)
         {
-            if (owner == null) return;
             entries.RemoveAll(e => ReferenceEquals(e.owner, owner) && (method == null || e.method == method));
         }
 
         internal static bool IsInvoking(MonoBehaviour owner, string method)
         {
-            return entries.Exists(e => ReferenceEquals(e.owner, owner) && (method == null || e.method == method));
+            return entries.Exists(e => ReferenceEquals(e.owner, owner) && e.method == method);
         }
 
         internal static void Run()

@@ -20,7 +20,7 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> pendingDestroy = new List<Object>();
 
         /// <summary>Raised once a frame after LateUpdate with Time.deltaTime (tweens use it).</summary>
         public static event Action<float> FrameUpdate;
@@ -89,9 +89,7 @@ namespace UnityEngine
                 Lifecycle.Send(mb, "Start");
             }
 
-            Time.inFixedStep = true;
             RunMessage("FixedUpdate");
-            Time.inFixedStep = false;
             Physics.Simulate(Time.fixedDeltaTime);
 
             RunMessage("Update");
@@ -122,53 +120,35 @@ namespace UnityEngine
             }
         }
 
-        internal static void QueueDestroy(Object obj, float delay)
+        internal static void QueueDestroy(Object obj)
         {
-            pendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+            pendingDestroy.Add(obj);
         }
 
         static void RunDestroys()
         {
             if (pendingDestroy.Count == 0) return;
-            List<KeyValuePair<Object, float>> due = pendingDestroy.FindAll(p => p.Value <= Time.time + 1e-5f);
-            pendingDestroy.RemoveAll(p => p.Value <= Time.time + 1e-5f);
-            foreach (KeyValuePair<Object, float> p in due)
+            Object[] due = pendingDestroy.ToArray();
+            pendingDestroy.Clear();
+            foreach (Object obj in due)
             {
-                if (!p.Key.destroyed) DestroyNow(p.Key);
-            }
-        }
-
-        internal static void DestroyNow(Object obj)
-        {
-            GameObject go = obj as GameObject;
-            if (go != null)
-            {
-                List<GameObject> subtree = new List<GameObject>();
-                go.transformComp.CollectSubtree(subtree);
-                foreach (GameObject g in subtree) Lifecycle.Deactivated(g);
-                foreach (GameObject g in subtree)
+                if (obj.destroyed) continue;
+                GameObject go = obj as GameObject;
+                if (go != null)
                 {
-                    foreach (Component c in g.components.ToArray())
-                    {
-                        MonoBehaviour mb = c as MonoBehaviour;
-                        if (mb != null && mb.awoken) Lifecycle.Send(mb, "OnDestroy");
-                        Invokes.Cancel(mb, null);
-                        c.destroyed = true;
-                    }
-                    g.destroyed = true;
+                    DestroyNow(go);
+                    continue;
                 }
-                Transform p = go.transformComp.parentT;
-                if (p != null) p.children.Remove(go.transformComp);
-                objects.RemoveAll(o => o.destroyed);
-                return;
-            }
-            Component comp = obj as Component;
-            if (comp != null)
-            {
+                Component comp = obj as Component;
+                if (comp == null)
+                {
+                    obj.destroyed = true;
+                    continue;
+                }
                 if (comp is Transform)
                 {
                     Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-                    return;
+                    continue;
                 }
                 MonoBehaviour mb = comp as MonoBehaviour;
                 if (mb != null)
@@ -180,9 +160,31 @@ namespace UnityEngine
                 }
                 comp.destroyed = true;
                 comp.go.components.Remove(comp);
-                return;
             }
-            obj.destroyed = true;
+        }
+
+        static void DestroyNow(GameObject go)
+        {
+            List<GameObject> subtree = new List<GameObject>();
+            go.transformComp.CollectSubtree(subtree);
+            foreach (GameObject g in subtree) Lifecycle.Deactivated(g);
+            foreach (GameObject g in subtree)
+            {
+                foreach (Component c in g.components.ToArray())
+                {
+                    MonoBehaviour mb = c as MonoBehaviour;
+                    if (mb != null)
+                    {
+                        if (mb.awoken) Lifecycle.Send(mb, "OnDestroy");
+                        Invokes.Cancel(mb, null);
+                    }
+                    c.destroyed = true;
+                }
+                g.destroyed = true;
+            }
+            Transform p = go.transformComp.parentT;
+            if (p != null) p.children.Remove(go.transformComp);
+            objects.RemoveAll(o => o.destroyed);
         }
 
         internal static void DestroySceneForLoad()

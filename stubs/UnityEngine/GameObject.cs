@@ -33,11 +33,6 @@ namespace UnityEngine
             EngineHost.Register(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         public Transform transform { get { return transformComp; } }
 
         public GameObject gameObject { get { return this; } }
@@ -119,25 +114,10 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> list = new List<T>();
-            foreach (Component c in components)
-            {
-                if (!c.destroyed && c is T) list.Add((T)(object)c);
-            }
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
-            return GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
             List<T> list = new List<T>();
-            CollectInChildren(transformComp, includeInactive, list, true);
+            CollectInChildren(transformComp, false, list, true);
             if (list.Count > 0) return list[0];
             if (isPlaceholder && Placeholders.CanAdd(typeof(T))) return (T)(object)AddComponent(typeof(T));
             return default(T);
@@ -209,9 +189,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            if (string.IsNullOrEmpty(name)) return null;
-            bool fromRoot = name.StartsWith("/");
-            string[] parts = name.Trim('/').Split('/');
+            string[] parts = name.Split('/');
             string last = parts[parts.Length - 1];
             foreach (GameObject go in EngineHost.SceneObjects())
             {
@@ -223,7 +201,6 @@ namespace UnityEngine
                     t = t.parentT;
                     if (t == null || t.go.name != parts[i]) { ok = false; break; }
                 }
-                if (ok && fromRoot && t.parentT != null) ok = false;
                 if (ok) return go;
             }
             return null;
@@ -237,16 +214,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
     }
 }

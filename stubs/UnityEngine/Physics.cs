@@ -1,12 +1,12 @@
 // Stand-in for the Unity engine's physics (colliders, rigidbodies, ray and sphere queries), written for this project.
 // What it really does: colliders are simple world-space shapes worked out from their transform: Collider and
-// BoxCollider a box (Collider alone: a unit box), SphereCollider a sphere, CapsuleCollider a capsule; scale comes
-// from the transform. Queries test enabled colliders on active objects whose layer is in the mask; RaycastAll
+// BoxCollider a box (Collider alone: a unit box), CapsuleCollider a Y-axis capsule (radius 0.5, height 2); scale
+// comes from the transform. Queries test enabled colliders on active objects whose layer is in the mask; RaycastAll
 // and RaycastNonAlloc give hits sorted by distance (rays starting inside a shape do not hit it, as in Unity).
-// Rigidbody: each frame after FixedUpdate, gravity (if useGravity) and Force/Acceleration forces change the
-// velocity, constraints freeze position axes, and position += velocity * dt. A rigidbody whose object carries a
-// non-trigger collider is stopped by other non-trigger colliders along its path (a ray from its position) and
-// slides along them; there is no other collision response. Collider2D.OverlapPoint tests a box in the x/y plane.
+// Rigidbody: each frame after FixedUpdate, gravity and Force forces change the velocity, constraints freeze
+// position axes, and position += velocity * dt. A rigidbody whose object carries a collider is stopped by other
+// colliders along its path (a ray from its position) and slides along them; there is no other collision
+// response. Collider2D.OverlapPoint tests a unit box in the x/y plane.
 using System;
 using System.Collections.Generic;
 
@@ -15,23 +15,16 @@ namespace UnityEngine
     public enum ForceMode
     {
         Force = 0,
-        Acceleration = 5,
-        Impulse = 1,
         VelocityChange = 2
     }
 
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezePositionX = 2,
         FreezePositionY = 4,
         FreezePositionZ = 8,
-        FreezeRotationX = 16,
-        FreezeRotationY = 32,
-        FreezeRotationZ = 64,
         FreezePosition = 14,
-        FreezeRotation = 112,
         FreezeAll = 126
     }
 
@@ -43,8 +36,6 @@ namespace UnityEngine
         public float distance;
 
         public Collider collider { get { return m_Collider; } }
-
-        public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
 
         public Transform transform
         {
@@ -60,7 +51,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
 
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
@@ -124,8 +114,6 @@ namespace UnityEngine
         {
             if (i == 0) v.x = f; else if (i == 1) v.y = f; else v.z = f;
         }
-
-        internal static float MaxAbs(Vector3 s) { return Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); }
     }
 
     public class BoxCollider : Collider
@@ -137,46 +125,19 @@ namespace UnityEngine
         internal override Vector3 LocalSize { get { return size; } }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-
-        internal override bool Raycast(Vector3 o, Vector3 d, float max, out float dist, out Vector3 normal)
-        {
-            Vector3 c = transform.TransformPoint(center);
-            float r = radius * MaxAbs(transform.lossyScale);
-            return Shapes.RaySphere(o, d, c, r, max, out dist, out normal);
-        }
-
-        internal override Vector3 ClosestPoint(Vector3 p)
-        {
-            Vector3 c = transform.TransformPoint(center);
-            float r = radius * MaxAbs(transform.lossyScale);
-            Vector3 v = p - c;
-            return v.magnitude <= r ? p : c + v.normalized * r;
-        }
-    }
-
     public class CapsuleCollider : Collider
     {
         public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-        public float height = 2f;
-        public int direction = 1;
+        const float Radius = 0.5f;
+        const float Height = 2f;
 
         void Segment(out Vector3 a, out Vector3 b, out float r)
         {
             Vector3 s = transform.lossyScale;
-            Vector3 axis = Vector3.zero;
-            Set(ref axis, direction, 1f);
-            float axisScale = Math.Abs(Get(s, direction));
-            float other = 0f;
-            for (int i = 0; i < 3; i++) if (i != direction) other = Math.Max(other, Math.Abs(Get(s, i)));
-            r = radius * other;
-            float half = Math.Max(0f, height * axisScale * 0.5f - r);
+            r = Radius * Math.Max(Math.Abs(s.x), Math.Abs(s.z));
+            float half = Math.Max(0f, Height * Math.Abs(s.y) * 0.5f - r);
             Vector3 c = transform.TransformPoint(center);
-            Vector3 w = (transform.rotation * axis).normalized;
+            Vector3 w = (transform.rotation * Vector3.up).normalized;
             a = c - w * half;
             b = c + w * half;
         }
@@ -269,19 +230,9 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         public float mass = 1f;
-        public float drag;
-        public bool isKinematic;
-        public bool useGravity = true;
         public RigidbodyConstraints constraints;
         Vector3 pendingAcceleration;
-
-        public Vector3 position
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
-        }
 
         public void AddForce(Vector3 force)
         {
@@ -290,32 +241,22 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            if (isKinematic) return;
-            float m = mass <= 0f ? 1f : mass;
-            switch (mode)
-            {
-                case ForceMode.VelocityChange: velocity += force; break;
-                case ForceMode.Impulse: velocity += force / m; break;
-                case ForceMode.Acceleration: pendingAcceleration += force; break;
-                default: pendingAcceleration += force / m; break;
-            }
+            if (mode == ForceMode.VelocityChange) velocity += force;
+            else pendingAcceleration += force / mass;
         }
 
         internal void Simulate(float dt)
         {
-            if (isKinematic) { pendingAcceleration = Vector3.zero; return; }
-            Vector3 acc = pendingAcceleration;
+            Vector3 acc = pendingAcceleration + Physics.gravity;
             pendingAcceleration = Vector3.zero;
-            if (useGravity) acc += Physics.gravity;
             velocity += acc * dt;
-            if (drag > 0f) velocity *= Math.Max(0f, 1f - drag * dt);
             if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0f;
             if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0f;
             if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0f;
             Vector3 move = velocity * dt;
             if (move.sqrMagnitude < 1e-12f) return;
             Collider[] own = gameObject.GetComponentsInChildren<Collider>();
-            bool solid = Array.Exists(own, c => c.enabled && !c.isTrigger);
+            bool solid = Array.Exists(own, c => c.enabled);
             if (!solid)
             {
                 transform.position += move;
@@ -341,7 +282,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~(1 << 2);
         public const int AllLayers = -1;
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
@@ -407,7 +347,7 @@ namespace UnityEngine
         {
             foreach (RaycastHit h in Cast(from, move, move.magnitude, AllLayers))
             {
-                if (h.m_Collider.isTrigger || Array.IndexOf(own, h.m_Collider) >= 0) continue;
+                if (Array.IndexOf(own, h.m_Collider) >= 0) continue;
                 hit = h;
                 return true;
             }
@@ -431,17 +371,13 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset = Vector2.zero;
-        public Vector2 size = Vector2.one;
-
-        /// <summary>Box of size (times the world scale) around the world position plus offset, in x/y.</summary>
+        /// <summary>Unit box (times the world scale) around the world position, in x/y.</summary>
         public bool OverlapPoint(Vector2 point)
         {
             Vector3 s = transform.lossyScale;
             Vector3 c = transform.position;
-            float hw = Math.Abs(size.x * s.x) * 0.5f, hh = Math.Abs(size.y * s.y) * 0.5f;
-            float cx = c.x + offset.x * s.x, cy = c.y + offset.y * s.y;
-            return point.x >= cx - hw && point.x <= cx + hw && point.y >= cy - hh && point.y <= cy + hh;
+            float hw = Math.Abs(s.x) * 0.5f, hh = Math.Abs(s.y) * 0.5f;
+            return point.x >= c.x - hw && point.x <= c.x + hw && point.y >= c.y - hh && point.y <= c.y + hh;
         }
     }
 }

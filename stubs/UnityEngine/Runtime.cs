@@ -9,22 +9,15 @@ namespace UnityEngine
     public static class Time
     {
         static float scale = 1f;
-        internal static bool inFixedStep;
 
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static int frameCount { get; private set; }
-        internal static float levelLoadTime;
 
-        public static float fixedDeltaTime
-        {
-            get { return EngineHost.FrameTime; }
-            set { }
-        }
+        public static float fixedDeltaTime { get { return EngineHost.FrameTime; } }
 
         public static float timeScale
         {
@@ -45,18 +38,9 @@ namespace UnityEngine
         internal static void Reset()
         {
             scale = 1f;
-            time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = levelLoadTime = 0f;
+            time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
             frameCount = 0;
         }
-    }
-
-    public enum LogType
-    {
-        Error = 0,
-        Assert = 1,
-        Warning = 2,
-        Log = 3,
-        Exception = 4
     }
 
     public static class Debug
@@ -64,11 +48,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.WriteLine(OneLine(message));
-        }
-
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + OneLine(message));
         }
 
         public static void LogError(object message)
@@ -87,13 +66,7 @@ namespace UnityEngine
             Console.WriteLine("Error: " + exception.GetType().Name + ": " + OneLine(exception.Message) + where);
         }
 
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 
         static string OneLine(object message)
         {
@@ -109,11 +82,6 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
 
         public static string persistentDataPath { get { return EngineHost.PersistentDataPath; } }
-
-        public static void Quit()
-        {
-            EngineHost.Quit();
-        }
     }
 
     public static class Screen
@@ -143,7 +111,5 @@ namespace UnityEngine
     {
         /// <summary>Nothing is drawn.</summary>
         public static void Blit(Texture source, RenderTexture dest, Material mat) { }
-
-        public static void Blit(Texture source, RenderTexture dest) { }
     }
 }

@@ -8,14 +8,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal string sceneName;
 
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 }
 
@@ -23,8 +22,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single = 0,
-        Additive = 1
+        Single = 0
     }
 
     public struct Scene
@@ -32,8 +30,6 @@ namespace UnityEngine.SceneManagement
         internal string sceneName;
 
         public string name { get { return sceneName ?? ""; } }
-        public bool IsValid() { return sceneName != null; }
-        public bool isLoaded { get { return sceneName != null; } }
     }
 
     public static class SceneManager
@@ -89,7 +85,6 @@ namespace UnityEngine.SceneManagement
         {
             EngineHost.DestroySceneForLoad();
             active = new Scene { sceneName = name };
-            Time.levelLoadTime = Time.time;
             Action<Scene, LoadSceneMode> h = sceneLoaded;
             if (h == null) return;
             try { h(active, LoadSceneMode.Single); }

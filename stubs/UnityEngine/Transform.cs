@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's Transform and RectTransform, written for this project.
 // What it really does: a parent/children hierarchy with local position/rotation/scale; world values are
-// worked out through the parents (TRS), SetParent keeps the world pose by default, Find walks "a/b/c" paths.
+// worked out through the parents (TRS), SetParent keeps the world pose, Find walks "a/b/c" paths.
 // RectTransform keeps anchoredPosition as the local x/y and sizeDelta as a plain value (no layout is done).
 using System;
 using System.Collections;
@@ -8,12 +8,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World = 0,
-        Self = 1
-    }
-
     public class Transform : Component, IEnumerable
     {
         internal Transform parentT;
@@ -40,7 +34,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentT; }
-            set { SetParent(value, true); }
         }
 
         public Transform root
@@ -69,11 +62,6 @@ namespace UnityEngine
 
         public void SetParent(Transform p)
         {
-            SetParent(p, true);
-        }
-
-        public void SetParent(Transform p, bool worldPositionStays)
-        {
             if (p == parentT) return;
             for (Transform t = p; t != null; t = t.parentT)
             {
@@ -86,13 +74,10 @@ namespace UnityEngine
             if (parentT != null) parentT.children.Remove(this);
             parentT = p;
             if (p != null) p.children.Add(this);
-            if (worldPositionStays)
-            {
-                position = wp;
-                rotation = wr;
-                Vector3 ps = p != null ? p.lossyScale : Vector3.one;
-                localScl = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
-            }
+            position = wp;
+            rotation = wr;
+            Vector3 ps = p != null ? p.lossyScale : Vector3.one;
+            localScl = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
             Lifecycle.ActivityMayHaveChanged(go, wasActive);
         }
 
@@ -115,11 +100,6 @@ namespace UnityEngine
             parentT.children.Add(this);
         }
 
-        public int GetSiblingIndex()
-        {
-            return parentT == null ? 0 : parentT.children.IndexOf(this);
-        }
-
         public Transform Find(string n)
         {
             Transform t = this;
@@ -139,15 +119,6 @@ namespace UnityEngine
                 t = next;
             }
             return t;
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentT)
-            {
-                if (t == p) return true;
-            }
-            return false;
         }
 
         // ---- local pose ----
@@ -210,26 +181,10 @@ namespace UnityEngine
             get { return rotation * Vector3.right; }
         }
 
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
+        /// <summary>Turns by the Euler angles about the local axes.</summary>
         public void Rotate(Vector3 eulers)
         {
-            Rotate(eulers, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRotation = localRot * q;
-            else rotation = q * rotation;
-        }
-
-        public void Rotate(float x, float y, float z)
-        {
-            Rotate(new Vector3(x, y, z), Space.Self);
+            localRotation = localRot * Quaternion.Euler(eulers);
         }
 
         public Vector3 TransformPoint(Vector3 p)
@@ -243,16 +198,6 @@ namespace UnityEngine
             Vector3 q = parentT == null ? p : parentT.InverseTransformPoint(p);
             q = Quaternion.Inverse(localRot) * (q - localPos);
             return new Vector3(Div(q.x, localScl.x), Div(q.y, localScl.y), Div(q.z, localScl.z));
-        }
-
-        public Vector3 TransformDirection(Vector3 d)
-        {
-            return rotation * d;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 d)
-        {
-            return Quaternion.Inverse(rotation) * d;
         }
     }
 
