@@ -7,7 +7,7 @@ public class AS_ActionCamera : MonoBehaviour
 {
     public static AS_ActionCamera Instance;
 
-    //当前使用的镜头预设，空时用同物体上的（没有就加一个）
+    //当前使用的镜头预设
     public AS_ActionPreset preset;
 
     private void Awake()
@@ -17,14 +17,6 @@ public class AS_ActionCamera : MonoBehaviour
 
     public AS_ActionPreset GetPresets()
     {
-        if (preset == null)
-        {
-            preset = GetComponent<AS_ActionPreset>();
-            if (preset == null)
-            {
-                preset = gameObject.AddComponent<AS_ActionPreset>();
-            }
-        }
         return preset;
     }
 }

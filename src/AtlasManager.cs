@@ -17,7 +17,7 @@ public class AtlasManager : MonoSingletonBase<AtlasManager>
     {
         string path = "Atlas/" + atlasType.ToString() + "/" + spriteName;
         Sprite sprite;
-        if (!spriteDict.TryGetValue(path, out sprite) || sprite == null)
+        if (!spriteDict.TryGetValue(path, out sprite))
         {
             sprite = Resources.Load<Sprite>(path);
             spriteDict[path] = sprite;

@@ -10,6 +10,6 @@ public static class ComponentExtensions
     /// </summary>
     public static RectTransform rectTransform(this Component c)
     {
-        return c.transform as RectTransform ?? c.GetComponent<RectTransform>();
+        return c.transform as RectTransform;
     }
 }

@@ -10,7 +10,7 @@ public class FPSController : MonoSingletonBase<FPSController>
     public FPSMotor motor = new FPSMotor();
 
     /// <summary>
-    /// 俯仰的镜头节点，空时取CameraController所在物体，再没有就取主相机
+    /// 俯仰的镜头节点（CameraController所在物体）
     /// </summary>
     public Transform cameraTrans;
 
@@ -36,18 +36,11 @@ public class FPSController : MonoSingletonBase<FPSController>
     private Vector2 moveInput;
     private bool isMoving;
     private bool isAutoRun;
-    private GunHanddle gunHanddle;
     private EnemyAnimal trophyAnimal;
 
     public override void Init()
     {
         curHp = maxHp;
-        isDead = false;
-        isMoving = false;
-        isAutoRun = false;
-        moveInput = Vector2.zero;
-        trophyAnimal = null;
-        motor.Reset();
     }
 
     /// <summary>
@@ -56,24 +49,12 @@ public class FPSController : MonoSingletonBase<FPSController>
     public void Init(Vector3 pos, Vector3 rot)
     {
         Init();
-        if (cameraTrans == null)
-        {
-            if (CameraController.Instance != null)
-            {
-                cameraTrans = CameraController.Instance.transform;
-            }
-            else if (Camera.main != null)
-            {
-                cameraTrans = Camera.main.transform;
-            }
-        }
         transform.position = motor.StickToGround(pos);
         yaw = rot.y;
-        pitch = Mathf.Clamp(NormalizeAngle(rot.x), minPitch, maxPitch);
+        pitch = rot.x;
         ApplyRotation();
 
-        gunHanddle = GetComponent<GunHanddle>();
-        gunHanddle.Init();
+        GetComponent<GunHanddle>().Init();
     }
 
     public void UpdateFrame(float dt)
@@ -88,19 +69,14 @@ public class FPSController : MonoSingletonBase<FPSController>
         {
             return;
         }
-        Vector3 forward = transform.forward;
-        forward.y = 0;
-        forward = forward.normalized;
-        Vector3 right = transform.right;
-        right.y = 0;
-        right = right.normalized;
+        // 玩家只绕y轴转，前方和右方都是水平的
         if (isAutoRun)
         {
-            motor.Move(transform, forward, true, fixedDt);
+            motor.Move(transform, transform.forward, true, fixedDt);
         }
-        else if (isMoving && moveInput != Vector2.zero)
+        else if (isMoving)
         {
-            Vector3 dir = right * moveInput.x + forward * moveInput.y;
+            Vector3 dir = transform.right * moveInput.x + transform.forward * moveInput.y;
             // 摇杆推得越多走得越快，最多为行走速度
             if (dir.sqrMagnitude > 1)
             {
@@ -193,7 +169,7 @@ public class FPSController : MonoSingletonBase<FPSController>
         List<EnemyAnimal> animalList = MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList();
         for (int i = 0; i < animalList.Count; i++)
         {
-            if (!animalList[i].CanCheckDeadInfo() || animalList[i].killAnimalRecord == null)
+            if (!animalList[i].CanCheckDeadInfo())
             {
                 continue;
             }
@@ -208,10 +184,6 @@ public class FPSController : MonoSingletonBase<FPSController>
         {
             return;
         }
-        if (GameUIPanel.Instance == null || TrophyPanel.Instance == null)
-        {
-            return;
-        }
         trophyAnimal = nearest;
         if (nearest != null)
         {
@@ -222,28 +194,7 @@ public class FPSController : MonoSingletonBase<FPSController>
 
     private void ApplyRotation()
     {
-        if (cameraTrans != null && cameraTrans != transform)
-        {
-            transform.eulerAngles = new Vector3(0, yaw, 0);
-            cameraTrans.localEulerAngles = new Vector3(pitch, 0, 0);
-        }
-        else
-        {
-            transform.eulerAngles = new Vector3(pitch, yaw, 0);
-        }
-    }
-
-    private static float NormalizeAngle(float angle)
-    {
-        angle %= 360f;
-        if (angle > 180f)
-        {
-            angle -= 360f;
-        }
-        else if (angle < -180f)
-        {
-            angle += 360f;
-        }
-        return angle;
+        transform.eulerAngles = new Vector3(0, yaw, 0);
+        cameraTrans.localEulerAngles = new Vector3(pitch, 0, 0);
     }
 }

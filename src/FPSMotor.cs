@@ -29,35 +29,15 @@ public class FPSMotor
         addSpeedRatio = ratio;
     }
 
-    /// <summary>
-    /// 清除加速（复活/重新开始）
-    /// </summary>
-    public void Reset()
-    {
-        addSpeedTime = 0;
-        addSpeedRatio = 0;
-    }
-
     public void UpdateFrame(float dt)
     {
-        if (addSpeedTime > 0)
-        {
-            addSpeedTime -= dt;
-            if (addSpeedTime <= 0)
-            {
-                addSpeedRatio = 0;
-            }
-        }
+        addSpeedTime -= dt;
     }
 
-    public float GetSpeed(bool isRun)
+    private float GetSpeed(bool isRun)
     {
         float speed = isRun ? runSpeed : walkSpeed;
-        if (addSpeedTime > 0)
-        {
-            speed *= 1 + addSpeedRatio;
-        }
-        return speed;
+        return addSpeedTime > 0 ? speed * (1 + addSpeedRatio) : speed;
     }
 
     /// <summary>

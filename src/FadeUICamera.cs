@@ -13,43 +13,35 @@ public class FadeUICamera : MonoSingletonBase<FadeUICamera>
     private void Awake()
     {
         DontDestroyOnLoad(gameObject);
+        fade = GetComponentInChildren<FadeUI>();
     }
 
     public override void Init()
     {
-        fade = GetComponentInChildren<FadeUI>();
+
     }
 
     public void FadeIn(float duration, Action onComplete)
     {
-        DoFade(1f, duration, onComplete);
+        DoFade(1f, duration).OnComplete(() => onComplete());
     }
 
-    public void FadeOut(float duration, Action onComplete = null)
+    public void FadeOut(float duration)
     {
-        DoFade(0f, duration, onComplete);
+        DoFade(0f, duration);
     }
 
-    private void DoFade(float to, float duration, Action onComplete)
+    private Tweener DoFade(float to, float duration)
     {
-        if (fade == null)
-        {
-            fade = GetComponentInChildren<FadeUI>();
-        }
         DOTween.Kill(this);
-        DOTween.To(() => range, x =>
+        return DOTween.To(() => range, x =>
         {
             range = x;
+            // 没有FadeUI子物体时只记进度
             if (fade != null)
             {
                 fade.Range = x;
             }
-        }, to, duration).SetId(this).OnComplete(() =>
-        {
-            if (onComplete != null)
-            {
-                onComplete();
-            }
-        });
+        }, to, duration).SetId(this);
     }
 }

@@ -38,9 +38,6 @@ public class GameStart : MonoBehaviour
 
         if (scene.name == "UIScene")
         {
-            MonoSingletonBase<AtlasManager>.Instance.Init();
-            MonoSingletonBase<ResourcesManager>.Instance.Init();
-            AudioManager.Instance.Init();
             MonoSingletonBase<PopUpManager>.Instance.Init();
             MonoSingletonBase<UIManager>.Instance.Init();
             LoadingPanel.Instance.StartLoadUISceneProgress();

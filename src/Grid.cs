@@ -14,14 +14,6 @@ public class Grid : MonoBehaviour
     /// 子物体之间的间隔
     /// </summary>
     public float spacing = 20f;
-    /// <summary>
-    /// 第一个子物体的位置
-    /// </summary>
-    public Vector2 startPos = Vector2.zero;
-    /// <summary>
-    /// 移动动画时长，0为直接设置
-    /// </summary>
-    public float duration = 0.3f;
 
     /// <summary>
     /// 排列所有激活的子物体
@@ -37,17 +29,10 @@ public class Grid : MonoBehaviour
                 continue;
             }
             RectTransform rect = child.rectTransform();
-            Vector2 pos = isHorizontal ? new Vector2(startPos.x + offset, startPos.y) : new Vector2(startPos.x, startPos.y - offset);
+            Vector2 pos = isHorizontal ? new Vector2(offset, 0) : new Vector2(0, -offset);
             offset += (isHorizontal ? rect.sizeDelta.x : rect.sizeDelta.y) + spacing;
             rect.DOKill();
-            if (duration > 0)
-            {
-                rect.DOAnchorPos(pos, duration).SetEase(Ease.OutBack);
-            }
-            else
-            {
-                rect.anchoredPosition = pos;
-            }
+            rect.DOAnchorPos(pos, 0.3f).SetEase(Ease.OutBack);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -46,14 +45,6 @@ public class GuidePanel : BasePanel
     public int curGuideId;
     private ClickType curClickType;
     private GuideInfo curGuideInfo;
-    /// <summary>
-    /// ShowType为Clone时复制出来的目标
-    /// </summary>
-    private GameObject cloneObj;
-    /// <summary>
-    /// 每显示一步加一，用来判断点击事件里是否又打开了别的引导
-    /// </summary>
-    private int showCount;
 
     public override void Init()
     {
@@ -68,13 +59,9 @@ public class GuidePanel : BasePanel
     /// <param name="guideId">GuideTextData的ID</param>
     public void ShowGuideById(int guideId)
     {
-        showCount++;
         curGuideId = guideId;
         PlayerData.Instance.playerData.guideInfo.guideId = guideId;
-        if (!gameObject.activeSelf)
-        {
-            Show();
-        }
+        Show();
         GuideTextData data = GuideTextData.Instance;
         curClickType = data.GetClickType(guideId);
         curGuideInfo = GuideEvent.Instance.GetGuideInfo(guideId);
@@ -97,7 +84,7 @@ public class GuidePanel : BasePanel
     /// </summary>
     public void BgBtnClick()
     {
-        if (curClickType == ClickType.FullScreen || curGuideInfo == null || curGuideInfo.target == null)
+        if (curClickType == ClickType.FullScreen || curGuideInfo.target == null)
         {
             GuideClick();
         }
@@ -116,28 +103,17 @@ public class GuidePanel : BasePanel
     /// </summary>
     private void GuideClick()
     {
-        if (!gameObject.activeSelf)
-        {
-            return;
-        }
         int guideId = curGuideId;
-        int count = showCount;
         GuideTextData data = GuideTextData.Instance;
         int awardPropID = data.GetAwardPropID(guideId);
-        int awardPropCount = data.GetAwardPropCount(guideId);
-        if (awardPropID != 0 && awardPropCount > 0)
+        if (awardPropID != 0)
         {
-            PlayerData.Instance.AddPropCount(awardPropID, awardPropCount);
+            PlayerData.Instance.AddPropCount(awardPropID, data.GetAwardPropCount(guideId));
         }
 
         InvokeGuideEvent(data.GetClickAction(guideId));
         PlayerData.Instance.SaveData();
 
-        // 点击事件里已经打开了别的引导，就不再处理这一步的后续
-        if (count != showCount)
-        {
-            return;
-        }
         int nextID = data.GetNextID(guideId);
         if (nextID != 0)
         {
@@ -149,23 +125,12 @@ public class GuidePanel : BasePanel
         }
     }
 
-    public override void Hide()
-    {
-        ClearClone();
-        base.Hide();
-    }
-
     /// <summary>
     /// 设置对话框和角色
     /// </summary>
     private void SetDialog(GuideTextData data, int guideId)
     {
-        string text = data.GetGuideText(guideId);
-        dialog.gameObject.SetActive(!string.IsNullOrEmpty(text));
-        if (!string.IsNullOrEmpty(text))
-        {
-            dialogText.SetText(LocalizationManager.Instance.GetText(text));
-        }
+        dialogText.SetText(LocalizationManager.Instance.GetText(data.GetGuideText(guideId)));
         switch (data.GetDialogDir(guideId))
         {
             case DialogDir.Left:
@@ -186,11 +151,10 @@ public class GuidePanel : BasePanel
         }
 
         RoleDir roleDir = data.GetRoleDir(guideId);
-        string roleSprite = data.GetRoleSprite(guideId);
-        roleImage.gameObject.SetActive(roleDir != RoleDir.None && !string.IsNullOrEmpty(roleSprite));
-        if (roleImage.gameObject.activeSelf)
+        roleImage.gameObject.SetActive(roleDir != RoleDir.None);
+        if (roleDir != RoleDir.None)
         {
-            roleImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.BigUIAtlas, roleSprite);
+            roleImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.BigUIAtlas, data.GetRoleSprite(guideId));
             // 角色在左边时朝右，在右边时镜像朝左
             roleImage.rectTransform().anchoredPosition = new Vector2(roleDir == RoleDir.Left ? -600 : 600, -200);
             roleImage.transform.localScale = new Vector3(roleDir == RoleDir.Left ? 1 : -1, 1, 1);
@@ -198,11 +162,10 @@ public class GuidePanel : BasePanel
     }
 
     /// <summary>
-    /// 设置镂空区域：覆盖在目标上；Clone时把目标复制一份显示在遮罩之上
+    /// 设置镂空区域：覆盖在目标上
     /// </summary>
     private void SetMask(ShowType showType, MaskType maskType, RectTransform target)
     {
-        ClearClone();
         bool showHole = target != null;
         holeImage.gameObject.SetActive(showHole);
         if (!showHole)
@@ -214,22 +177,6 @@ public class GuidePanel : BasePanel
         hole.sizeDelta = target.sizeDelta;
         circleMask.SetActive(showType == ShowType.Mask && maskType == MaskType.Circle);
         rectMask.SetActive(showType == ShowType.Mask && maskType == MaskType.Rect);
-        if (showType == ShowType.Clone)
-        {
-            cloneObj = Instantiate(target.gameObject);
-            cloneObj.transform.SetParent(hole);
-            cloneObj.transform.localPosition = Vector3.zero;
-            cloneObj.transform.localScale = Vector3.one;
-        }
-    }
-
-    private void ClearClone()
-    {
-        if (cloneObj != null)
-        {
-            Destroy(cloneObj);
-            cloneObj = null;
-        }
     }
 
     /// <summary>
@@ -237,16 +184,9 @@ public class GuidePanel : BasePanel
     /// </summary>
     private void InvokeGuideEvent(string eventName)
     {
-        if (string.IsNullOrEmpty(eventName))
+        if (!string.IsNullOrEmpty(eventName))
         {
-            return;
+            typeof(GuideEvent).GetMethod(eventName).Invoke(GuideEvent.Instance, null);
         }
-        MethodInfo method = typeof(GuideEvent).GetMethod(eventName, BindingFlags.Public | BindingFlags.Instance, null, System.Type.EmptyTypes, null);
-        if (method == null)
-        {
-            Debug.LogError(StringUtils.Format("GuideEvent没有事件{0}", eventName));
-            return;
-        }
-        method.Invoke(GuideEvent.Instance, null);
     }
 }

@@ -29,8 +29,6 @@ public class Gun : MonoBehaviour
         ApplySkill();
         curClip = gunData.cartridgeClipCapacity;
         AllClipNum = gunData.allClipNum;
-        isReloading = false;
-        nextShootTime = 0;
     }
 
     /// <summary>

@@ -36,10 +36,6 @@ public class GunHanddle : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        Instance = this;
-        isZooming = false;
-        isSwitching = false;
-        curGun = null;
         int[] equippedGunIDList = SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.equippedGunIDList;
         for (int i = 0; i < equippedGunIDList.Length; i++)
         {
@@ -111,12 +107,11 @@ public class GunHanddle : MonoBehaviour
         curGun.curClip--;
         curGun.nextShootTime = Time.time + curGun.gunData.shotCoolTime;
 
-        Transform aim = Camera.main != null ? Camera.main.transform : transform;
+        Transform aim = Camera.main.transform;
         // 慢镜头只给开镜的狙击枪，且场景中要有动作相机
         bool showSlowMotion = isZooming && shootData.gunType == GunType.Sniper && AS_ActionCamera.Instance != null;
         float spread = isZooming ? 0 : GetSpreadAngle(shootData);
-        int bulletNum = Mathf.Max(1, shootData.bulletNum);
-        for (int i = 0; i < bulletNum; i++)
+        for (int i = 0; i < shootData.bulletNum; i++)
         {
             Quaternion rot = aim.rotation;
             if (spread > 0)
@@ -134,24 +129,14 @@ public class GunHanddle : MonoBehaviour
         // 延迟-1、寿命-1：不由特效池摆放和回收，子弹自己回收
         GamePSParam psParam = new GamePSParam(bulletPrefabName, -1, null, -1, pos, Vector3.one, rot.eulerAngles);
         GamePSPool.Instance.PlayPS(ref psParam);
-        if (psParam.psTrans == null)
-        {
-            return;
-        }
         psParam.psTrans.position = pos;
         psParam.psTrans.rotation = rot;
-        psParam.psTrans.gameObject.SetActive(true);
-        AS_Bullet bullet = psParam.psTrans.GetComponent<AS_Bullet>();
-        bullet.Init(psParam, data, showSlowMotion);
+        psParam.psTrans.GetComponent<AS_Bullet>().Init(psParam, data, showSlowMotion);
     }
 
     private float GetSpreadAngle(GunDataParam data)
     {
-        if (data.maxWaistShotPrecision <= 0)
-        {
-            return 0;
-        }
-        return maxSpreadAngle * (1 - Mathf.Clamp01(data.waistShotPrecision / data.maxWaistShotPrecision));
+        return maxSpreadAngle * (1 - data.waistShotPrecision / data.maxWaistShotPrecision);
     }
 
     /// <summary>

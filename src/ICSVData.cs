@@ -27,19 +27,18 @@ public abstract class ICSVData<T> : SingletonBase<T> where T : new()
         dataDict.Clear();
         TextAsset textAsset = Resources.Load<TextAsset>("Data/CSV/" + tableName);
         string[] lines = textAsset.text.Split('\n');
-        string[] columns = SplitLine(lines[0].TrimEnd('\r'));
+        string[] columns = SplitLine(lines[0]);
         for (int i = 1; i < lines.Length; i++)
         {
-            string line = lines[i].TrimEnd('\r');
-            if (line.Length == 0)
+            if (lines[i].Length == 0)
             {
                 continue;
             }
-            string[] cells = SplitLine(line);
+            string[] cells = SplitLine(lines[i]);
             Dictionary<string, string> row = new Dictionary<string, string>();
             for (int j = 0; j < columns.Length; j++)
             {
-                row[columns[j]] = j < cells.Length ? cells[j] : string.Empty;
+                row[columns[j]] = cells[j];
             }
             idList.Add(cells[0]);
             dataDict.Add(cells[0], row);
@@ -89,15 +88,14 @@ public abstract class ICSVData<T> : SingletonBase<T> where T : new()
     }
 
     /// <summary>
-    /// 获取单元格文本；ID或列不存在时返回null
+    /// 获取单元格文本；ID不存在时返回null
     /// </summary>
     public string GetProperty(string column, string id)
     {
         Dictionary<string, string> row;
-        string value;
-        if (id != null && dataDict.TryGetValue(id, out row) && row.TryGetValue(column, out value))
+        if (dataDict.TryGetValue(id, out row))
         {
-            return value;
+            return row[column];
         }
         return null;
     }

@@ -9,22 +9,16 @@ public abstract class IJsonData<T> : SingletonBase<T> where T : new()
     private string dataName;
 
     /// <summary>
-    /// 返回JSON文本，都没有时返回null
+    /// 返回JSON文本。isSaveData：玩家存档，先读已保存的文件，没有则读游戏自带的默认数据；isEncrypt：调用方都传false，存档为明文
     /// </summary>
-    // isSaveData: 玩家存档，先读已保存的文件，没有则读游戏自带的默认数据；isEncrypt: 调用方都传false，存档为明文
     protected string InitData(string name, bool isSaveData, bool isEncrypt)
     {
         dataName = name;
-        if (isSaveData)
+        if (isSaveData && File.Exists(GetSavePath()))
         {
-            string path = GetSavePath();
-            if (File.Exists(path))
-            {
-                return File.ReadAllText(path);
-            }
+            return File.ReadAllText(GetSavePath());
         }
-        TextAsset textAsset = Resources.Load<TextAsset>("Data/JSON/" + name);
-        return textAsset == null ? null : textAsset.text;
+        return Resources.Load<TextAsset>("Data/JSON/" + name).text;
     }
 
     /// <summary>

@@ -18,36 +18,14 @@ public class MapManager : MonoSingletonBase<MapManager>
     }
 
     /// <summary>
-    /// 尸体图标只在大地图上创建（BigMapSystem.CreateMapDinosaurDeadItem），
-    /// 痕迹图标只在小地图上（MiniMapSystem.CreateMapTraceItem），其余图标两张地图都有
+    /// 尸体图标只在大地图上创建（BigMapSystem.CreateMapDinosaurDeadItem），恐龙图标两张地图都有
     /// </summary>
     public void RecyleMapIcon(MapIcon mapIcon)
     {
-        if (mapIcon == null)
+        if (mapIcon.mapIconParam.category != MapIconType.Dead)
         {
-            return;
+            mapSystemDict[MapType.MiniMap].RecyleMapIcon(mapIcon);
         }
-        switch (mapIcon.mapIconParam.category)
-        {
-            case MapIconType.Dead:
-                RecyleMapIcon(MapType.BigMap, mapIcon);
-                break;
-            case MapIconType.Trace:
-                RecyleMapIcon(MapType.MiniMap, mapIcon);
-                break;
-            default:
-                RecyleMapIcon(MapType.MiniMap, mapIcon);
-                RecyleMapIcon(MapType.BigMap, mapIcon);
-                break;
-        }
-    }
-
-    private void RecyleMapIcon(MapType mapType, MapIcon mapIcon)
-    {
-        MapSystemBase mapSystem;
-        if (mapSystemDict.TryGetValue(mapType, out mapSystem) && mapSystem != null)
-        {
-            mapSystem.RecyleMapIcon(mapIcon);
-        }
+        mapSystemDict[MapType.BigMap].RecyleMapIcon(mapIcon);
     }
 }

@@ -66,27 +66,14 @@ public class ResourcesManager : MonoSingletonBase<ResourcesManager>
         return LoadUIModels("UIModel/Animal/", names);
     }
 
-    /// <summary>
-    /// 同名只加载一次（UIModelController按名字建字典，重名会出错）
-    /// </summary>
     private GameObject[] LoadUIModels(string folder, List<string> names)
     {
-        List<GameObject> models = new List<GameObject>();
-        List<string> loaded = new List<string>();
+        GameObject[] models = new GameObject[names.Count];
         for (int i = 0; i < names.Count; i++)
         {
-            if (string.IsNullOrEmpty(names[i]) || loaded.Contains(names[i]))
-            {
-                continue;
-            }
-            loaded.Add(names[i]);
-            GameObject model = Resources.Load<GameObject>(folder + names[i]);
-            if (model != null)
-            {
-                models.Add(model);
-            }
+            models[i] = Resources.Load<GameObject>(folder + names[i]);
         }
-        return models.ToArray();
+        return models;
     }
 
     /// <summary>

@@ -54,21 +54,6 @@ public class TimeManager : MonoSingletonBase<TimeManager>
         }
     }
 
-    /// <summary>
-    /// 按回调移除（委托相等才移除，新建的lambda不会相等）
-    /// </summary>
-    public void RemoveTimeTask(TimeTaskDelegate onTime)
-    {
-        for (int i = taskList.Count - 1; i >= 0; i--)
-        {
-            if (taskList[i].onTime == onTime)
-            {
-                taskList[i].isRemoved = true;
-                taskList.RemoveAt(i);
-            }
-        }
-    }
-
     public void SetGamePause(bool pause)
     {
         isPause = pause;
@@ -108,10 +93,7 @@ public class TimeManager : MonoSingletonBase<TimeManager>
                 task.isRemoved = true;
                 taskList.Remove(task);
             }
-            if (task.onTime != null)
-            {
-                task.onTime();
-            }
+            task.onTime();
         }
     }
 }

@@ -53,8 +53,7 @@ public class UIManager : MonoSingletonBase<UIManager>
         layerDict.Clear();
         foreach (PanelLayerType layerType in Enum.GetValues(typeof(PanelLayerType)))
         {
-            GameObject layerObj = GameObject.Find("UICanvas/" + layerType.ToString());
-            layerDict[layerType] = layerObj != null ? layerObj.transform : null;
+            layerDict[layerType] = GameObject.Find("UICanvas/" + layerType.ToString()).transform;
         }
 
         MonoSingletonBase<UIModelController>.Instance.Init();
@@ -100,7 +99,7 @@ public class UIManager : MonoSingletonBase<UIManager>
     /// <summary>
     /// 加载面板，放到它的层下，Init一次后隐藏
     /// </summary>
-    private BasePanel LoadPanel(PanelType panelType)
+    private void LoadPanel(PanelType panelType)
     {
         GameObject panelObj = MonoSingletonBase<ResourcesManager>.Instance.LoadUIPanel(panelType.ToString());
         panelObj.name = panelType.ToString();
@@ -109,26 +108,16 @@ public class UIManager : MonoSingletonBase<UIManager>
         panelDict[panelType] = panel;
         panel.Init();
         panelObj.SetActive(false);
-        return panel;
     }
 
     private PanelLayerType GetLayerType(PanelType panelType)
     {
-        UIPanelStruct panelStruct;
-        if (panelStructDict.TryGetValue(panelType, out panelStruct))
-        {
-            return panelStruct.layerType;
-        }
-        return PanelLayerType.None;
+        return panelStructDict[panelType].layerType;
     }
 
     public void ShowPanel(PanelType panelType)
     {
-        BasePanel panel;
-        if (!panelDict.TryGetValue(panelType, out panel) || panel == null)
-        {
-            panel = LoadPanel(panelType);
-        }
+        BasePanel panel = panelDict[panelType];
         int index = panelStack.IndexOf(panelType);
         if (index >= 0 && index == panelStack.Count - 1)
         {
@@ -232,15 +221,14 @@ public class UIManager : MonoSingletonBase<UIManager>
     /// </summary>
     private void SetBackGround(PanelType panelType)
     {
-        UIPanelStruct panelStruct;
-        panelStructDict.TryGetValue(panelType, out panelStruct);
-        if (panelStruct == null || string.IsNullOrEmpty(panelStruct.backGroundName))
+        string backGroundName = panelStructDict[panelType].backGroundName;
+        if (string.IsNullOrEmpty(backGroundName))
         {
             MonoSingletonBase<UIBackGroundController>.Instance.SetBgImageState(false);
         }
         else
         {
-            MonoSingletonBase<UIBackGroundController>.Instance.SetBackGround(panelStruct.backGroundName);
+            MonoSingletonBase<UIBackGroundController>.Instance.SetBackGround(backGroundName);
             MonoSingletonBase<UIBackGroundController>.Instance.SetBgImageState(true);
         }
     }
@@ -251,7 +239,7 @@ public class UIManager : MonoSingletonBase<UIManager>
     private void ShowInfoPanel()
     {
         BasePanel infoPanel;
-        if (panelDict.TryGetValue(PanelType.InfoPanel, out infoPanel) && infoPanel != null)
+        if (panelDict.TryGetValue(PanelType.InfoPanel, out infoPanel))
         {
             infoPanel.Show();
         }
@@ -287,7 +275,7 @@ public class UIManager : MonoSingletonBase<UIManager>
         for (int i = 0; i < openPanels.Length; i++)
         {
             BasePanel panel = panelDict[openPanels[i]];
-            if (panel != null && panel.gameObject.activeSelf)
+            if (panel.gameObject.activeSelf)
             {
                 panel.PanelUpdate(dt);
             }

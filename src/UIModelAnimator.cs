@@ -10,20 +10,12 @@ public class UIModelAnimator : MonoBehaviour
     /// 描边宽度（描边材质的_OutlineWidth）
     /// </summary>
     public float outlineWidth = 0.02f;
-    /// <summary>
-    /// 是否开启了描边
-    /// </summary>
-    public bool isOutline;
 
     /// <summary>
     /// 按击杀记录设置动画参数和状态，并定格该帧
     /// </summary>
     public void SetAnimationMoment(KillAnimalRecord record)
     {
-        if (anim == null)
-        {
-            anim = GetComponentInChildren<Animator>();
-        }
         anim.speed = 1f;
         anim.SetFloat("MoveBlend", record.moveBlend);
         anim.SetFloat("ActionBlend", record.actionBlend);
@@ -38,7 +30,6 @@ public class UIModelAnimator : MonoBehaviour
     /// </summary>
     public void SetOutlineEffect()
     {
-        isOutline = true;
         Renderer[] renderers = GetComponentsInChildren<Renderer>();
         for (int i = 0; i < renderers.Length; i++)
         {
