@@ -13,6 +13,7 @@ public static class Program
     public static void Main()
     {
         Console.OutputEncoding = Encoding.UTF8;
+        AnimalPrefabs.Prepare();
         new GameObject("GameStart").AddComponent<GameStart>();
         EngineHost.Step();
         string line;
@@ -133,6 +134,40 @@ public static class Program
                 if (shown != null) Console.WriteLine("  " + PathOf(c.transform, panel.transform) + ": " + shown);
             }
         }
+        if (UnityEngine.Object.FindObjectsOfType(typeof(FPSController)).Length > 0) ShowHunt();
+    }
+
+    /// <summary>
+    /// What the screen shows of the hunt and no text holds: the player's HP, and each active dinosaur with its index,
+    /// what it does, its distance and direction from the sight to its body (a touch-pad drag of 1 turns aimSpeed × sensitivity degrees).
+    /// </summary>
+    static void ShowHunt()
+    {
+        FPSController player = FPSController.Instance;
+        float hp = (float)typeof(FPSController).GetField("curHp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player);
+        Console.WriteLine("[hunt] HP " + hp + "/" + player.maxHp + ", a drag of 1 turns " + player.aimSpeed * SingletonBase<SettingData>.Instance.Sensitive + "°");
+        Transform eye = Camera.main.transform;
+        UnityEngine.Object[] animals = UnityEngine.Object.FindObjectsOfType(typeof(EnemyAnimal));
+        for (int i = 0; i < animals.Length; i++)
+        {
+            EnemyAnimal animal = (EnemyAnimal)animals[i];
+            if (!MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList().Contains(animal)) continue; // a trophy's 3D model
+            BoxCollider body = animal.GetComponentInChildren<Hit_Body>().GetComponent<BoxCollider>();
+            Vector3 dir = body.transform.TransformPoint(body.center) - eye.position;
+            float right = Turn(eye.eulerAngles.y, Mathf.Atan2(dir.x, dir.z) * Mathf.Rad2Deg);
+            float up = Mathf.Atan2(dir.y, new Vector2(dir.x, dir.z).magnitude) * Mathf.Rad2Deg + Turn(0f, eye.eulerAngles.x);
+            Console.WriteLine("  EnemyAnimal[" + i + "] " + LocalizationManager.Instance.GetText(SingletonBase<EnemyAnimalData>.Instance.GetName(animal.id))
+                + ": " + (animal.isDead ? "dead" : "alive, " + animal.curStateType) + ", " + dir.magnitude.ToString("0") + " m, "
+                + (right < 0 ? "left " : "right ") + Mathf.Abs(right).ToString("0.#", CultureInfo.InvariantCulture) + "°, "
+                + (up < 0 ? "down " : "up ") + Mathf.Abs(up).ToString("0.#", CultureInfo.InvariantCulture) + "°");
+        }
+    }
+
+    /// <summary>The turn in degrees (-180 to 180) from one angle to another.</summary>
+    static float Turn(float from, float to)
+    {
+        float d = (to - from) % 360f;
+        return d > 180f ? d - 360f : d < -180f ? d + 360f : d;
     }
 
     static string PathOf(Transform t, Transform root)

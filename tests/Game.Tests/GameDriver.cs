@@ -34,9 +34,10 @@ public static class GameDriver
         throw new TimeoutException("condition not met after " + maxFrames + " frames");
     }
 
-    /// <summary>Starts the game as the host does and waits for the main menu.</summary>
+    /// <summary>Starts the game as the host does (dinosaur prefabs prepared first) and waits for the main menu.</summary>
     public static MainUIPanel StartToMainMenu()
     {
+        AnimalPrefabs.Prepare();
         new GameObject("GameStart").AddComponent<GameStart>();
         StepUntil(() => Open<MainUIPanel>() != null && !LoadingPanel.Instance.gameObject.activeSelf);
         return Open<MainUIPanel>();
@@ -50,7 +51,6 @@ public static class GameDriver
         LevelInfoPanel.Instance.SetData(levelId);
         MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.LevelInfoPanel);
         Step();
-        AnimalPrefabs.Prepare();
         LevelInfoPanel.Instance.StartBtnClick();
         StepUntil(() => Open<StartGamePanel>() != null && !LoadingPanel.Instance.gameObject.activeSelf);
         return Open<StartGamePanel>();

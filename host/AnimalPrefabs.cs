@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// What a dinosaur's prefab holds and is art, so the game ships none of it: the model's hit parts
-/// (Hit_* colliders) and its animator controller's clips with their animation events. Tests that shoot,
-/// or let an animal act, build each dinosaur prefab as its prefab would before the level loads.
+/// (Hit_* colliders) and its animator controller's clips with their animation events. The host (and the
+/// tests, which compile this file) builds each dinosaur prefab as the editor's asset would, before the game starts.
 /// </summary>
 public static class AnimalPrefabs
 {
