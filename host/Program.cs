@@ -1,11 +1,14 @@
 // The console host: plays the engine's part for the game's scripts. It creates the start object, steps
 // frames at the game's 30 a second, and turns typed commands (standard input) into the player's taps.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Program
@@ -63,28 +66,64 @@ public static class Program
         return open[index];
     }
 
+    /// <summary>The words as the parameters' values; a PointerEventData takes two, the screen position.</summary>
     static object[] Convert(ParameterInfo[] parameters, string[] words, int from)
     {
         object[] args = new object[parameters.Length];
         for (int i = 0; i < parameters.Length; i++)
         {
             Type t = parameters[i].ParameterType;
-            string w = from + i < words.Length ? words[from + i] : null;
+            string w = from < words.Length ? words[from++] : null;
             if (w == null) args[i] = parameters[i].HasDefaultValue ? parameters[i].DefaultValue : null;
             else if (t.IsEnum) args[i] = Enum.Parse(t, w);
+            else if (t == typeof(PointerEventData))
+            {
+                Vector2 position = new Vector2(float.Parse(w, CultureInfo.InvariantCulture), float.Parse(words[from++], CultureInfo.InvariantCulture));
+                args[i] = new PointerEventData { position = position, pressPosition = position };
+            }
             else args[i] = System.Convert.ChangeType(w, t, CultureInfo.InvariantCulture);
         }
         return args;
     }
 
-    /// <summary>tap Type[i].Method args: calls the handler a prefab would wire to the button.</summary>
+    // The button that guards a handler where it is not the field named after it (XxxBtnClick: xxxBtn), as the prefab wires it.
+    static readonly Dictionary<string, string> HandlerButtons = new Dictionary<string, string>
+    {
+        { "LevelItem.OnItemClick", "levelBtn" },
+        { "HunterPanel.UpgradeSkillBtnClick", "upgradeBtn" },
+        { "RewardMissionItem.RefreshMissionClick", "refreshMissionBtn" },
+        { "GameUIPanel.DinosaurPosTipBtnClick", "dinosaurPosTipsBtn" },
+        { "GiftItem.BuyClick", "buyBtn" },
+        { "LevelConclusionPanel.GetDoubleRewardClick", "doubleRewardBtn" },
+    };
+
+    /// <summary>The handler's button, when it is hidden or not interactable (a screen can't press it); else null.</summary>
+    static string ButtonOff(object target, string method)
+    {
+        if (!HandlerButtons.TryGetValue(target.GetType().Name + "." + method, out string name))
+        {
+            if (!method.EndsWith("BtnClick")) return null;
+            name = char.ToLowerInvariant(method[0]) + method.Substring(1, method.Length - "Click".Length - 1);
+        }
+        object button = target.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(target);
+        GameObject obj = button is Component c ? c.gameObject : button as GameObject;
+        return obj != null && (!obj.activeInHierarchy || button is Selectable s && !s.interactable) ? name : null;
+    }
+
+    /// <summary>tap Type[i].Method args: presses the handler's button as a screen would (nothing when it is off).</summary>
     static void Tap(string[] words)
     {
         object target = Find(words[1], out string method);
+        string off = ButtonOff(target, method);
+        if (off != null)
+        {
+            Console.WriteLine(off + " is off: the tap does nothing");
+            return;
+        }
         int argCount = words.Length - 2;
         foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
         {
-            if (m.Name == method && m.GetParameters().Length >= argCount)
+            if (m.Name == method && m.GetParameters().Sum(p => p.ParameterType == typeof(PointerEventData) ? 2 : 1) >= argCount)
             {
                 object result = m.Invoke(target, Convert(m.GetParameters(), words, 2));
                 if (result != null) Console.WriteLine(result);

@@ -65,8 +65,10 @@ public class GameStart : MonoBehaviour
         player.AddComponent<FPSController>().cameraTrans = cameraController.transform;
         player.AddComponent<GunHanddle>();
 
-        // 预制体里设好的：大地图的类型，恐龙的地图图标类别
-        Resources.Load<GameObject>("UI/Panel/GameUIPanel").GetComponent<GameUIPanel>().bigMapSystem.mapType = MapType.BigMap;
+        // 预制体里设好的：大地图的类型，查看战利品按钮先隐藏（尸体在附近时才显示），恐龙的地图图标类别
+        GameUIPanel gameUIPanel = Resources.Load<GameObject>("UI/Panel/GameUIPanel").GetComponent<GameUIPanel>();
+        gameUIPanel.bigMapSystem.mapType = MapType.BigMap;
+        gameUIPanel.checkTrophyBtn.gameObject.SetActive(false);
         foreach (string id in SingletonBase<EnemyAnimalData>.Instance.GetIDList())
         {
             Resources.Load<GameObject>(SingletonBase<EnemyAnimalData>.Instance.GetPrefabName(id)).GetComponent<MapIcon>().mapIconParam.category = MapIconType.Dinosaur;

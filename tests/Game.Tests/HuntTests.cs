@@ -119,6 +119,8 @@ public class HuntTests : EngineTest
     {
         GameUIPanel ui = StartHunt(101);
         EnemyAnimal animal = Animal(0);
+        // No corpse near yet: the check-trophy button is hidden.
+        Assert.False(ui.checkTrophyBtn.gameObject.activeSelf);
         ui.zoomBtn.onDown.Invoke();
         GameDriver.Step(15);
 
