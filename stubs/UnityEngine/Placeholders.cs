@@ -20,7 +20,8 @@
 //   stops cycles (A holds a B that holds an A ...).
 // - A Rigidbody field gets the object's own Rigidbody (a body moves the object it is on; the prefab's script
 //   drives its own root, e.g. a bullet), not a child's.
-// - Fields src reaches through their parent (Held below) are filled inside a holder child of their own.
+// - Fields src reaches through their parent (Held below) are filled inside a holder child of their own; buttons
+//   inside a sub-panel their script switches (Within below) are filled inside that sub-panel's object.
 // - List/array count: ListCount (3) children, except where src needs another count (ListCounts below):
 //   LevelConclusionPanel.killListToggles is indexed by kill count (up to 8 kept); SelectLevelPanel.levelItems
 //   pairs item i with chapter level i and each chapter has 8 levels. 3 covers the other lists src indexes:
@@ -50,6 +51,14 @@ namespace UnityEngine
         {
             "WeaponPanel.priceImage", "LevelInfoGunCTItem.changeBtnText",
             "GameUIPanel.gameCountDownText", "GameUIPanel.levelEndCountDownText",
+        };
+
+        // Buttons that sit inside one of the sub-panels their script switches on one at a time (a bounty slot shows
+        // its mission, its lock or its cooldown): in the prefab they hide with it, so they are made inside it.
+        static readonly Dictionary<string, string> Within = new Dictionary<string, string>
+        {
+            { "RewardMissionItem.refreshMissionBtn", "MissionInfo" }, { "RewardMissionItem.getRewardBtn", "MissionInfo" },
+            { "RewardMissionItem.getNewMissionBtn", "MissionAccomplishInfo" },
         };
 
         static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
@@ -207,7 +216,10 @@ namespace UnityEngine
                     f.SetValue(mb, mb.gameObject.GetComponent<Rigidbody>());
                     return;
                 }
-                Transform parent = Held.Contains(f.DeclaringType.Name + "." + f.Name) ? NewChild(mb.transform, f.Name + "Holder") : mb.transform;
+                string key = f.DeclaringType.Name + "." + f.Name;
+                Transform parent = Held.Contains(key) ? NewChild(mb.transform, f.Name + "Holder")
+                    : Within.TryGetValue(key, out string panel) ? ((GameObject)f.DeclaringType.GetField(panel).GetValue(mb)).transform
+                    : mb.transform;
                 f.SetValue(mb, Make(parent, f.Name, ft));
                 return;
             }
