@@ -133,14 +133,17 @@ public static class Program
         throw new Exception(target.GetType().Name + " has no " + method);
     }
 
-    /// <summary>fire Type[i].field[.field] values: a toggle, slider, button, or a control's event, with its value.</summary>
+    /// <summary>fire Type[i].field[j][.field] values: a toggle, slider, button, or a control's event, with its value (field[j]: the j-th of a list).</summary>
     static void Fire(string[] words)
     {
         object value = Find(words[1], out string rest);
-        foreach (string name in rest.Split('.', StringSplitOptions.RemoveEmptyEntries))
+        foreach (string part in rest.Split('.', StringSplitOptions.RemoveEmptyEntries))
         {
+            int bracket = part.IndexOf('[');
+            string name = bracket < 0 ? part : part.Substring(0, bracket);
             FieldInfo f = value.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
             value = f != null ? f.GetValue(value) : value.GetType().GetProperty(name).GetValue(value);
+            if (bracket >= 0) value = ((System.Collections.IList)value)[int.Parse(part.Substring(bracket + 1, part.Length - bracket - 2))];
         }
         if (value is Toggle toggle) toggle.isOn = bool.Parse(words[2]);
         else if (value is Slider slider) slider.value = float.Parse(words[2], CultureInfo.InvariantCulture);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 /// <summary>
 /// 启动：做首个场景做的事。建读条并开始游戏（PublicSceneObj.Init加载UIScene）；
@@ -11,6 +12,15 @@ public class GameStart : MonoBehaviour
     {
         DontDestroyOnLoad(gameObject);
         SceneManager.sceneLoaded += OnSceneLoaded;
+        // 预制体里连好的：选关界面的章节页签在一个组里（打开一个，其余关上），打开的页签让打开着的选关界面切到它的章节
+        SelectLevelPanel selectLevelPanel = Resources.Load<GameObject>("UI/Panel/SelectLevelPanel").GetComponent<SelectLevelPanel>();
+        ToggleGroup chapterGroup = selectLevelPanel.gameObject.AddComponent<ToggleGroup>();
+        for (int i = 0; i < selectLevelPanel.toggles.Count; i++)
+        {
+            int chapterID = i + 1;
+            selectLevelPanel.toggles[i].group = chapterGroup;
+            selectLevelPanel.toggles[i].onValueChanged.AddListener(isOn => { if (isOn) SelectLevelPanel.Instance.ChangeTab(chapterID); });
+        }
         Instantiate(Resources.Load<GameObject>("UI/LoadingPanel")).GetComponent<LoadingPanel>().Init();
         MonoSingletonBase<PublicSceneObj>.Instance.PlayerDataInit();
         MonoSingletonBase<PublicSceneObj>.Instance.Init();

@@ -1,8 +1,10 @@
 // Stand-in for Unity's UI controls (Selectable, Button, Toggle, ToggleGroup, Slider, Scrollbar,
 // ScrollRect), written for this project.
 // What it really does: holds each control's state and raises its UnityEvent when the state changes
-// (Toggle.isOn, Slider.value in 0..1); Scrollbar.value is a plain value. ToggleGroup holds nothing (no
-// toggle is put in a group here). There is no input: a host or test sets the values or invokes onClick.
+// (Toggle.isOn, Slider.value in 0..1); Scrollbar.value is a plain value. A toggle put in a ToggleGroup that
+// turns on turns the group's others off first, as Unity's does. There is no input: a host or test sets the
+// values or invokes onClick.
+using System.Collections.Generic;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -33,6 +35,18 @@ namespace UnityEngine.UI
 
         bool on;
 
+        ToggleGroup toggleGroup;
+
+        public ToggleGroup group
+        {
+            get { return toggleGroup; }
+            set
+            {
+                toggleGroup = value;
+                toggleGroup.toggles.Add(this);
+            }
+        }
+
         public bool isOn
         {
             get { return on; }
@@ -40,6 +54,7 @@ namespace UnityEngine.UI
             {
                 if (on == value) return;
                 on = value;
+                if (on && toggleGroup != null) toggleGroup.NotifyToggleOn(this);
                 onValueChanged.Invoke(on);
             }
         }
@@ -47,6 +62,15 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : MonoBehaviour
     {
+        internal List<Toggle> toggles = new List<Toggle>();
+
+        internal void NotifyToggleOn(Toggle toggle)
+        {
+            foreach (Toggle other in toggles)
+            {
+                if (other != toggle) other.isOn = false;
+            }
+        }
     }
 
     public class Slider : Selectable

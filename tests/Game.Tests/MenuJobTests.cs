@@ -41,8 +41,15 @@ public class MenuJobTests : EngineTest
     [Fact]
     public void ChosenLevelShowsItsTargetsAndRewardAndStarts()
     {
-        StartWith().SelectLevelBtnClick();
+        // With 201 open the map opens on chapter 2, only its tab on; the chapter 1 tab turns to chapter 1.
+        StartWith(d => d.LevelInfo.unlockLevelList.Add(new LevelInfoParam(201, true))).SelectLevelBtnClick();
         GameDriver.Step();
+        SelectLevelPanel map = SelectLevelPanel.Instance;
+        Assert.Equal("2-1", GameDriver.Open<LevelItem>(0).levelName.text);
+        Assert.Equal(new[] { false, true, false }, map.toggles.Select(t => t.isOn));
+        map.toggles[0].isOn = true;
+        Assert.Equal("1-1", GameDriver.Open<LevelItem>(0).levelName.text);
+        Assert.Equal(new[] { true, false, false }, map.toggles.Select(t => t.isOn));
         Assert.True(GameDriver.Open<LevelItem>(2).levelBtn.interactable);
         Assert.False(GameDriver.Open<LevelItem>(3).levelBtn.interactable);
 
