@@ -53,17 +53,20 @@ public static class Program
         int dot = path.IndexOf('.');
         string head = dot < 0 ? path : path.Substring(0, dot);
         rest = dot < 0 ? "" : path.Substring(dot + 1);
-        int index = 0;
-        int bracket = head.IndexOf('[');
-        if (bracket >= 0)
-        {
-            index = int.Parse(head.Substring(bracket + 1, head.Length - bracket - 2));
-            head = head.Substring(0, bracket);
-        }
+        head = Indexed(head, out int index);
+        if (index < 0) index = 0;
         Type type = typeof(GameStart).Assembly.GetType(head) ?? typeof(Button).Assembly.GetType(head) ?? throw new Exception("no type " + head);
         UnityEngine.Object[] open = UnityEngine.Object.FindObjectsOfType(type);
         if (index >= open.Length) throw new Exception(head + "[" + index + "] is not open (" + open.Length + " open)");
         return open[index];
+    }
+
+    /// <summary>"name[j]": the name, and j (-1 when there is no index).</summary>
+    static string Indexed(string part, out int index)
+    {
+        int bracket = part.IndexOf('[');
+        index = bracket < 0 ? -1 : int.Parse(part.Substring(bracket + 1, part.Length - bracket - 2));
+        return bracket < 0 ? part : part.Substring(0, bracket);
     }
 
     /// <summary>The words as the parameters' values; a PointerEventData takes two, the screen position.</summary>
@@ -139,11 +142,10 @@ public static class Program
         object value = Find(words[1], out string rest);
         foreach (string part in rest.Split('.', StringSplitOptions.RemoveEmptyEntries))
         {
-            int bracket = part.IndexOf('[');
-            string name = bracket < 0 ? part : part.Substring(0, bracket);
+            string name = Indexed(part, out int index);
             FieldInfo f = value.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
             value = f != null ? f.GetValue(value) : value.GetType().GetProperty(name).GetValue(value);
-            if (bracket >= 0) value = ((System.Collections.IList)value)[int.Parse(part.Substring(bracket + 1, part.Length - bracket - 2))];
+            if (index >= 0) value = ((System.Collections.IList)value)[index];
         }
         if (value is Toggle toggle) toggle.isOn = bool.Parse(words[2]);
         else if (value is Slider slider) slider.value = float.Parse(words[2], CultureInfo.InvariantCulture);
