@@ -256,13 +256,13 @@ public class GameUIPanel : BasePanel
         gameCountDownText.transform.parent.DOKill(true);
         // From() with a relative offset slides the element in from 600 units to the left to its
         // current position.
-        gameCountDownText.transform.parent.DOLocalMoveX(gameCountDownText.transform.parent.localPosition.x - 600f, 0.8f).From().SetRelative(true).SetEase(Ease.OutBack);
+        gameCountDownText.transform.parent.DOLocalMoveX(-600f, 0.8f).From().SetRelative(true).SetEase(Ease.OutBack);
         missionObj.transform.DOKill(true);
-        missionObj.transform.DOLocalMoveX(missionObj.transform.localPosition.x - 600f, 1.6f).From().SetRelative(true).SetEase(Ease.OutBack);
+        missionObj.transform.DOLocalMoveX(-600f, 1.6f).From().SetRelative(true).SetEase(Ease.OutBack);
         miniMapSystem.transform.DOKill(true);
         miniMapSystem.transform.DOScale(Vector3.zero, 1f).From().SetEase(Ease.OutBack);
         gunContainer.DOKill(true);
-        gunContainer.DOLocalMoveY(gunContainer.localPosition.y - 300f, 1f).From().SetRelative(true).SetEase(Ease.OutBack);
+        gunContainer.DOLocalMoveY(-300f, 1f).From().SetRelative(true).SetEase(Ease.OutBack);
         joystick.transform.DOKill(true);
         joystick.transform.DOScale(Vector3.zero, 1f).From().SetEase(Ease.OutBack);
         reloadBtn.transform.DOKill(true);

@@ -72,7 +72,7 @@ public class HunterPanel : BasePanel {
         // Passing true completes any slide still running, so the new slide starts from the panel's
         // resting position.
         rightContent.DOKill(true);
-        rightContent.DOLocalMoveX(rightContent.localPosition.x + 300f, 1f).From().SetRelative(true).SetEase(Ease.OutExpo);
+        rightContent.DOLocalMoveX(300f, 1f).From().SetRelative(true).SetEase(Ease.OutExpo);
     }
     public override void OnResume() {
         base.OnResume();

@@ -89,10 +89,10 @@ public class LevelConclusionPanel : BasePanel
         integrityRungsName.text = LocalizationManager.Instance.GetText("完整度");
         doubleRewardBtnText.text = LocalizationManager.Instance.GetText("双倍领取");
 
-        // Minutes wrap at each hour and the double is rounded by the "00" format: 3725.4 s shows
-        // as 02:05.
+        // Minutes wrap at each hour and whole minutes and seconds are shown: 3725.4 s shows as
+        // 02:05.
         missionUsedTimeText.text = StringUtils
-            .Format("{0}:{1}", (missionUsedTimeSeconds % 3600 / 60).ToString("00"), (missionUsedTimeSeconds % 60).ToString("00"));
+            .Format("{0}:{1}", ((int)(missionUsedTimeSeconds % 3600 / 60)).ToString("00"), ((int)(missionUsedTimeSeconds % 60)).ToString("00"));
         UIModelController.Instance.SelectAnimal(animalID, curRecord);
         SingletonBase<PlayerData>.Instance.Exp += rewardExp;
         SingletonBase<PlayerData>.Instance.Coin += rewardCoin;
@@ -126,9 +126,9 @@ public class LevelConclusionPanel : BasePanel
         // a half-moved one.
         rightPart.DOKill(true);
         // Slides in from 1000 units to the right of where it rests.
-        rightPart.DOLocalMoveX(rightPart.localPosition.x + 1000, .8f, false).From().SetRelative(true).SetEase(Ease.OutExpo);
+        rightPart.DOLocalMoveX(1000, .8f, false).From().SetRelative(true).SetEase(Ease.OutExpo);
         bottomPart.DOKill(true);
-        bottomPart.DOLocalMoveY(bottomPart.localPosition.y - 500, .8f, false).From().SetRelative(true).SetEase(Ease.OutExpo);
+        bottomPart.DOLocalMoveY(-500, .8f, false).From().SetRelative(true).SetEase(Ease.OutExpo);
 
         #region 奖励金币
         coinAnimTemp = 0;
@@ -169,10 +169,10 @@ public class LevelConclusionPanel : BasePanel
         huntDifficultName.text = LocalizationManager.Instance.GetText("稀有度");
         quickHuntName.text = LocalizationManager.Instance.GetText("快速狩猎");
         integrityRungsName.text = LocalizationManager.Instance.GetText("完整度");
-        doubleRewardBtnText.text = LocalizationManager.Instance.GetText("双倍领取");
+        doubleRewardBtnText.text = LocalizationManager.Instance.GetText(doubleRewardBtn.interactable ? "双倍领取" : "已领取");
 
         missionUsedTimeText.text = StringUtils
-            .Format("{0}:{1}", (missionUsedTimeSeconds % 3600 / 60).ToString("00"), (missionUsedTimeSeconds % 60).ToString("00"));
+            .Format("{0}:{1}", ((int)(missionUsedTimeSeconds % 3600 / 60)).ToString("00"), ((int)(missionUsedTimeSeconds % 60)).ToString("00"));
         UIModelController.Instance.SelectAnimal(animalID, curRecord);
         //引导流程
         GuideEvent.Instance.BattleGuideOver();

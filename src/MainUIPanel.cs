@@ -49,7 +49,7 @@ public class MainUIPanel : BasePanel
         // repeated Shows.
         leftPart.DOKill(true);
         // Slides the left column in from 300 units to the left while it scales up from zero.
-        leftPart.DOLocalMoveX(leftPart.localPosition.x - 300f, 1).From().SetRelative().SetEase(Ease.OutExpo);
+        leftPart.DOLocalMoveX(-300f, 1).From().SetRelative().SetEase(Ease.OutExpo);
         leftPart.transform.DOScale(Vector3.zero, 1).From().SetEase(Ease.OutExpo);
     }
 

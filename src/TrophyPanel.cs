@@ -141,18 +141,18 @@ public class TrophyPanel : BasePanel
     private void ShowAnimation()
     {
         deadlyReasonPart.DOKill(true);
-        deadlyReasonPart.DOLocalMoveX(deadlyReasonPart.localPosition.x + 1500, 0.3f)
+        deadlyReasonPart.DOLocalMoveX(1500, 0.3f)
             .From()
              .SetRelative(true)
             .SetEase(Ease.OutExpo);
         gradePart.DOKill(true);
-        gradePart.DOLocalMoveX(gradePart.localPosition.x + 1500, 0.3f)
+        gradePart.DOLocalMoveX(1500, 0.3f)
             .From()
             .SetRelative(true)
             .SetDelay(0.1f)
             .SetEase(Ease.OutExpo);
         rewardPart.DOKill(true);
-        rewardPart.DOLocalMoveX(rewardPart.localPosition.x + 1500, 0.3f)
+        rewardPart.DOLocalMoveX(1500, 0.3f)
             .From()
             .SetRelative(true)
             .SetDelay(0.2f)

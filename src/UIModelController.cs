@@ -191,7 +191,7 @@ public class UIModelController : MonoSingletonBase<UIModelController>
             model.transform.DOKill();
             // Adds 360° every 6 s with no easing, about 60° per second, and repeats until
             // HideAllModel kills it.
-            model.transform.DOLocalRotate(new Vector3(0, 360, 0), 6, RotateMode.Fast).SetRelative(true).SetLoops(-1, LoopType.Restart).SetEase(Ease.Linear);
+            model.transform.DOLocalRotate(new Vector3(0, 360, 0), 6, RotateMode.FastBeyond360).SetRelative(true).SetLoops(-1, LoopType.Restart).SetEase(Ease.Linear);
         }
     }
     public void HideAllModel()

@@ -34,8 +34,8 @@ public class UIPSPool : MonoSingletonBase<UIPSPool>
 
     public void Recycle(UIPSParam psParam)
     {
-        // After one recycle the ps and psTrans fields are null, so recycling twice does nothing.
-        if (psParam == null || psParam.ps == null || psParam.psTrans == null)
+        // After one recycle the psTrans field is null, so recycling twice does nothing.
+        if (psParam == null || psParam.psTrans == null)
             return;
         uiPSPool.Despawn(psParam.psTrans, transform);
         PSList.Remove(psParam);

@@ -115,13 +115,13 @@ public class WeaponPanel : BasePanel
         // DOKill(true) completes any running intro first, so From() starts from the resting
         // position and not a mid-tween one.
         leftPart.DOKill(true);
-        leftPart.DOLocalMoveX(leftPart.localPosition.x - 500, 1f).From().SetRelative(true).SetEase(Ease.OutExpo);
+        leftPart.DOLocalMoveX(-500, 1f).From().SetRelative(true).SetEase(Ease.OutExpo);
 
         rightPart.DOKill(true);
-        rightPart.DOLocalMoveX(rightPart.localPosition.x + 500, 1f).From().SetRelative(true).SetEase(Ease.OutExpo);
+        rightPart.DOLocalMoveX(500, 1f).From().SetRelative(true).SetEase(Ease.OutExpo);
 
         bottomPart.DOKill(true);
-        bottomPart.DOLocalMoveY(bottomPart.localPosition.y - 100, 1f).From().SetRelative(true).SetEase(Ease.OutExpo);
+        bottomPart.DOLocalMoveY(-100, 1f).From().SetRelative(true).SetEase(Ease.OutExpo);
     }
 
     public override void OnResume()

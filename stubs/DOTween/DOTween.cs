@@ -38,6 +38,7 @@ namespace DG.Tweening
     public enum RotateMode
     {
         Fast,
+        FastBeyond360,
     }
 
     public abstract class Tween

@@ -135,6 +135,10 @@ public class AfterKillTests : EngineTest
         StartHunt(101);
         Kill(Animal(0));
         Assert.False(Player.GetLevelIsUnlock(102));
+        // about 100 s of the level pass (one second of game time a frame) before the last kill
+        Time.timeScale = 30f;
+        GameDriver.Step(100);
+        Time.timeScale = 1f;
         Kill(Animal(1));
         Assert.True(Player.GetLevelIsUnlock(102));
         Assert.Equal(LevelMissionState.Finish, Player.playerData.levelMissionInfo.missionState);
@@ -149,6 +153,7 @@ public class AfterKillTests : EngineTest
         Assert.Equal(1250, Player.Coin);
         Assert.Equal(190, Player.Exp);
         Assert.False(Player.GetIsFirstChallenge(101));
+        Assert.StartsWith("01:", conclusion.missionUsedTimeText.text);
 
         // the double reward by ad adds one more share; closing its tip adds none
         conclusion.GetDoubleRewardClick();
