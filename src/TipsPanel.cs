@@ -127,9 +127,11 @@ public class TipsPanel : BasePanel
         UIManager.Instance.HidePanel();
         if (sureCallback != null)
         {
-            sureCallback();
-            // Cleared after one call so a repeated click cannot run the same action twice.
+            Action callback = sureCallback;
+            // Cleared before the call so a repeated click cannot run the same action twice, and a
+            // callback that opens the dialog again keeps its new action.
             sureCallback = null;
+            callback();
         }
     }
 
@@ -138,8 +140,9 @@ public class TipsPanel : BasePanel
         UIManager.Instance.HidePanel();
         if (cancleCallback != null)
         {
-            cancleCallback();
+            Action callback = cancleCallback;
             cancleCallback = null;
+            callback();
         }
     }
 }

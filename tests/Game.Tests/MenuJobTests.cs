@@ -294,6 +294,16 @@ public class MenuJobTests : EngineTest
         Assert.Equal(1, sure);
         Assert.Null(tips.sureCallback); // a second tap cannot run it again
         Assert.Equal(PanelType.MainUIPanel, UI.curUIPanelType);
+        // A callback that opens the dialog again leaves the new dialog its own callback.
+        void Ask(Action sureCb, Action cancleCb) { tips.SetData("提示", "", sureCb, cancleCb); UI.ShowPanel(PanelType.TipsPanel); }
+        Ask(() => Ask(() => sure++, null), null);
+        tips.SureClick();
+        tips.SureClick();
+        Ask(null, () => Ask(null, () => sure++));
+        tips.CancleClick();
+        tips.CancleClick();
+        Assert.Equal(3, sure);
+        Assert.Equal(PanelType.MainUIPanel, UI.curUIPanelType);
 
         GameDriver.EnterLevel(101);
         PopUpManager popUps = MonoSingletonBase<PopUpManager>.Instance;
