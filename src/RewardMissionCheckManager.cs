@@ -22,7 +22,7 @@ public class RewardMissionCheckManager : MonoSingletonBase<RewardMissionCheckMan
                 MissionType type =
                     SingletonBase<RewardMissionData>.Instance.GetMissionType(
                         missionInfo.rewardMissionInfoParams[i].missionID);
-                if ((targetDid == animalId && missionType == type) || targetDid == 0)
+                if ((targetDid == animalId || targetDid == 0) && missionType == type)
                 {
                     missionInfo.rewardMissionInfoParams[i].curKillCount += num;
                     SingletonBase<PlayerData>.Instance.SaveData();

@@ -160,9 +160,12 @@ public class MenuJobTests : EngineTest
         Assert.NotEqual(0, slots[1].missionID);
         Assert.Equal(MissionState.Lock, slots[2].missionState);
 
+        slots[1].missionID = 2; // a bounty on any dinosaur
+        MonoSingletonBase<RewardMissionCheckManager>.Instance.MissionCheck(MissionType.Kill_Head, 1); // another mission type: counts for neither
         MonoSingletonBase<RewardMissionCheckManager>.Instance.MissionCheck(MissionType.Kill_AllParts, 1); // the hunt's kill report
         ResetPlainSingletons(); // the report saved it
         Assert.Equal(3, SingletonBase<PlayerData>.Instance.GetRewardMissionInfoParam(1).curKillCount);
+        Assert.Equal(1, SingletonBase<PlayerData>.Instance.GetRewardMissionInfoParam(2).curKillCount);
         UI.HidePanel();
         GameDriver.Open<MainUIPanel>().MissionBtnClick();
         RewardMissionItem item = GameDriver.Open<RewardMissionItem>(0);
