@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -146,10 +147,10 @@ public class GiftPanel : BasePanel
         buyBtnText.text = giftInfoParam.btnText.Replace("X", GiftData.Instance.GetGiftPrice(curGiftID).ToString());
         shenheBtnText.text = giftInfoParam.btnText.Replace("X", GiftData.Instance.GetGiftPrice(curGiftID).ToString());
 
-        // Expects four comma-separated floats r,g,b,a in the range 0–1, for example "1,0.5,0,1".
-        // Fewer parts throw. The result colors the tips text.
+        // Expects four comma-separated floats r,g,b,a in the range 0–1, with dot decimals in any
+        // locale, for example "1,0.5,0,1". Fewer parts throw. The result colors the tips text.
         string[] tempColor = giftInfoParam.btnTextColor.Split(',');
-        tips.color = new Color(float.Parse(tempColor[0]), float.Parse(tempColor[1]), float.Parse(tempColor[2]), float.Parse(tempColor[3]));
+        tips.color = new Color(float.Parse(tempColor[0], CultureInfo.InvariantCulture), float.Parse(tempColor[1], CultureInfo.InvariantCulture), float.Parse(tempColor[2], CultureInfo.InvariantCulture), float.Parse(tempColor[3], CultureInfo.InvariantCulture));
 
         //礼包内容文本
         propText.text = giftInfoParam.giftContent;

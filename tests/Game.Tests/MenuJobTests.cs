@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Library;
 using UnityEngine;
@@ -222,9 +223,19 @@ public class MenuJobTests : EngineTest
     [Fact]
     public void UnpaidGiftPurchaseGrantsNothing()
     {
-        StartWith().ShopBtnClick();
+        StartWith(d => d.giftInfo.shenhe.giftInfoParams[(int)GiftType.Weapon - 1].btnTextColor = "1,0.5,0,1").ShopBtnClick();
         GameDriver.Step();
-        Open<GiftItem>(g => g.giftParam.giftType == GiftType.Weapon).BuyClick();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a phone with decimal commas: the gift's colour reads the same
+        try
+        {
+            Open<GiftItem>(g => g.giftParam.giftType == GiftType.Weapon).BuyClick();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.Equal(0.5f, GiftPanel.Instance.tips.color.g);
         GiftPanel.Instance.BuyClick();
         GameDriver.Step(2);
 
