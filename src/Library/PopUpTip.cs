@@ -36,6 +36,8 @@ namespace Library
             case PopUpDir.Left:
 
             case PopUpDir.Right:
+                // A pooled tip may come back faded out by an earlier upward popup.
+                canvasGroup.alpha = 1;
                 startPos = uiPos;
                 this.p1 = p1;
                 this.endPos = endPos;
@@ -52,8 +54,8 @@ namespace Library
                                                     //每一帧收到updateValue变化执行的动画
                                                     canvasGroup.alpha = updateValue;
                                                 });
-                transform.DOLocalMove(uiPos + new Vector3(0, 20, 0), 1).OnComplete(() => {
-                    transform.DOLocalMove(uiPos + new Vector3(0, 50, 0), 1);
+                transform.DOMove(uiPos + new Vector3(0, 20, 0), 1).OnComplete(() => {
+                    transform.DOMove(uiPos + new Vector3(0, 50, 0), 1);
 
                     var updateValue2 = canvasGroup.alpha;
                         // 简单的传值操作

@@ -390,6 +390,12 @@ namespace DG.Tweening
             }, endValue, duration, Lerp.Float, (a, b) => a + b, target);
         }
 
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
+        {
+            return new TweenerCore<Vector3>(() => target.position, v => target.position = v,
+                endValue, duration, Lerp.V3, (a, b) => a + b, target);
+        }
+
         public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
             return new TweenerCore<float>(() => target.position.y, v =>

@@ -320,14 +320,21 @@ public class MenuJobTests : EngineTest
         Assert.Equal(PanelType.MainUIPanel, UI.curUIPanelType);
 
         GameDriver.EnterLevel(101);
+        PathologicalGames.PoolManager.Pools["UIItemPool"].transform.position = new Vector3(0, 300, 0); // in the canvas, off the origin
         PopUpManager popUps = MonoSingletonBase<PopUpManager>.Instance;
         popUps.ShowPopUpTip(PopUpType.Exp, "65", Vector3.zero);
         popUps.ShowPopUpTip(PopUpType.Coin, "380", Vector3.zero);
         GameDriver.Step();
         Assert.Equal(new[] { "经验值+65" }, UnityEngine.Object.FindObjectsOfType(typeof(PopUpTip)).Cast<PopUpTip>().Select(t => t.tipText.text));
+        Transform exp = GameDriver.Open<PopUpTip>().transform;
+        Vector3 shown = exp.position;
         GameDriver.Step(10);
         Assert.Equal(2, GameDriver.OpenCount<PopUpTip>());
+        Assert.InRange(exp.position.y - shown.y, 1f, 20f); // rises from where it showed
         GameDriver.Step(90);
         Assert.Equal(0, GameDriver.OpenCount<PopUpTip>());
+        popUps.ShowPopUpTip(PopUpType.Damage, "320", Vector3.zero);
+        GameDriver.Step();
+        Assert.Equal(1f, GameDriver.Open<PopUpTip>().canvasGroup.alpha); // a reused tip is not left faded out
     }
 }
