@@ -3,11 +3,16 @@ using TMPro;
 public class AutoChangeLanguage : UnityEngine.MonoBehaviour
 {
     public TextMeshProUGUI text;
+    private string key;
 
     void OnEnable()
     {
-        var txt = LocalizationManager.Instance.GetText(text.text);
-        // Overwrites the key, so a later enable looks up translated text.
+        // The label's first text is the key; it is kept, so every enable translates it anew.
+        if (key == null)
+        {
+            key = text.text;
+        }
+        var txt = LocalizationManager.Instance.GetText(key);
         text.text = txt;
     }
 }

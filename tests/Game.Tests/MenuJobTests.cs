@@ -213,6 +213,19 @@ public class MenuJobTests : EngineTest
             Assert.Equal(0.5f, panel.sensitiveSlider.value);
             Assert.Equal(DevicesQualityLevel.Low, SingletonBase<SettingData>.Instance.QualityLevel);
             Assert.Equal("Settings", panel.title.text);
+
+            // A label that translates itself on enable keeps its key when shown again in another language.
+            GameObject label = new GameObject("label");
+            label.SetActive(false);
+            AutoChangeLanguage auto = label.AddComponent<AutoChangeLanguage>();
+            auto.text = label.AddComponent<TMPro.TextMeshProUGUI>();
+            auto.text.text = "设置";
+            label.SetActive(true);
+            Assert.Equal("Settings", auto.text.text);
+            label.SetActive(false);
+            BuildSetting.Instance.language = LanguageType.CN;
+            label.SetActive(true);
+            Assert.Equal("设置", auto.text.text);
         }
         finally
         {
