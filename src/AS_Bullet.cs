@@ -132,6 +132,8 @@ public class AS_Bullet : MonoBehaviour {
         }
         // The buffer holds six entries, so any hits beyond six in one cast are dropped.
         var size = Physics.RaycastNonAlloc(pos, dir, casterhits, mag, detectLayer.value);
+        // Raycast results are not in distance order; sorted so the nearer hit is handled first.
+        Array.Sort(casterhits, 0, size, Comparer<RaycastHit>.Create(bb));
         for (int i = 0; i < size; i++) {
             // Each collider is handled once per shot, even if later casts reach it again.
             if (hitedCheck(casterhits[i].collider)) {
@@ -266,6 +268,7 @@ public class AS_Bullet : MonoBehaviour {
         if (targetdetected) return;
         if (actionPreset == null || !firstDetect) return;
         var hits = Physics.RaycastAll(transform.position, transform.forward, RunningRaylength, detectHitLayer.value);
+        Array.Sort(hits, bb);
         for (int i = 0; i < hits.Length; i++) {
             AS_BulletHiter bulletHiter = hits[i].collider.GetComponent<AS_BulletHiter>();
             if (bulletHiter != null && !bulletHiter.m_Animal.isDead) {

@@ -2,7 +2,8 @@
 // What it really does: colliders are simple world-space shapes worked out from their transform: Collider and
 // BoxCollider a box (Collider alone: a unit box), CapsuleCollider a Y-axis capsule (radius 0.5, height 2); scale
 // comes from the transform. Queries test enabled colliders on active objects whose layer is in the mask; RaycastAll
-// and RaycastNonAlloc give hits sorted by distance (rays starting inside a shape do not hit it, as in Unity).
+// and RaycastNonAlloc give hits in the order the colliders are found, not by distance, as Unity leaves their order
+// undefined (rays starting inside a shape do not hit it, as in Unity).
 // Rigidbody: each frame after FixedUpdate, gravity and Force forces change the velocity, constraints freeze
 // position axes, and position += velocity * dt. A rigidbody whose object carries a collider is stopped by other
 // colliders along its path (a ray from its position) and slides along them; there is no other collision
@@ -315,7 +316,6 @@ namespace UnityEngine
                 h.normal = n;
                 hits.Add(h);
             }
-            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits;
         }
 
@@ -345,14 +345,13 @@ namespace UnityEngine
 
         internal static bool Sweep(Vector3 from, Vector3 move, Collider[] own, out RaycastHit hit)
         {
+            hit = default(RaycastHit);
+            hit.distance = float.PositiveInfinity;
             foreach (RaycastHit h in Cast(from, move, move.magnitude, AllLayers))
             {
-                if (Array.IndexOf(own, h.m_Collider) >= 0) continue;
-                hit = h;
-                return true;
+                if (Array.IndexOf(own, h.m_Collider) < 0 && h.distance < hit.distance) hit = h;
             }
-            hit = default(RaycastHit);
-            return false;
+            return hit.m_Collider != null;
         }
 
         internal static void Simulate(float dt)

@@ -146,6 +146,23 @@ public class HuntTests : EngineTest
     }
 
     [Fact]
+    public void ABulletThroughTwoAnimalsInOneStepHitsTheNearerFirst()
+    {
+        GameUIPanel ui = StartHunt(101);
+        ui.zoomBtn.onDown.Invoke();
+        GameDriver.Step(15);
+        // The first animal stands 3 m behind the second in the line of sight (both within one step of the bullet).
+        Transform player = FPSController.Instance.transform;
+        Animal(1).transform.position = player.position + player.forward * 20f;
+        Animal(0).transform.position = player.position + player.forward * 23f;
+
+        Shoot(ui, Animal(1), new Vector3(0f, 0.35f, 0f));
+        // Each part hit cuts the bullet's damage by its share: 120 * 0.6 to the nearer, then 120 * 0.6 * 0.6.
+        Assert.Equal(100f - 120f * 0.6f, Animal(1).curHp, 3);
+        Assert.Equal(100f - 120f * 0.36f, Animal(0).curHp, 3);
+    }
+
+    [Fact]
     public void AnAggressiveDinosaurSmellsThePlayerRoarsChargesAndBitesUntilTheHuntEnds()
     {
         GameUIPanel ui = StartHunt(203);
