@@ -206,7 +206,11 @@ public class MapSystemBase : MonoBehaviour
             return;
         }
         item.mapIconObj.mapIconParam.state = MapIconState.Dead;
-        // The item is despawned but stays in mapIconItems and the dictionary.
+        // The despawned item leaves the lists, and the icon keeps a null entry, so neither shows,
+        // moves or recycles it again once the pool hands it to another owner.
+        mapIconList.Remove(mapIcon);
+        mapIconItems.Remove(item);
+        mapIconDict[mapIcon] = null;
         item.transform.SetParent(uiItemPool.transform);
         uiItemPool.Despawn(item.transform);
     }

@@ -209,11 +209,30 @@ public class HuntTests : EngineTest
         GameDriver.Step(31);
         Assert.False(ui.dinosaurPosTipsBtn.interactable);
         Assert.Equal("倒计时 : 4:59", ui.dinosaurPosTipCDText.text);
+        Assert.Equal(3, ShownDinosaurIcons());
+    }
+
+    [Fact]
+    public void APreyTipAfterACorpseIsGoneShowsOnlyTheLivingDinosaurs()
+    {
+        GameUIPanel ui = StartHunt(101);
+        ui.CloseBigMapBtnClick();
+        EnemyAnimal corpse = Animal(0);
+        AfterKillTests.Kill(corpse);
+        // The corpse sinks and leaves the field: its icon goes back to the pool.
+        GameDriver.StepUntil(() => !corpse.gameObject.activeSelf, 1200);
+        ui.DinosaurPosTipBtnClick();
+        GameDriver.Step(31);
+        Assert.Equal(2, ShownDinosaurIcons());
+    }
+
+    private static int ShownDinosaurIcons()
+    {
         int shown = 0;
         foreach (MapIconItem item in Object.FindObjectsOfType(typeof(MapIconItem)))
         {
             if (item.mapIconObj.mapIconParam.category == MapIconType.Dinosaur) shown++;
         }
-        Assert.Equal(3, shown);
+        return shown;
     }
 }
