@@ -47,7 +47,7 @@ public class EscapeState : IState
     {
         Vector3 velocity = enemyAnimal.rigidBody.velocity;
         // 卡住解决方案
-        if (Mathf.Abs(velocity.z) <= 0.1f)
+        if (Mathf.Abs(velocity.x) <= 0.1f && Mathf.Abs(velocity.z) <= 0.1f)
         {
             velocityCountTime -= deltaTime;
             if (velocityCountTime <= 0)
@@ -88,11 +88,11 @@ public class EscapeState : IState
         if (checkDetectTime <= 0)
         {
             checkDetectTime = 0.5f;
-            // Resetting here every 0.5 s means the 1 s re-aim below never fires while obstacle
-            // checks run, so only entry aims the escape.
-            escapeCheckRotateTime = 1;
             if (enemyAnimal.CheckObstacle(0) || enemyAnimal.CheckObstacle(-.5f) || enemyAnimal.CheckObstacle(-1) || enemyAnimal.CheckObstacle(.5f) || enemyAnimal.CheckObstacle(1))
             {
+                // An obstacle turn holds off the 1 s re-aim above for a second, so the turn is not
+                // undone at once.
+                escapeCheckRotateTime = 1;
                 targetRotation.eulerAngles += new Vector3(0, 20f, 0);
             }
         }

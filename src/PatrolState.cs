@@ -56,7 +56,7 @@ public class PatrolState : IState
     {
         Vector3 velocity = enemyAnimal.rigidBody.velocity;
         // 卡住解决方案
-        if (Mathf.Abs(velocity.z) <= 0.1f)
+        if (Mathf.Abs(velocity.x) <= 0.1f && Mathf.Abs(velocity.z) <= 0.1f)
         {
             velocityCountTime -= deltaTime;
             if (velocityCountTime <= 0)

@@ -163,6 +163,51 @@ public class HuntTests : EngineTest
     }
 
     [Fact]
+    public void AFleeingDinosaurTurnsAwayFromThePlayerEachSecondAndRunsStraightAlongTheXAxis()
+    {
+        StartHunt(101);
+        EnemyAnimal animal = Animal(0);
+        AfterKillTests.Shoot<Hit_Leg>(animal);
+        GameDriver.StepUntil(() => animal.curStateType == StateType.Escape, 60);
+        // The player now stands 55 m west (out of its hearing and sight): at its next re-aim it runs due east
+        // (yaw 90°) and keeps to it, though its speed along z is then about zero.
+        FPSController.Instance.transform.position = animal.transform.position - new Vector3(55f, 0f, 0f);
+        GameDriver.Step(60);
+        for (int i = 0; i < 30; i++)
+        {
+            GameDriver.Step();
+            Assert.InRange(animal.transform.eulerAngles.y, 88f, 92f);
+        }
+    }
+
+    [Fact]
+    public void APatrollingDinosaurOutOfItsRangeWalksStraightHomeAlongTheXAxis()
+    {
+        StartHunt(101);
+        EnemyAnimal animal = Animal(0);
+        animal.transform.position = animal.animalData.pos + new Vector3(40f, 0f, 0f);
+        GameDriver.StepUntil(() => animal.curStateType == StateType.Patrol, 300);
+        // It turns to due west (yaw 270°) and keeps to it, though its speed along z is then about zero.
+        GameDriver.Step(150);
+        Assert.Equal(270f, animal.transform.eulerAngles.y, 0);
+    }
+
+    [Fact]
+    public void AChargingDinosaurRunsStraightAtThePlayerAlongTheXAxis()
+    {
+        StartHunt(203);
+        EnemyAnimal animal = Animal(0);
+        // It faces due west (yaw 270°), and the player stands west of it within its smell.
+        animal.transform.eulerAngles = new Vector3(0f, 270f, 0f);
+        Transform player = FPSController.Instance.transform;
+        player.position = animal.transform.position - new Vector3(animal.smellRange - 2f, 0f, 0f);
+        GameDriver.StepUntil(() => animal.curStateType == StateType.Chase, 150);
+        // It keeps its heading up to the player, though its speed along z is about zero.
+        GameDriver.StepUntil(() => Vector3.Distance(animal.transform.position, player.position) < 4f, 60);
+        Assert.Equal(270f, animal.transform.eulerAngles.y, 0);
+    }
+
+    [Fact]
     public void AnAggressiveDinosaurSmellsThePlayerRoarsChargesAndBitesUntilTheHuntEnds()
     {
         GameUIPanel ui = StartHunt(203);
