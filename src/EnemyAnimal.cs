@@ -552,11 +552,11 @@ public class EnemyAnimal : Animal
         disEnough = dis < attackDis;
 
         Vector3 self = mTransform.forward;
-        // Horizontal components are zeroed so that height differences do not affect the facing
-        // test.
+        // Vertical components are zeroed so that height differences and the animal's pitch on a
+        // slope do not affect the facing test.
         self.y = 0;
         dir.y = 0;
-        float angle = Vector3.Angle(dir, mTransform.forward);
+        float angle = Vector3.Angle(dir, self);
         angleEnough = angle < 10;
         // 3 is a squared distance, so "too close" means within about 1.73 units.
         if (disEnough && dis < 3)
