@@ -1038,9 +1038,10 @@ public class EnemyAnimal : Animal
         {
             if (rayHitList[i].transform.CompareTag("Terrain"))
             {
-                // Terrain hits whose normal z is at least -0.3 are treated as walkable and
-                // ignored. Any other hit counts as an obstacle.
-                if (rayHitList[i].normal.z >= -0.3f)
+                // Terrain hits whose normal, in the animal's own axes, has z at least -0.3 (a rise
+                // ahead of under about 17 degrees) are treated as walkable and ignored. Any other
+                // hit counts as an obstacle.
+                if (mTransform.InverseTransformDirection(rayHitList[i].normal).z >= -0.3f)
                 {
                     continue;
                 }

@@ -199,6 +199,12 @@ namespace UnityEngine
             q = Quaternion.Inverse(localRot) * (q - localPos);
             return new Vector3(Div(q.x, localScl.x), Div(q.y, localScl.y), Div(q.z, localScl.z));
         }
+
+        /// <summary>World direction into local axes (rotation only, as in Unity: scale is not applied).</summary>
+        public Vector3 InverseTransformDirection(Vector3 d)
+        {
+            return Quaternion.Inverse(rotation) * d;
+        }
     }
 
     public sealed class RectTransform : Transform

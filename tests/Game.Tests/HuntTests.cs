@@ -181,15 +181,24 @@ public class HuntTests : EngineTest
     }
 
     [Fact]
-    public void APatrollingDinosaurOutOfItsRangeWalksStraightHomeAlongTheXAxis()
+    public void APatrollingDinosaurOutOfItsRangeWalksStraightHomeAlongTheXAxisAndTurnsAsideBeforeACliff()
     {
         StartHunt(101);
         EnemyAnimal animal = Animal(0);
-        animal.transform.position = animal.animalData.pos + new Vector3(40f, 0f, 0f);
+        animal.transform.position = animal.animalData.pos + new Vector3(60f, 0f, 0f);
         GameDriver.StepUntil(() => animal.curStateType == StateType.Patrol, 300);
         // It turns to due west (yaw 270°) and keeps to it, though its speed along z is then about zero.
         GameDriver.Step(150);
         Assert.Equal(270f, animal.transform.eulerAngles.y, 0);
+
+        // A cliff of the terrain 10 m ahead, its face towards it: it turns aside within 7 m instead of walking up to it.
+        GameObject cliff = new GameObject("Cliff");
+        cliff.tag = "Terrain";
+        cliff.layer = 8;
+        cliff.AddComponent<BoxCollider>().size = new Vector3(1f, 10f, 30f);
+        cliff.transform.position = animal.transform.position - new Vector3(10.5f, 0f, 0f);
+        GameDriver.Step(150);
+        Assert.True(animal.transform.position.x > cliff.transform.position.x + 2f);
     }
 
     [Fact]
