@@ -249,11 +249,11 @@ public class MapSystemBase : MonoBehaviour
 
     public float GetSoundItemAngle(Vector3 worldPos)
     {
-        // The sound position is projected into container space, while the player icon uses its
-        // world position.
+        // The sound position is projected into container space, and the player icon's position is
+        // taken in that space too.
         Vector3 selfPos = GetMiniMapMarkItemPosByWorld(worldPos);
         selfPos.z = 0;
-        Vector3 mapIconItemPos = selfMapIconItem.transform.position;
+        Vector3 mapIconItemPos = selfMapIconItem.transform.localPosition;
         mapIconItemPos.z = 0;
         if ((selfPos.x) > (mapIconItemPos.x))
         {

@@ -267,6 +267,19 @@ public class HuntTests : EngineTest
     }
 
     [Fact]
+    public void WithTheTraceSkillARoarNearbyPointsTheRadarsSoundArrowAtTheDinosaur()
+    {
+        SingletonBase<PlayerData>.Instance.AddSkillPoint((int)SkillEffectType.All_TraceMapIconEnable);
+        GameUIPanel ui = StartHunt(101);
+        // The radar sits in a corner of the HUD, away from the canvas's centre.
+        ui.miniMapSystem.transform.position = new Vector3(-400f, 700f, 0f);
+        FPSController.Instance.transform.position = Animal(0).transform.position - new Vector3(20f, 0f, 0f);
+        // The dinosaur 20 m due east of the player roars: the arrow turns 90° clockwise.
+        GameDriver.StepUntil(() => GameDriver.Open<MapSoundItem>() != null, 60);
+        Assert.Equal(270f, GameDriver.Open<MapSoundItem>().transform.localEulerAngles.z, 0);
+    }
+
+    [Fact]
     public void APreyTipAfterACorpseIsGoneShowsOnlyTheLivingDinosaurs()
     {
         GameUIPanel ui = StartHunt(101);
