@@ -3,8 +3,9 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// Settings for one pooled effect plus its runtime state. A negative delayTime means no delay; a
-/// negative recycleTime means it lives until it is recycled by hand.
+/// Settings for one pooled effect plus its runtime state. A negative delayTime means the pool never
+/// places, plays or clears it (the caller does, as for a bullet); a negative recycleTime means it
+/// lives until it is recycled by hand.
 /// </summary>
 public class GamePSParam
 {
