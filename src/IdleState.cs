@@ -30,9 +30,10 @@ public class IdleState : IState
         if (Mathf.Abs(velo.x) > 0.1f || Mathf.Abs(velo.y) > 0.1f || Mathf.Abs(velo.z) > 0.1f)
         { // 卡住
 
-            // Any speed above 0.1 on an axis means it is being pushed; falls through so later
-            // changes in the same frame can still follow.
+            // Any speed above 0.1 on an axis means it is being pushed; returns so no second change
+            // follows in the same frame.
             fsm.changeState(StateType.Patrol);
+            return;
         }
 
         idleTime -= deltaTime;
