@@ -25,9 +25,8 @@ public class GiftData : ICSVData<GiftData>
     /// </summary>
     public Sprite GetSprite(int ID)
     {
-        var IconName = GetProperty("IconName", ID);
-        Sprite sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, IconName);
-        return sprite;
+        var iconName = GetProperty("IconName", ID);
+        return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, iconName);
     }
 
     /// <summary>

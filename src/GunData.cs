@@ -45,9 +45,8 @@ public class GunData : ICSVData<GunData>
         {
             return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "bg-tihuandi-3");
         }
-        string Name = GetProperty("IconName", ID);
-        Sprite temp = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, Name);
-        return temp;
+        string iconName = GetProperty("IconName", ID);
+        return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, iconName);
     }
 
     public string GetDesc(int id)

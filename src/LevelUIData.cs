@@ -27,8 +27,7 @@ public class LevelUIData : ICSVData<LevelUIData> {
 
     public Sprite GetLevelSprite(int id)
     {
-        Sprite sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, GetProperty("LevelSprite",id));
-        return sprite;
+        return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, GetProperty("LevelSprite",id));
     }
 
     /// <summary>

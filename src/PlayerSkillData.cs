@@ -24,9 +24,8 @@ public class PlayerSkillData : ICSVData<PlayerSkillData>
     /// </summary>
     public Sprite GetSprite(int ID)
     {
-        string Name = GetProperty("Sprite", ID);
-        Sprite temp = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, Name);
-        return temp;
+        string spriteName = GetProperty("Sprite", ID);
+        return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, spriteName);
     }
 
     public int GetMaxLevel(int id)

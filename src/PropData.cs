@@ -23,9 +23,8 @@ public class PropData : ICSVData<PropData>
     /// </summary>
     public Sprite GetSprite(int ID)
     {
-        string Name = GetProperty("IconName", ID);
-        Sprite temp = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, Name);
-        return temp;
+        string iconName = GetProperty("IconName", ID);
+        return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, iconName);
     }
 
     /// <summary>

@@ -33,8 +33,7 @@ public class RewardMissionData : ICSVData<RewardMissionData>
     public Sprite GetDinosaurIcon(int id)
     {
         string iconName = GetProperty("IconName",id);
-        Sprite sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas,iconName);
-        return sprite;
+        return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas,iconName);
     }
 
     public MissionType GetMissionType(int id)
