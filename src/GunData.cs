@@ -95,16 +95,16 @@ public class GunData : ICSVData<GunData>
     public List<int> GetGunIDList(GunType gunType)
     {
         List<string> list = GetIDList();
-        List<int> temp = new List<int>();
-        string iStr = ((int)gunType).ToString();
+        List<int> gunIDList = new List<int>();
+        string typePrefix = ((int)gunType).ToString();
         for (int i = 0; i < list.Count; i++)
         {
-            if (list[i].StartsWith(iStr))
+            if (list[i].StartsWith(typePrefix))
             {
-                temp.Add(int.Parse(list[i]));
+                gunIDList.Add(int.Parse(list[i]));
             }
         }
-        return temp;
+        return gunIDList;
     }
 
     /// <summary>
@@ -113,8 +113,7 @@ public class GunData : ICSVData<GunData>
     /// </summary>
     public int GetGunTypeCount()
     {
-        GunType type = new GunType();
-        string[] names = Enum.GetNames(type.GetType());
+        string[] names = Enum.GetNames(typeof(GunType));
         return names.Length;
     }
 
@@ -168,7 +167,6 @@ public class GunData : ICSVData<GunData>
     /// </summary>
     public bool GetIsPullPlug(int id)
     {
-        bool temp = GetPropertyToBool("IsPullPlug",id);
-        return temp;
+        return GetPropertyToBool("IsPullPlug",id);
     }
 }
