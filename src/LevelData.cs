@@ -70,7 +70,7 @@ public class LevelData : ICSVData<LevelData>
     /// </summary>
     public bool GetCanReborn(int levelid)
     {
-        string temp = GetProperty("CanReborn", GetId(levelid));
-        return bool.Parse(temp);
+        string canReborn = GetProperty("CanReborn", GetId(levelid));
+        return bool.Parse(canReborn);
     }
 }

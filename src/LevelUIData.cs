@@ -58,17 +58,17 @@ public class LevelUIData : ICSVData<LevelUIData> {
             return chapteridListDict[chapterID];
         }
         List<string> list = GetIDList();
-        List<int> temp = new List<int>();
+        List<int> chapterIDList = new List<int>();
         for (int i = 0; i < list.Count; i++)
         {
             if (list[i].StartsWith(chapterID.ToString()))
             {
                 int id = int.Parse(list[i]);
-                temp.Add(id);
+                chapterIDList.Add(id);
             }
         }
-        chapteridListDict.Add(chapterID,temp);
-        return temp;
+        chapteridListDict.Add(chapterID,chapterIDList);
+        return chapterIDList;
     }
 
     /// <summary>
@@ -77,13 +77,13 @@ public class LevelUIData : ICSVData<LevelUIData> {
     public List<int> GetLevelNextID(int id)
     {
         string nextIDStr = GetProperty("NextLevelID", id);
-        string[] ss = nextIDStr.Split('|');
-        List<int> temp = new List<int>();
-        for (int i = 0; i < ss.Length; i++)
+        string[] nextIDs = nextIDStr.Split('|');
+        List<int> nextIDList = new List<int>();
+        for (int i = 0; i < nextIDs.Length; i++)
         {
-            temp.Add(int.Parse(ss[i]));
+            nextIDList.Add(int.Parse(nextIDs[i]));
         }
-        return temp;
+        return nextIDList;
     }
 
     /// <summary>
