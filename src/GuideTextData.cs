@@ -24,20 +24,17 @@ public class GuideTextData : ICSVData<GuideTextData> {
     /// </summary>
     public bool GetIsShowBG(int id)
     {
-        int num = GetPropertyToInt("IsShowBG", id);
-        return num == 1 ? true : false;
+        return GetPropertyToInt("IsShowBG", id) == 1;
     }
 
     public string GetGuideText(int id)
     {
-        string text = GetProperty("GuideText", id);
-        return text;
+        return GetProperty("GuideText", id);
     }
 
     public string GetRoleSprite(int id)
     {
-        string text = GetProperty("RoleSprite", id);
-        return text;
+        return GetProperty("RoleSprite", id);
     }
 
     public int GetAwardPropID(int id)
@@ -137,14 +134,12 @@ public class GuideTextData : ICSVData<GuideTextData> {
 
     public string GetEvent(int id)
     {
-        string text = GetProperty("Event",id);
-        return text;
+        return GetProperty("Event",id);
     }
 
     public string GetClickAction(int id)
     {
-        string text = GetProperty("ClickAction", id);
-        return text;
+        return GetProperty("ClickAction", id);
     }
 
     /// <summary>
