@@ -14,8 +14,8 @@ public class LevelJsonData:IJsonData<LevelJsonData>
     /// <returns></returns>
     public MapAnimalDataParam GetLevelData(string fileName)
     {
-        string str = InitData("Level/"+fileName, false, false);
-        MapAnimalDataParam param = JsonConvert.DeserializeObject<MapAnimalDataParam>(str);
+        string json = InitData("Level/"+fileName, false, false);
+        MapAnimalDataParam param = JsonConvert.DeserializeObject<MapAnimalDataParam>(json);
         return param;
     }
 
@@ -25,7 +25,7 @@ public class LevelJsonData:IJsonData<LevelJsonData>
     /// </summary>
     public void SaveEditorData(string fileName, MapAnimalDataParam data)
     {
-        string temp = JsonConvert.SerializeObject(data);
-        FileTool.createORwriteFile("Assets/Resources/Data/JSON/Level/" + fileName + ".txt", temp);
+        string json = JsonConvert.SerializeObject(data);
+        FileTool.createORwriteFile("Assets/Resources/Data/JSON/Level/" + fileName + ".txt", json);
     }
 }

@@ -40,8 +40,8 @@ public class PlayerSkillData : ICSVData<PlayerSkillData>
     /// </summary>
     public SkillEffectType GetSkillEffectType(int id)
     {
-        string temp = GetProperty("SkillEffectType", id);
-        SkillEffectType effectType = (SkillEffectType)Enum.Parse(typeof(SkillEffectType), temp);
+        string effectTypeName = GetProperty("SkillEffectType", id);
+        SkillEffectType effectType = (SkillEffectType)Enum.Parse(typeof(SkillEffectType), effectTypeName);
         return effectType;
     }
 
