@@ -17,12 +17,12 @@ public class RewardMissionCheckManager : MonoSingletonBase<RewardMissionCheckMan
         {
             if (missionInfo.rewardMissionInfoParams[i].missionState == MissionState.UnderWay)
             {
-                int targetDid = SingletonBase<RewardMissionData>.Instance.GetTargetDinosaurID(
+                int targetDinosaurID = SingletonBase<RewardMissionData>.Instance.GetTargetDinosaurID(
                     missionInfo.rewardMissionInfoParams[i].missionID);
                 MissionType type =
                     SingletonBase<RewardMissionData>.Instance.GetMissionType(
                         missionInfo.rewardMissionInfoParams[i].missionID);
-                if ((targetDid == animalId || targetDid == 0) && missionType == type)
+                if ((targetDinosaurID == animalId || targetDinosaurID == 0) && missionType == type)
                 {
                     missionInfo.rewardMissionInfoParams[i].curKillCount += num;
                     SingletonBase<PlayerData>.Instance.SaveData();
