@@ -108,7 +108,7 @@ public class DataManager : MonoSingletonBase<DataManager>
         // Animal IDs start at 1 while AnimalType starts at 0, so ID 1 maps to the first enum
         // member.
         AnimalType animalType = (AnimalType)(animalID - 1);
-        string text = string.Empty;
+        string rarityText = string.Empty;
         switch (animalType)
         {
             case AnimalType.caoshilong:
@@ -117,115 +117,115 @@ public class DataManager : MonoSingletonBase<DataManager>
             case AnimalType.zhongtoulong:
                 if (animalLv <= 3)
                 {
-                    text = "瑕疵";
+                    rarityText = "瑕疵";
                 }
                 else if (animalLv >= 4 && animalLv <= 11)
                 {
-                    text = "普通";
+                    rarityText = "普通";
                 }
                 else if (animalLv >= 12 && animalLv <= 17)
                 {
-                    text = "稀有";
+                    rarityText = "稀有";
                 }
                 else
                 {
-                    text = "罕见";
+                    rarityText = "罕见";
                 }
                 break;
             case AnimalType.kaijiaolong:
                 if (animalLv <= 2)
                 {
-                    text = "瑕疵";
+                    rarityText = "瑕疵";
                 }
                 else if (animalLv >= 3 && animalLv <= 7)
                 {
-                    text = "普通";
+                    rarityText = "普通";
                 }
                 else if (animalLv >= 8 && animalLv <= 10)
                 {
-                    text = "稀有";
+                    rarityText = "稀有";
                 }
                 else
                 {
-                    text = "罕见";
+                    rarityText = "罕见";
                 }
                 break;
             case AnimalType.xunmenglong:
             case AnimalType.jialong:
                 if (animalLv == 1)
                 {
-                    text = "瑕疵";
+                    rarityText = "瑕疵";
                 }
                 else if (animalLv >= 2 && animalLv <= 5)
                 {
-                    text = "普通";
+                    rarityText = "普通";
                 }
                 else if (animalLv >= 6 && animalLv <= 8)
                 {
-                    text = "稀有";
+                    rarityText = "稀有";
                 }
                 else
                 {
-                    text = "罕见";
+                    rarityText = "罕见";
                 }
                 break;
             case AnimalType.sanjiaolong:
             case AnimalType.leilong:
                 if (animalLv >= 1 && animalLv <= 2)
                 {
-                    text = "普通";
+                    rarityText = "普通";
                 }
                 else if (animalLv >= 3 && animalLv <= 4)
                 {
-                    text = "稀有";
+                    rarityText = "稀有";
                 }
                 else
                 {
-                    text = "罕见";
+                    rarityText = "罕见";
                 }
                 break;
             case AnimalType.niulong:
             case AnimalType.bawanglong:
                 if (animalLv == 1)
                 {
-                    text = "瑕疵";
+                    rarityText = "瑕疵";
                 }
                 else if (animalLv >= 2 && animalLv <= 4)
                 {
-                    text = "普通";
+                    rarityText = "普通";
                 }
                 else if (animalLv >= 5 && animalLv <= 6)
                 {
-                    text = "稀有";
+                    rarityText = "稀有";
                 }
                 else
                 {
-                    text = "罕见";
+                    rarityText = "罕见";
                 }
                 break;
             case AnimalType.jilong:
                 if (animalLv == 1)
                 {
-                    text = "普通";
+                    rarityText = "普通";
                 }
                 else if (animalLv == 2)
                 {
-                    text = "稀有";
+                    rarityText = "稀有";
                 }
                 else
                 {
-                    text = "罕见";
+                    rarityText = "罕见";
                 }
                 break;
         }
-        // An ID whose type has no case leaves text empty; it is logged and returned as an empty
+        // An ID whose type has no case leaves rarityText empty; it is logged and returned as an empty
         // string rather than a localization key.
-        if (string.IsNullOrEmpty(text))
+        if (string.IsNullOrEmpty(rarityText))
         {
             Debug.LogError(StringUtils.Format("id为{0}，等级{1}的恐龙数据有错误", animalID, animalLv));
             return string.Empty;
         }
-        return LocalizationManager.Instance.GetText(text);
+        return LocalizationManager.Instance.GetText(rarityText);
     }
 
     /// <summary>
@@ -233,29 +233,29 @@ public class DataManager : MonoSingletonBase<DataManager>
     /// </summary>
     public string GetDinosauriIntegrityText(float intergrity)
     {
-        string text = string.Empty;
+        string integrityText = string.Empty;
         if (intergrity >= 90)
         {
-            text = "完美";
+            integrityText = "完美";
         }
         else if (intergrity >= 70 && intergrity < 90)
         {
-            text = "优秀";
+            integrityText = "优秀";
         }
         else if (intergrity >= 40 && intergrity < 70)
         {
-            text = "普通";
+            integrityText = "普通";
         }
         else
         {
-            text = "残缺";
+            integrityText = "残缺";
         }
-        if (string.IsNullOrEmpty(text))
+        if (string.IsNullOrEmpty(integrityText))
         {
             Debug.LogError(StringUtils.Format("完整度为{0}，数据有错误", intergrity));
             return string.Empty;
         }
-        return LocalizationManager.Instance.GetText(text);
+        return LocalizationManager.Instance.GetText(integrityText);
     }
 
     /// <summary>
@@ -297,29 +297,29 @@ public class DataManager : MonoSingletonBase<DataManager>
     /// </summary>
     public string GetQuickHuntGradeText(float quickHuntGrade)
     {
-        string text = string.Empty;
+        string gradeText = string.Empty;
         if (quickHuntGrade >= 95)
         {
-            text = "瞬间";
+            gradeText = "瞬间";
         }
         else if (quickHuntGrade >= 80 && quickHuntGrade < 95)
         {
-            text = "迅速";
+            gradeText = "迅速";
         }
         else if (quickHuntGrade >= 60 && quickHuntGrade < 80)
         {
-            text = "普通";
+            gradeText = "普通";
         }
         else
         {
-            text = "较差";
+            gradeText = "较差";
         }
-        if (string.IsNullOrEmpty(text))
+        if (string.IsNullOrEmpty(gradeText))
         {
             Debug.LogError(StringUtils.Format("快速狩猎参数为{0}，数据有错误", quickHuntGrade));
             return string.Empty;
         }
-        return LocalizationManager.Instance.GetText(text);
+        return LocalizationManager.Instance.GetText(gradeText);
     }
 
     /// <summary>
