@@ -267,7 +267,7 @@ public class DataManager : MonoSingletonBase<DataManager>
         int maxAnimalLevel = SingletonBase<EnemyAnimalData>.Instance.GetMaxLevel(animalID.ToString());
         // Scales level against the species' max level onto 0 to 500. For example, level 3 of 6
         // gives floor(0.5 * 500) = 250.
-        int rarityGrade = Mathf.FloorToInt(((float)animalLv / (float)maxAnimalLevel) * 500);
+        int rarityGrade = Mathf.FloorToInt(((float)animalLv / maxAnimalLevel) * 500);
         // Only negative results are clamped; a level above the max yields more than 500.
         if (rarityGrade < 0)
         {
