@@ -146,11 +146,11 @@ public class GameUIPanel : BasePanel
         // Runs once a second from the cyclic time task; the decrement comes before the display, so
         // the first tick after 1200 shows 20:0 minus one second, i.e. 19:59.
         gameCountDownSeconds -= 1.0;
-        int num = Convert.ToInt32(gameCountDownSeconds);
+        int remainingSeconds = Convert.ToInt32(gameCountDownSeconds);
         // Splits whole seconds into hours, minutes and seconds, e.g. 1199 gives 0 h, 19 min, 59 s;
         // only minutes and seconds are shown, so values of an hour or more would drop the hour
         // part.
-        TimeSpan timeSpan = new TimeSpan(num / 3600, num % 3600 / 60, num % 60);
+        TimeSpan timeSpan = new TimeSpan(remainingSeconds / 3600, remainingSeconds % 3600 / 60, remainingSeconds % 60);
         // Minutes and seconds are printed without zero padding, so 65 seconds reads as 1:5.
         gameCountDownText.text = StringUtils.Format("{0}:{1}", timeSpan.Minutes, timeSpan.Seconds);
         // Once the remaining time reaches zero the repeating task is removed here, so the level
@@ -172,10 +172,10 @@ public class GameUIPanel : BasePanel
 
     private void RefreshMissionDesc()
     {
-        string text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("LevelMissionDesc_" + SingletonBase<PlayerData>.Instance.CurSelectLevelId);
+        string missionDesc = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("LevelMissionDesc_" + SingletonBase<PlayerData>.Instance.CurSelectLevelId);
         // The localized description is split on the full-width comma (U+FF0C); the loop below
         // skips the last piece, so the text is expected to end with that separator.
-        string[] array = text.Split('\uff0c');
+        string[] targetDescs = missionDesc.Split('\uff0c');
         List<LevelMissionTargetAnimalParam> targetAnimalParams = SingletonBase<PlayerData>.Instance.playerData.levelMissionInfo.targetAnimalParams;
         // All rows are hidden first so rows left over from a longer list do not stay visible.
         for (int i = 0; i < missionDescList.Count; i++)
@@ -187,13 +187,13 @@ public class GameUIPanel : BasePanel
             missionDescList[0].gameObject.SetActive(true);
             return;
         }
-        for (int j = 0; j < array.Length - 1; j++)
+        for (int j = 0; j < targetDescs.Length - 1; j++)
         {
             // A target turns green once the kill count reaches the required count, red until then.
-            string text2 = (targetAnimalParams[j].curKillAnimalCount >= targetAnimalParams[j].targetAnimalCount) ? "green" : "red";
+            string countColor = (targetAnimalParams[j].curKillAnimalCount >= targetAnimalParams[j].targetAnimalCount) ? "green" : "red";
             // Index j must be valid for the target list and for missionDescList, so the text needs
             // no more pieces than either holds.
-            missionDescList[j].text = StringUtils.Format("{0} (<color={3}>{1}</color>/<color=green>{2}</color>)", array[j], targetAnimalParams[j].curKillAnimalCount, targetAnimalParams[j].targetAnimalCount, text2);
+            missionDescList[j].text = StringUtils.Format("{0} (<color={3}>{1}</color>/<color=green>{2}</color>)", targetDescs[j], targetAnimalParams[j].curKillAnimalCount, targetAnimalParams[j].targetAnimalCount, countColor);
             missionDescList[j].gameObject.SetActive(true);
         }
     }
@@ -220,8 +220,8 @@ public class GameUIPanel : BasePanel
                 DateTime now = DateTime.Now;
                 // The span is a fixed 20 minutes, so gameCountDownSeconds starts at 1200;
                 // DateTime.Now only feeds the subtraction and cancels out.
-                DateTime d = now.AddMinutes(20.0);
-                TimeSpan timeSpan = d - now;
+                DateTime end = now.AddMinutes(20.0);
+                TimeSpan timeSpan = end - now;
                 gameCountDownSeconds = timeSpan.TotalSeconds;
                 // Kept as the starting total so StartLevelEndCountDown can report used time as
                 // start minus remaining, e.g. 1200 - 845 = 355 seconds.
@@ -288,13 +288,13 @@ public class GameUIPanel : BasePanel
         // wiring below skips ID 0.
         for (int i = 0; i < SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.equippedGunIDList.Length; i++)
         {
-            GunCTItem component = MonoSingletonBase<ResourcesManager>.Instance.LoadUIItem("GunCTItem").GetComponent<GunCTItem>();
-            component.transform.SetParent(gunContainer);
-            component.rectTransform().anchoredPosition3D = Vector3.zero;
-            component.transform.localEulerAngles = Vector3.zero;
-            component.transform.localScale = Vector3.one;
-            component.Init(SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.equippedGunIDList[i]);
-            gunCTItems.Add(component);
+            GunCTItem gunCTItem = MonoSingletonBase<ResourcesManager>.Instance.LoadUIItem("GunCTItem").GetComponent<GunCTItem>();
+            gunCTItem.transform.SetParent(gunContainer);
+            gunCTItem.rectTransform().anchoredPosition3D = Vector3.zero;
+            gunCTItem.transform.localEulerAngles = Vector3.zero;
+            gunCTItem.transform.localScale = Vector3.one;
+            gunCTItem.Init(SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.equippedGunIDList[i]);
+            gunCTItems.Add(gunCTItem);
         }
         // The grid is sorted once after all items are added so they are laid out together.
         gunContainer.GetComponent<Grid>().ApplySortEffect();
@@ -302,9 +302,9 @@ public class GameUIPanel : BasePanel
 
     private void AddBtnEvent()
     {
-        GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-        gunHanddle = gameObject.GetComponent<GunHanddle>();
-        fPSController = gameObject.GetComponent<FPSController>();
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        gunHanddle = player.GetComponent<GunHanddle>();
+        fPSController = player.GetComponent<FPSController>();
         joystick.onMoveStart.AddListener(delegate
         {
             OnMoveStart();
@@ -485,8 +485,8 @@ public class GameUIPanel : BasePanel
         DateTime now = DateTime.Now;
         // Fixed 20-second grace period before the conclusion panel; the span always equals 20
         // seconds.
-        DateTime d = now.AddSeconds(20.0);
-        TimeSpan timeSpan = d - now;
+        DateTime end = now.AddSeconds(20.0);
+        TimeSpan timeSpan = end - now;
         levelEndCountDownSeconds = timeSpan.TotalSeconds;
         levelEndTimeID = MonoSingletonBase<TimeManager>.Instance.AddTimeTask(1f, isCycle: true, delegate
         {
@@ -505,10 +505,10 @@ public class GameUIPanel : BasePanel
     private void RefreshLevelEndCountDown()
     {
         levelEndCountDownSeconds -= 1.0;
-        int num = Convert.ToInt32(levelEndCountDownSeconds);
+        int remainingSeconds = Convert.ToInt32(levelEndCountDownSeconds);
         // Only timeSpan.Seconds is passed to the localized text, which is enough while the
         // countdown stays under one minute.
-        TimeSpan timeSpan = new TimeSpan(num / 3600, num % 3600 / 60, num % 60);
+        TimeSpan timeSpan = new TimeSpan(remainingSeconds / 3600, remainingSeconds % 3600 / 60, remainingSeconds % 60);
         levelEndCountDownText.text = StringUtils.Format(SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("LevelEndCountDownDesc"), timeSpan.Seconds);
         if (!(levelEndCountDownSeconds <= 0.0))
         {
@@ -744,8 +744,8 @@ public class GameUIPanel : BasePanel
         DateTime now = DateTime.Now;
         // Location hints last a fixed 5 minutes (300 seconds), matching the initial "05:00" text
         // set above.
-        DateTime d = now.AddMinutes(5.0);
-        TimeSpan timeSpan = d - now;
+        DateTime end = now.AddMinutes(5.0);
+        TimeSpan timeSpan = end - now;
         posTipCountDownSeconds = timeSpan.TotalSeconds;
         dinosaurPosTipTimeID = MonoSingletonBase<TimeManager>.Instance.AddTimeTask(1f, isCycle: true, delegate
         {
@@ -756,10 +756,10 @@ public class GameUIPanel : BasePanel
     private void RefreshPosTipCDText()
     {
         posTipCountDownSeconds -= 1.0;
-        int num = Convert.ToInt32(posTipCountDownSeconds);
+        int remainingSeconds = Convert.ToInt32(posTipCountDownSeconds);
         // Minutes and seconds are not zero padded here either, so 299 seconds reads as 4:59 and 65
         // as 1:5.
-        dinosaurPosTipCDText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("倒计时") + " : " + StringUtils.Format("{0}:{1}", num % 3600 / 60, num % 60);
+        dinosaurPosTipCDText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("倒计时") + " : " + StringUtils.Format("{0}:{1}", remainingSeconds % 3600 / 60, remainingSeconds % 60);
         if (!(posTipCountDownSeconds <= 0.0))
         {
             return;
