@@ -155,7 +155,7 @@ public class GameUIPanel : BasePanel
         gameCountDownText.text = StringUtils.Format("{0}:{1}", timeSpan.Minutes, timeSpan.Seconds);
         // Once the remaining time reaches zero the repeating task is removed here, so the level
         // end panel is shown once rather than on every later tick.
-        if (!(gameCountDownSeconds <= 0.0))
+        if (gameCountDownSeconds > 0.0)
         {
             return;
         }
@@ -317,7 +317,7 @@ public class GameUIPanel : BasePanel
             OnMoveEnd();
         });
         touchPad.onMove.AddListener(fPSController.Aim);
-        gunHanddle.SwitchGunEndAction = new Action(ResetGunCTItemBtn);
+        gunHanddle.SwitchGunEndAction = ResetGunCTItemBtn;
         // Each control gets two listeners: the gun action first, then the panel update, so the
         // panel reads the gun state after the action.
         reloadBtn.onDown.AddListener(delegate
@@ -496,8 +496,7 @@ public class GameUIPanel : BasePanel
         // Stopping the level timer here freezes gameCountDownSeconds, so the used time computed
         // just below matches the moment the level ended and the time-out path can no longer fire.
         MonoSingletonBase<TimeManager>.Instance.RemoveTimeTask(gameEndTimeID);
-        double num = gameStartSeconds - gameCountDownSeconds;
-        LevelConclusionPanel.Instance.missionUsedTimeSeconds = num;
+        LevelConclusionPanel.Instance.missionUsedTimeSeconds = gameStartSeconds - gameCountDownSeconds;
         MonoSingletonBase<AnimalMgr>.Instance.GameEnd();
         MonoSingletonBase<GameData>.Instance.isConclusion = true;
     }
@@ -510,7 +509,7 @@ public class GameUIPanel : BasePanel
         // countdown stays under one minute.
         TimeSpan timeSpan = new TimeSpan(remainingSeconds / 3600, remainingSeconds % 3600 / 60, remainingSeconds % 60);
         levelEndCountDownText.text = StringUtils.Format(SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("LevelEndCountDownDesc"), timeSpan.Seconds);
-        if (!(levelEndCountDownSeconds <= 0.0))
+        if (levelEndCountDownSeconds > 0.0)
         {
             return;
         }
@@ -760,7 +759,7 @@ public class GameUIPanel : BasePanel
         // Minutes and seconds are not zero padded here either, so 299 seconds reads as 4:59 and 65
         // as 1:5.
         dinosaurPosTipCDText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("倒计时") + " : " + StringUtils.Format("{0}:{1}", remainingSeconds % 3600 / 60, remainingSeconds % 60);
-        if (!(posTipCountDownSeconds <= 0.0))
+        if (posTipCountDownSeconds > 0.0)
         {
             return;
         }
