@@ -39,54 +39,54 @@ public class UIModelController : MonoSingletonBase<UIModelController>
     }
     private void CreateUIModel()
     {
-        GameObject[] arMale = MonoSingletonBase<ResourcesManager>.Instance.LoadAllUIModel();
-        for (int i = 0; i < arMale.Length; i++)
+        GameObject[] prefabs = MonoSingletonBase<ResourcesManager>.Instance.LoadAllUIModel();
+        for (int i = 0; i < prefabs.Length; i++)
         {
-            GameObject animal = Instantiate(arMale[i]) as GameObject;
-            animal.transform.SetParent(modelContainer);
+            GameObject hunter = Instantiate(prefabs[i]);
+            hunter.transform.SetParent(modelContainer);
             // Hunter models are reset to the container's origin.
-            animal.transform.localPosition = Vector3.zero;
-            animal.transform.localEulerAngles = Vector3.zero;
-            animal.transform.localScale = Vector3.one;
-            animal.SetActive(false);
-            string name = animal.name;
+            hunter.transform.localPosition = Vector3.zero;
+            hunter.transform.localEulerAngles = Vector3.zero;
+            hunter.transform.localScale = Vector3.one;
+            hunter.SetActive(false);
+            string name = hunter.name;
             // Instantiate names a copy like "women(Clone)", so cutting at '(' gives back the
             // prefab name that the lookups use.
             int index = name.IndexOf('(');
-            animal.name = name.Substring(0, index);
+            hunter.name = name.Substring(0, index);
             // Add throws on a repeated key, so prefab names must be unique across the hunter, gun
             // and animal lists.
-            modelDict.Add(animal.name, animal);
+            modelDict.Add(hunter.name, hunter);
         }
     }
     private void CreateGunModel()
     {
-        GameObject[] arMale = MonoSingletonBase<ResourcesManager>.Instance.LoadAllUIGun();
-        for (int i = 0; i < arMale.Length; i++)
+        GameObject[] prefabs = MonoSingletonBase<ResourcesManager>.Instance.LoadAllUIGun();
+        for (int i = 0; i < prefabs.Length; i++)
         {
-            GameObject animal = Instantiate(arMale[i]) as GameObject;
+            GameObject gun = Instantiate(prefabs[i]);
             // Keep the prefab's local pose, which SetParent would change, and restore it under the
             // container.
-            Vector3 pos = animal.transform.localPosition;
-            Vector3 rot = animal.transform.localEulerAngles;
-            Vector3 sca = animal.transform.localScale;
-            animal.transform.SetParent(modelContainer);
-            animal.transform.localPosition = pos;
-            animal.transform.localEulerAngles = rot;
-            animal.transform.localScale = sca;
-            animal.SetActive(false);
-            string name = animal.name;
+            Vector3 pos = gun.transform.localPosition;
+            Vector3 rot = gun.transform.localEulerAngles;
+            Vector3 sca = gun.transform.localScale;
+            gun.transform.SetParent(modelContainer);
+            gun.transform.localPosition = pos;
+            gun.transform.localEulerAngles = rot;
+            gun.transform.localScale = sca;
+            gun.SetActive(false);
+            string name = gun.name;
             int index = name.IndexOf('(');
-            animal.name = name.Substring(0, index);
-            modelDict.Add(animal.name, animal);
+            gun.name = name.Substring(0, index);
+            modelDict.Add(gun.name, gun);
         }
     }
     private void CreateAnimalModel()
     {
-        GameObject[] arMale = MonoSingletonBase<ResourcesManager>.Instance.LoadAllUIAnimalModel();
-        for (int i = 0; i < arMale.Length; i++)
+        GameObject[] prefabs = MonoSingletonBase<ResourcesManager>.Instance.LoadAllUIAnimalModel();
+        for (int i = 0; i < prefabs.Length; i++)
         {
-            GameObject animal = Instantiate(arMale[i]) as GameObject;
+            GameObject animal = Instantiate(prefabs[i]);
             Vector3 pos = animal.transform.localPosition;
             Vector3 rot = animal.transform.localEulerAngles;
             Vector3 sca = animal.transform.localScale;
