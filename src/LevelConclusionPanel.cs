@@ -250,38 +250,38 @@ public class LevelConclusionPanel : BasePanel
     private void SetKillRecordData(KillAnimalRecord param)
     {
         animalID = param.animalId;
-        var rara = DataManager.Instance.GetDinosaurRarityGrade(param.animalId, param.animalLv);
-        var inte = DataManager.Instance.GetDinosaurIntegrityGrade(param.IntegrityRungs);
+        var rarityScore = DataManager.Instance.GetDinosaurRarityGrade(param.animalId, param.animalLv);
+        var integrityScore = DataManager.Instance.GetDinosaurIntegrityGrade(param.IntegrityRungs);
 
         // The raw quick-hunt grade is floored for display and scoring, but the unfloored value
         // picks its text.
-        var quick = Mathf.FloorToInt(param.quickHuntGrade);
+        var quickHuntScore = Mathf.FloorToInt(param.quickHuntGrade);
         //最大等级
         var maxLevel = SingletonBase<EnemyAnimalData>.Instance.GetMaxLevel(param.animalId.ToString());
 
-        var totalScore = DataManager.Instance.GetTotalScore(param.animalLv, maxLevel, quick, inte);
-        BadgeType bt = DataManager.Instance.GetBadgeType(totalScore);
+        var totalScore = DataManager.Instance.GetTotalScore(param.animalLv, maxLevel, quickHuntScore, integrityScore);
+        BadgeType badgeType = DataManager.Instance.GetBadgeType(totalScore);
 
         dinosaurName.text = LocalizationManager
             .Instance.GetText(SingletonBase<EnemyAnimalData>.Instance.GetName(param.animalId.ToString()));
 
         huntDifficultText.text = DataManager.Instance.GetDinosaurRarityText(param.animalId, param.animalLv);
-        huntDifficultGradeText.text = rara.ToString() + LocalizationManager.Instance.GetText("分");
+        huntDifficultGradeText.text = rarityScore.ToString() + LocalizationManager.Instance.GetText("分");
 
         integrityRungsText.text = DataManager.Instance.GetDinosauriIntegrityText(param.IntegrityRungs);
-        integrityRungsGradeText.text = inte.ToString() + "%";
+        integrityRungsGradeText.text = integrityScore.ToString() + "%";
 
-        quickHuntGradeText.text = quick.ToString() + "%";
+        quickHuntGradeText.text = quickHuntScore.ToString() + "%";
         quickHuntText.text = DataManager.Instance.GetQuickHuntGradeText(param.quickHuntGrade);
 
         totalScoreText.text = StringUtils.Format("{0}    {1}",
              LocalizationManager.Instance.GetText("总评分"), totalScore);
 
         // Badge type 0 means no badge, so image and text are hidden.
-        if (bt != 0)
+        if (badgeType != BadgeType.None)
         {
-            badgeImage.sprite = DataManager.Instance.GetBadgeSprite(bt);
-            badgeText.text = DataManager.Instance.GetBadgeText(bt);
+            badgeImage.sprite = DataManager.Instance.GetBadgeSprite(badgeType);
+            badgeText.text = DataManager.Instance.GetBadgeText(badgeType);
             badgeImage.gameObject.SetActive(true);
             badgeText.gameObject.SetActive(true);
         }
