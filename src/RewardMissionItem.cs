@@ -49,7 +49,7 @@ public class RewardMissionItem : BaseItem
         int curLevel = SingletonBase<PlayerData>.Instance.PlayerLevel;
         this.unlockLevel = unlockLevel;
         // Unlock is inclusive: with unlockLevel 7, a level 7 player already has the slot open.
-        isUnlock = curLevel >= unlockLevel ? true : false;
+        isUnlock = curLevel >= unlockLevel;
 
         // An UnderWay slot keeps its stored mission. A Lock slot that is now reachable gets a
         // fresh random mission. A CountDown slot loads no mission data here.
@@ -75,12 +75,12 @@ public class RewardMissionItem : BaseItem
             // The scaling rewrites propCount in the mission param in place. Each call to Init, a
             // refresh or a new mission applies it again to whatever count the param holds then.
             int point = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Survival_AddMissionAward);
-            float num = 1f + point * 0.1f;
+            float awardScale = 1f + point * 0.1f;
             for (int i = 0; i < rewardMissionParam.rewardPropParams.Length; i++)
             {
-                if (rewardMissionParam.rewardPropParams[i].propID == 1001)
+                if (rewardMissionParam.rewardPropParams[i].propID == (int)PropType.Coin)
                 {
-                    rewardMissionParam.rewardPropParams[i].propCount = (int)(rewardMissionParam.rewardPropParams[i].propCount * num);
+                    rewardMissionParam.rewardPropParams[i].propCount = (int)(rewardMissionParam.rewardPropParams[i].propCount * awardScale);
                 }
             }
         }
@@ -215,10 +215,10 @@ public class RewardMissionItem : BaseItem
     public void RefreshCountDown()
     {
         countDownMilliseconds -= 1000;
-        int m_iTotalSec = Convert.ToInt32(countDownMilliseconds);
+        int totalMilliseconds = Convert.ToInt32(countDownMilliseconds);
         // Whole hours are split off first. For 125000 ms this gives 0 h, 2 min, 5 s, shown as
         // "2:5". Hours never appear in the text.
-        TimeSpan ts = new TimeSpan(m_iTotalSec / 3600000, (m_iTotalSec % 3600000) / 60000, (m_iTotalSec % 60000) / 1000);
+        TimeSpan ts = new TimeSpan(totalMilliseconds / 3600000, (totalMilliseconds % 3600000) / 60000, (totalMilliseconds % 60000) / 1000);
 
         countDownText.text = $"{SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("刷新倒计时")}:  {ts.Minutes}:{ts.Seconds}";
         // At zero or below the slot draws a new mission before its tick task is removed.
@@ -256,12 +256,12 @@ public class RewardMissionItem : BaseItem
         rewardMissionParam = SingletonBase<RewardMissionData>.Instance.GetCurRandomMissionParam(rewardMissionParam);
 
         int point = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Survival_AddMissionAward);
-        float num = 1f + point * 0.1f;
+        float awardScale = 1f + point * 0.1f;
         for (int i = 0; i < rewardMissionParam.rewardPropParams.Length; i++)
         {
-            if (rewardMissionParam.rewardPropParams[i].propID == 1001)
+            if (rewardMissionParam.rewardPropParams[i].propID == (int)PropType.Coin)
             {
-                rewardMissionParam.rewardPropParams[i].propCount = (int)(rewardMissionParam.rewardPropParams[i].propCount * num);
+                rewardMissionParam.rewardPropParams[i].propCount = (int)(rewardMissionParam.rewardPropParams[i].propCount * awardScale);
             }
         }
         RewardMissionInfoParam infoParam = SingletonBase<PlayerData>.Instance.GetNewRewardMission(itemID, rewardMissionParam.missionID);
@@ -278,12 +278,12 @@ public class RewardMissionItem : BaseItem
         rewardMissionParam = SingletonBase<RewardMissionData>.Instance.GetCurRandomMissionParam(rewardMissionParam);
 
         int point = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Survival_AddMissionAward);
-        float num = 1f + point * 0.1f;
+        float awardScale = 1f + point * 0.1f;
         for (int i = 0; i < rewardMissionParam.rewardPropParams.Length; i++)
         {
-            if (rewardMissionParam.rewardPropParams[i].propID == 1001)
+            if (rewardMissionParam.rewardPropParams[i].propID == (int)PropType.Coin)
             {
-                rewardMissionParam.rewardPropParams[i].propCount = (int)(rewardMissionParam.rewardPropParams[i].propCount * num);
+                rewardMissionParam.rewardPropParams[i].propCount = (int)(rewardMissionParam.rewardPropParams[i].propCount * awardScale);
             }
         }
 
@@ -345,12 +345,12 @@ public class RewardMissionItem : BaseItem
             rewardMissionParam = SingletonBase<RewardMissionData>.Instance.GetCurRandomMissionParam(rewardMissionParam);
 
             int point = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Survival_AddMissionAward);
-            float num = 1f + point * 0.1f;
+            float awardScale = 1f + point * 0.1f;
             for (int i = 0; i < rewardMissionParam.rewardPropParams.Length; i++)
             {
-                if (rewardMissionParam.rewardPropParams[i].propID == 1001)
+                if (rewardMissionParam.rewardPropParams[i].propID == (int)PropType.Coin)
                 {
-                    rewardMissionParam.rewardPropParams[i].propCount = (int)(rewardMissionParam.rewardPropParams[i].propCount * num);
+                    rewardMissionParam.rewardPropParams[i].propCount = (int)(rewardMissionParam.rewardPropParams[i].propCount * awardScale);
                 }
             }
 
