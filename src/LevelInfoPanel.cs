@@ -125,8 +125,7 @@ public class LevelInfoPanel : BasePanel
         }
         startBtnText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("进入游戏");
         targetAnimalTitle.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("任务目标");
-        List<LevelMissionTargetAnimalParam> levelMissionTargetAnimalParams = SingletonBase<LevelUIData>.Instance.GetTargetAnimalParam(levelID);
-        this.levelMissionTargetAnimalParams = levelMissionTargetAnimalParams;
+        levelMissionTargetAnimalParams = SingletonBase<LevelUIData>.Instance.GetTargetAnimalParam(levelID);
 
         // Toggles beyond the target count stay hidden. The toggles list must have at least as many
         // entries as the level has targets, or indexing throws.
@@ -148,13 +147,13 @@ public class LevelInfoPanel : BasePanel
             // Several target names are joined with "-". The trailing dash is then cut, e.g. "A-B-"
             // becomes "A-B". This branch also takes a zero-target list, and Substring on an empty
             // string throws.
-            string targetAnimalName = string.Empty;
+            string targetAnimalNames = string.Empty;
             for (int i = 0; i < levelMissionTargetAnimalParams.Count; i++)
             {
-                targetAnimalName += (SingletonMonoBehaviour<LocalizationManager>.Instance.GetText(SingletonBase<EnemyAnimalData>.Instance.GetName(levelMissionTargetAnimalParams[i].targetAnimalID.ToString())) + "-");
+                targetAnimalNames += (SingletonMonoBehaviour<LocalizationManager>.Instance.GetText(SingletonBase<EnemyAnimalData>.Instance.GetName(levelMissionTargetAnimalParams[i].targetAnimalID.ToString())) + "-");
             }
-            targetAnimalName = targetAnimalName.Substring(0, targetAnimalName.Length - 1);
-            this.targetAnimalName.text = targetAnimalName;
+            targetAnimalNames = targetAnimalNames.Substring(0, targetAnimalNames.Length - 1);
+            targetAnimalName.text = targetAnimalNames;
         }
 
 
