@@ -102,18 +102,18 @@ public class SelectLevelPanel : BasePanel
         freeLevelEffect.SetActive(false);
         commonLevelEffect.SetActive(false);
         //最新关卡光效
-        int effectLevelID = GetCurChapterMaxLevelID(chapterID);
+        int effectSlot = GetCurChapterMaxLevelSlot(chapterID);
         // 0 means the chapter lies past the highest unlock, so no effect is shown.
-        if (effectLevelID == 0)
+        if (effectSlot == 0)
             return;
         // The last slot, 8, gets the free-level effect; every other slot gets the common effect,
         // raised 13.5 to match the raised "current" background.
-        if (effectLevelID == 8)
+        if (effectSlot == 8)
         {
             freeLevelEffect.SetActive(true);
             commonLevelEffect.SetActive(false);
             // The effect is reparented onto the item so it follows the item's pop-in scale.
-            freeLevelEffect.transform.SetParent(levelItems[effectLevelID - 1].transform);
+            freeLevelEffect.transform.SetParent(levelItems[effectSlot - 1].transform);
             freeLevelEffect.transform.localPosition = Vector3.zero;
             freeLevelEffect.transform.localEulerAngles = Vector3.zero;
             freeLevelEffect.transform.localScale = Vector3.one;
@@ -122,7 +122,7 @@ public class SelectLevelPanel : BasePanel
         {
             freeLevelEffect.SetActive(false);
             commonLevelEffect.SetActive(true);
-            commonLevelEffect.transform.SetParent(levelItems[effectLevelID - 1].transform);
+            commonLevelEffect.transform.SetParent(levelItems[effectSlot - 1].transform);
             commonLevelEffect.transform.localPosition = new Vector3(0, 13.5f, 0);
             commonLevelEffect.transform.localEulerAngles = Vector3.zero;
             commonLevelEffect.transform.localScale = Vector3.one;
@@ -157,15 +157,15 @@ public class SelectLevelPanel : BasePanel
     /// Returns the 1-based slot to highlight: 8 for a fully passed earlier chapter, the index
     /// within the chapter for the current one (e.g. 203 gives 3), otherwise 0.
     /// </summary>
-    int GetCurChapterMaxLevelID(int chapterID)
+    int GetCurChapterMaxLevelSlot(int chapterID)
     {
         int maxLevelID = SingletonBase<PlayerData>.Instance.GetMaxUnlockLevelID();
-        int curChapterID = maxLevelID / 100;
-        if (chapterID < curChapterID)
+        int maxChapterID = maxLevelID / 100;
+        if (chapterID < maxChapterID)
         {
             return 8;
         }
-        else if (chapterID == curChapterID)
+        else if (chapterID == maxChapterID)
         {
             return maxLevelID % 100;
         }
