@@ -25,9 +25,9 @@ public class GunInfoItem : BaseItem
                 // Shows maxRecoil / recoil rounded to one decimal, and the bar shows that number
                 // divided by maxRecoil. For example, maxRecoil 10 and recoil 4 give "2.5" and a
                 // bar of 0.25.
-                float num =float.Parse((gunDataParam.maxRecoil / gunDataParam.recoil * 1f).ToString("F1"));
-                gunInfoValue.text = num.ToString();
-                value = num / gunDataParam.maxRecoil;
+                float recoilScore =float.Parse((gunDataParam.maxRecoil / gunDataParam.recoil * 1f).ToString("F1"));
+                gunInfoValue.text = recoilScore.ToString();
+                value = recoilScore / gunDataParam.maxRecoil;
                 break;
             case GunInfoType.WaistShotPrecision:
                 gunInfoValue.text = gunDataParam.waistShotPrecision.ToString();
