@@ -33,9 +33,9 @@ public class FadeUI : MonoBehaviour,IFade //继承IFade
         mat.SetFloat("_Range", range);
         Graphics.Blit(texture, rt, mat);
 
-        Mask m = GetComponent<Mask>();
-        m.enabled = false;
-        m.enabled = true;
+        Mask mask = GetComponent<Mask>();
+        mask.enabled = false;
+        mask.enabled = true;
 
     }
 }
