@@ -12,7 +12,6 @@ public class AutoChangeLanguage : UnityEngine.MonoBehaviour
         {
             key = text.text;
         }
-        var txt = LocalizationManager.Instance.GetText(key);
-        text.text = txt;
+        text.text = LocalizationManager.Instance.GetText(key);
     }
 }
