@@ -229,9 +229,9 @@ public class WeaponPanel : BasePanel
             buyBtnText.text = LocalizationManager.Instance.GetText("购买");
             buyBtnImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "btn-lv");
             buyBtn.onClick.AddListener(BuyBtnClick);
-            var type = GunData.Instance.GetPayType(gunID);
+            var payType = GunData.Instance.GetPayType(gunID);
             //黄色的是金币，蓝色的是钻石
-            priceImage.sprite = (int)type == 0?
+            priceImage.sprite = payType == GamePayType.Coin?
                 AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "icon-jinbi"):
                 AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "icon-zuanshi");
             priceImage.transform.parent.gameObject.SetActive(true);
