@@ -54,19 +54,19 @@ public class InfoPanel : BasePanel {
         // From plus relative means the header slides down into place from 100 units above.
         transform.DOLocalMoveY(100f, 1f).From().SetRelative(true).SetEase(Ease.OutExpo);
     }
-    private void CoinChangeEvent(int num) {
+    private void CoinChangeEvent(int coin) {
         // Counters only animate in "UIScene". Elsewhere the change is ignored and Show reads the
         // stored coin value.
         if (SceneManager.GetActiveScene().name == "UIScene") {
             // The start value is parsed back from the shown text, so coinText must hold a plain
             // integer.
             int curNum = int.Parse(coinText.text);
-            DOTween.To(() => curNum, (x) => curNum = x, num, 1f).OnUpdate(() => {
+            DOTween.To(() => curNum, (x) => curNum = x, coin, 1f).OnUpdate(() => {
                 coinText.text = curNum.ToString();
             });
         }
     }
-    private void ExpChangeEvent(int num) {
+    private void ExpChangeEvent(int exp) {
         if (SceneManager.GetActiveScene().name == "UIScene") {
             if (SingletonBase<PlayerData>.Instance.PlayerLevel >= 25) {
                 playerExpText.text = LocalizationManager.Instance.GetText("已到达满级");
@@ -78,11 +78,11 @@ public class InfoPanel : BasePanel {
                 string[] texts = playerExpText.text.Split('/');
                 int curNum = int.Parse(texts[0]);
                 int levelNeedTotalExp = SingletonBase<PlayerExpData>.Instance.GetLevelNeedExp(SingletonBase<PlayerData>.Instance.PlayerLevel);
-                // Text and bar both tween to num over the same second.
-                DOTween.To(() => curNum, (x) => curNum = x, num, 1f).OnUpdate(() => {
+                // Text and bar both tween to exp over the same second.
+                DOTween.To(() => curNum, (x) => curNum = x, exp, 1f).OnUpdate(() => {
                     playerExpText.text = $"{curNum}/{levelNeedTotalExp}";
                 });
-                DOTween.To(() => curNum, (x) => curNum = x, num, 1f).OnUpdate(() => {
+                DOTween.To(() => curNum, (x) => curNum = x, exp, 1f).OnUpdate(() => {
                     expSlider.fillAmount = curNum * 1f / levelNeedTotalExp;
                 });
                 playerGradeText.text = $"{LocalizationManager.Instance.GetText("等级")}：{SingletonBase<PlayerData>.Instance.PlayerLevel}";
