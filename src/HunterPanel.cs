@@ -187,7 +187,7 @@ public class SkillItem : BaseItem {
     public void RefreshSelfInfo() {
         bool isUnlock = SingletonBase<PlayerData>.Instance.GetSkillUnlockState(skillID);
         // Locked skills show a lock sprite picked by icon colour, and their level text is hidden.
-        skillIcon.sprite = isUnlock ? SingletonBase<PlayerSkillData>.Instance.GetSprite(skillID) : GetUnlockIconColorSprite(skillID);
+        skillIcon.sprite = isUnlock ? SingletonBase<PlayerSkillData>.Instance.GetSprite(skillID) : GetLockIconSprite(skillID);
         if (isUnlock) {
             PlayerSkillParam param = SingletonBase<PlayerData>.Instance.GetPlayerSkillParam(skillID);
             levelText.text = $"{param.skillLevel}/{SingletonBase<PlayerSkillData>.Instance.GetMaxLevel(skillID)}";
@@ -197,7 +197,7 @@ public class SkillItem : BaseItem {
             levelText.gameObject.SetActive(false);
         }
     }
-    private Sprite GetUnlockIconColorSprite(int skillID) {
+    private Sprite GetLockIconSprite(int skillID) {
         string iconColor = SingletonBase<PlayerSkillData>.Instance.GetIconColor(skillID);
         // Every colour other than "Blue" gets the second lock sprite.
         string iconName = iconColor == "Blue" ? "jineng-1-suo" : "jineng-2-suo";
