@@ -149,8 +149,8 @@ public class GiftPanel : BasePanel
 
         // Expects four comma-separated floats r,g,b,a in the range 0–1, with dot decimals in any
         // locale, for example "1,0.5,0,1". Fewer parts throw. The result colors the tips text.
-        string[] tempColor = giftInfoParam.btnTextColor.Split(',');
-        tips.color = new Color(float.Parse(tempColor[0], CultureInfo.InvariantCulture), float.Parse(tempColor[1], CultureInfo.InvariantCulture), float.Parse(tempColor[2], CultureInfo.InvariantCulture), float.Parse(tempColor[3], CultureInfo.InvariantCulture));
+        string[] colorParts = giftInfoParam.btnTextColor.Split(',');
+        tips.color = new Color(float.Parse(colorParts[0], CultureInfo.InvariantCulture), float.Parse(colorParts[1], CultureInfo.InvariantCulture), float.Parse(colorParts[2], CultureInfo.InvariantCulture), float.Parse(colorParts[3], CultureInfo.InvariantCulture));
 
         //礼包内容文本
         propText.text = giftInfoParam.giftContent;
