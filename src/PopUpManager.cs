@@ -64,8 +64,8 @@ public class PopUpManager : MonoSingletonBase<PopUpManager>
         Vector3 p1Pos = Vector3.zero;
         // The screen point's z, its depth from the main camera, is reused as the distance in front
         // of the UI camera.
-        worldPos = mainCamera.WorldToScreenPoint(worldPos);
-        Vector3 startPos = uiCamera.ScreenToWorldPoint(worldPos);
+        Vector3 screenPos = mainCamera.WorldToScreenPoint(worldPos);
+        Vector3 startPos = uiCamera.ScreenToWorldPoint(screenPos);
         // xOffset and yOffset move only the start. The Damage curve points below stay relative to
         // the unshifted startPos.
         Vector3 posOffset = new Vector3(startPos.x + xOffset, startPos.y + yOffset, startPos.z);
