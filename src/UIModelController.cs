@@ -119,7 +119,7 @@ public class UIModelController : MonoSingletonBase<UIModelController>
             case PanelType.MainUIPanel:
             case PanelType.SettingPanel:
                 uiModelCamera.depth = 1;
-                ComponentExtensions.rectTransform(modelContainer).anchoredPosition = new Vector2(-385, -812);
+                modelContainer.rectTransform().anchoredPosition = new Vector2(-385, -812);
                 modelContainer.transform.localScale = new Vector3(3200, 3200, 3200);
                 modelContainer.transform.localEulerAngles = new Vector3(0, 165, 0);
                 // The "women" key must exist, or the indexer throws. The other panels show nothing
@@ -128,25 +128,25 @@ public class UIModelController : MonoSingletonBase<UIModelController>
                 break;
             case PanelType.WeaponPanel:
                 uiModelCamera.depth = 1;
-                ComponentExtensions.rectTransform(modelContainer).anchoredPosition = new Vector2(486, -1282);
+                modelContainer.rectTransform().anchoredPosition = new Vector2(486, -1282);
                 modelContainer.transform.localScale = new Vector3(400, 400, 400);
                 modelContainer.transform.localEulerAngles = new Vector3(0, -90, 0);
                 break;
             case PanelType.LevelInfoPanel:
                 uiModelCamera.depth = 3;
-                ComponentExtensions.rectTransform(modelContainer).anchoredPosition = new Vector2(-123, -30);
+                modelContainer.rectTransform().anchoredPosition = new Vector2(-123, -30);
                 modelContainer.transform.localScale = new Vector3(2000, 2000, 2000);
                 modelContainer.transform.localEulerAngles = new Vector3(0, -231.6f, 0);
                 break;
             case PanelType.TrophyPanel:
                 uiModelCamera.depth = 3;
-                ComponentExtensions.rectTransform(modelContainer).anchoredPosition = new Vector2(-467, -235);
+                modelContainer.rectTransform().anchoredPosition = new Vector2(-467, -235);
                 modelContainer.transform.localScale = new Vector3(3000, 3000, 3000);
                 modelContainer.transform.localEulerAngles = new Vector3(0, -231.6f, 0);
                 break;
             case PanelType.LevelConclusionPanel:
                 uiModelCamera.depth = 3;
-                ComponentExtensions.rectTransform(modelContainer).anchoredPosition = new Vector2(-411, -77);
+                modelContainer.rectTransform().anchoredPosition = new Vector2(-411, -77);
                 modelContainer.transform.localScale = new Vector3(3000, 3000, 3000);
                 modelContainer.transform.localEulerAngles = new Vector3(0, -231.6f, 0);
                 break;
