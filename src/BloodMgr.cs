@@ -31,11 +31,11 @@ public class BloodMgr : MonoSingletonBase<BloodMgr>
 
 	public void SetBlood(EnemyAnimal ea)
 	{
-		float num = ea.curHp / ea.maxHp;
+		float hpRatio = ea.curHp / ea.maxHp;
 		// At or below 40% health the heavier blood effect plays, e.g. 30 of 100 hp gives
 		// TX_max_blood.
-		string text = (!(num > 0.4f)) ? "TX_max_blood" : "TX_min_blood";
-		GamePSParam param = new GamePSParam(text, 60f, null, 0f, ea.mTransform.position + new Vector3(0f, 0.05f), Vector3.one, ea.mTransform.eulerAngles);
+		string psName = (!(hpRatio > 0.4f)) ? "TX_max_blood" : "TX_min_blood";
+		GamePSParam param = new GamePSParam(psName, 60f, null, 0f, ea.mTransform.position + new Vector3(0f, 0.05f), Vector3.one, ea.mTransform.eulerAngles);
 		GamePSPool.Instance.PlayPS(ref param);
 		Blood blood = param.psTrans.GetComponent<Blood>();
 		blood.animal = ea;
@@ -62,10 +62,10 @@ public class BloodMgr : MonoSingletonBase<BloodMgr>
 		{
 			// Checks every 0.5 s while no hint is shown so one appears quickly, and every 2 s
 			// while one is showing.
-			checkTime = (((Object)curShowTraceUI == (Object)null) ? 0.5f : 2f);
+			checkTime = curShowTraceUI == null ? 0.5f : 2f;
 			CheckBlood();
 		}
-		if ((Object)curShowTraceUI != (Object)null)
+		if (curShowTraceUI != null)
 		{
 			curShowTraceUI.PosUpdate(dt);
 		}
@@ -78,52 +78,52 @@ public class BloodMgr : MonoSingletonBase<BloodMgr>
 		if (!GunHanddle.Instance.isZooming)
 		{
 			// Walks backwards so RemoveAt does not skip the next entry.
-			for (int num = bloodList.Count - 1; num >= 0; num--)
+			for (int i = bloodList.Count - 1; i >= 0; i--)
 			{
-				if (!bloodList[num].gameObject.activeSelf || bloodList[num].animal.isDead)
+				if (!bloodList[i].gameObject.activeSelf || bloodList[i].animal.isDead)
 				{
-					bloodList[num].dis = -1f;
-					GamePSPool.Instance.Recycle(bloodList[num].ps);
-					MiniMapSystem.Instance.RecyleMapIcon(bloodList[num].mapIcon);
-					bloodList.RemoveAt(num);
+					bloodList[i].dis = -1f;
+					GamePSPool.Instance.Recycle(bloodList[i].ps);
+					MiniMapSystem.Instance.RecyleMapIcon(bloodList[i].mapIcon);
+					bloodList.RemoveAt(i);
 					continue;
 				}
-				Vector3 vector = bloodList[num].transform.position - player.position;
-				bloodList[num].dis = vector.sqrMagnitude;
+				Vector3 delta = bloodList[i].transform.position - player.position;
+				bloodList[i].dis = delta.sqrMagnitude;
 				// Only marks between 2 and 13 units away count; both sides compare squared
 				// distances.
-				if (!(bloodList[num].dis > 169f) && !(bloodList[num].dis < 4f))
+				if (!(bloodList[i].dis > showMaxDis) && !(bloodList[i].dis < showMinDis))
 				{
 					Vector3 forward = player.forward;
 					// Heights are flattened so only horizontal direction decides the 30 degree
 					// cone in front.
-					vector.y = 0f;
+					delta.y = 0f;
 					forward.y = 0f;
-					float m = Vector3.Angle(vector, forward);
-					if (!(m > 30f))
+					float angle = Vector3.Angle(delta, forward);
+					if (!(angle > 30f))
 					{
-						if ((Object)blood != (Object)null)
+						if (blood != null)
 						{
-							if (bloodList[num].dis < blood.dis)
+							if (bloodList[i].dis < blood.dis)
 							{
-								blood = bloodList[num];
+								blood = bloodList[i];
 							}
 						}
 						else
 						{
-							blood = bloodList[num];
+							blood = bloodList[i];
 						}
 					}
 				}
 			}
 		}
-		if ((Object)blood != (Object)null)
+		if (blood != null)
 		{
 			// The hint is rebuilt only when the nearest mark changes, which keeps its age display
 			// from restarting.
-			if ((Object)blood != (Object)curShowBlood)
+			if (blood != curShowBlood)
 			{
-				if ((Object)curShowTraceUI != (Object)null)
+				if (curShowTraceUI != null)
 				{
 					MonoSingletonBase<TraceUIManager>.Instance.RecyleTraceUI(curShowTraceUI);
 					curShowTraceUI = null;
@@ -134,7 +134,7 @@ public class BloodMgr : MonoSingletonBase<BloodMgr>
 				curShowTraceUI = traceUI;
 			}
 		}
-		else if ((Object)curShowTraceUI != (Object)null)
+		else if (curShowTraceUI != null)
 		{
 			MonoSingletonBase<TraceUIManager>.Instance.RecyleTraceUI(curShowTraceUI);
 			curShowTraceUI = null;
