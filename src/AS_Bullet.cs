@@ -99,7 +99,7 @@ public class AS_Bullet : MonoBehaviour {
 
     //回收子弹对象
     private void Recycle() {
-        if ((bool)actionPreset) {
+        if (actionPreset) {
             actionPreset.OnBulletDestroy();
         }
         CameraController.Instance.ReloadFinish();
@@ -133,7 +133,7 @@ public class AS_Bullet : MonoBehaviour {
         // The buffer holds six entries, so any hits beyond six in one cast are dropped.
         var size = Physics.RaycastNonAlloc(pos, dir, casterhits, mag, detectLayer.value);
         // Raycast results are not in distance order; sorted so the nearer hit is handled first.
-        Array.Sort(casterhits, 0, size, Comparer<RaycastHit>.Create(bb));
+        Array.Sort(casterhits, 0, size, Comparer<RaycastHit>.Create(byDistance));
         for (int i = 0; i < size; i++) {
             // Each collider is handled once per shot, even if later casts reach it again.
             if (hitedCheck(casterhits[i].collider)) {
@@ -154,11 +154,11 @@ public class AS_Bullet : MonoBehaviour {
                     
                     // Real time since the target was spotted, or since Init if nothing was
                     // spotted. Under 0.2 s plays the quick-hit camera.
-                    var a = Time.realtimeSinceStartup - runDetectTime;
+                    var sinceDetected = Time.realtimeSinceStartup - runDetectTime;
                     if (actionPreset && !hitDetected && firstDetect) {
                         hitDetected = true;
-                        Debug.Log(a);
-                        if (a < 0.2) {
+                        Debug.Log(sinceDetected);
+                        if (sinceDetected < 0.2) {
                             actionPreset.TargetQuickHited(this, bulletHiter, casterhits[i].point);
                         } else {
                             actionPreset.TargetHited(this, bulletHiter, casterhits[i].point);
@@ -268,7 +268,7 @@ public class AS_Bullet : MonoBehaviour {
         if (targetdetected) return;
         if (actionPreset == null || !firstDetect) return;
         var hits = Physics.RaycastAll(transform.position, transform.forward, RunningRaylength, detectHitLayer.value);
-        Array.Sort(hits, bb);
+        Array.Sort(hits, byDistance);
         for (int i = 0; i < hits.Length; i++) {
             AS_BulletHiter bulletHiter = hits[i].collider.GetComponent<AS_BulletHiter>();
             if (bulletHiter != null && !bulletHiter.m_Animal.isDead) {
@@ -326,7 +326,7 @@ public class AS_Bullet : MonoBehaviour {
         }
     }
 
-    static Comparison<RaycastHit> bb = (x, y) => {
+    static Comparison<RaycastHit> byDistance = (x, y) => {
         return x.distance.CompareTo(y.distance);
     };
 
