@@ -46,12 +46,12 @@ public class AnimalMgr : MonoSingletonBase<AnimalMgr>
                 string prefabName = SingletonBase<EnemyAnimalData>.Instance.GetPrefabName(mapAnimalSingleDataParam.animalId.ToString());
                 // Animals come from a pool and are parented under this manager, so they are reused
                 // rather than created again.
-                Transform transform = MonoSingletonBase<ResourcesManager>.Instance.LoadPoolAnimal(prefabName, base.transform);
-                transform.gameObject.SetActive(true);
-                EnemyAnimal component = transform.GetComponent<EnemyAnimal>();
-                component.Init(mapAnimalSingleDataParam);
-                component.RegisterPlayer(FPSController.Instance);
-                enemyAnimalList.Add(component);
+                Transform animalTrans = MonoSingletonBase<ResourcesManager>.Instance.LoadPoolAnimal(prefabName, base.transform);
+                animalTrans.gameObject.SetActive(true);
+                EnemyAnimal enemyAnimal = animalTrans.GetComponent<EnemyAnimal>();
+                enemyAnimal.Init(mapAnimalSingleDataParam);
+                enemyAnimal.RegisterPlayer(FPSController.Instance);
+                enemyAnimalList.Add(enemyAnimal);
             }
         }
         checkTimeCount = 0f;
@@ -75,9 +75,9 @@ public class AnimalMgr : MonoSingletonBase<AnimalMgr>
             enemyAnimalList[i].OnLateUpdate(dt);
         }
         checkTimeCount += dt;
-        // Same value as checkTimeStep: the distance check runs at most once every 3 seconds of
-        // game time, not every frame.
-        if (checkTimeCount >= 3f)
+        // The distance check runs at most once every checkTimeStep (3) seconds of game time, not
+        // every frame.
+        if (checkTimeCount >= checkTimeStep)
         {
             checkTimeCount = 0f;
             CheckAnimalDistance();
