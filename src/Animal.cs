@@ -128,8 +128,8 @@ public class Animal : MonoBehaviour
     protected virtual void DetectAttackEnemy(float _range, float _angle, Action<Animal> attackAction = null, Action<Animal> killAction = null)
     {
         // Any extra colliders beyond the buffer size are not reported.
-        int num = Physics.OverlapSphereNonAlloc(GetDetectPos(), _range, detectObjList, (1 << attackDetectLayer));
-        if (num <= 0)
+        int hitCount = Physics.OverlapSphereNonAlloc(GetDetectPos(), _range, detectObjList, (1 << attackDetectLayer));
+        if (hitCount <= 0)
         {
             return;
         }
@@ -137,9 +137,9 @@ public class Animal : MonoBehaviour
         // the full `_angle` on each side of forward, so attackAngle 30 gives a 60° cone.
         Vector3 animalForword = mTransform.forward;
         animalForword.y = 0;
-        if (num > 0)
+        if (hitCount > 0)
         {
-            for (int j = 0; j < num; j++)
+            for (int j = 0; j < hitCount; j++)
             {
                 Vector3 m_targe = detectObjList[j].transform.position - GetDetectPos();
                 m_targe.y = 0;
