@@ -144,20 +144,20 @@ public class MapSystemBase : MonoBehaviour
     public Vector2 GetMiniMapPositionByWorld(Vector3 pos, bool isSelf)
     {
         //计算出在世界坐标与小地图中的相对点
-        Vector3 temp = pos - terrain.transform.position;
+        Vector3 offset = pos - terrain.transform.position;
         //检测相应的物体的世界坐标和小地图的像素比值
         if (isSelf)
         {
             // The isSelf branch negates both axes, moving the map opposite to the player instead
             // of placing an icon.
-            Vector2 playerPos = new Vector2(-mapSize.x * (temp.x / terrainSize.x), -mapSize.y * (temp.z / terrainSize.y));
+            Vector2 playerPos = new Vector2(-mapSize.x * (offset.x / terrainSize.x), -mapSize.y * (offset.z / terrainSize.y));
             return playerPos;
         }
         else
         {
             // A point 250 units along x from the terrain origin on a 1000-pixel map gives x = 1000
             // * 250 / 500 = 500.
-            Vector2 enemyPos = new Vector2(mapSize.x * (temp.x / terrainSize.x), mapSize.y * (temp.z / terrainSize.y));
+            Vector2 enemyPos = new Vector2(mapSize.x * (offset.x / terrainSize.x), mapSize.y * (offset.z / terrainSize.y));
             return enemyPos;
         }
     }
@@ -165,18 +165,16 @@ public class MapSystemBase : MonoBehaviour
     protected Vector2 GetMiniMapMarkItemPosByWorld(Vector3 pos)
     {
         //计算出在世界坐标与小地图中的相对点
-        Vector3 temp = pos - terrain.transform.position;
+        Vector3 offset = pos - terrain.transform.position;
         //检测相应的物体的世界坐标和小地图的像素比值
-        Vector2 Pos = new Vector2(mapSize.x * (temp.x / terrainSize.x), mapSize.y * (temp.z / terrainSize.y)) + new Vector2(mapBgTrans.localPosition.x, mapBgTrans.localPosition.y);
-        return Pos;
+        return new Vector2(mapSize.x * (offset.x / terrainSize.x), mapSize.y * (offset.z / terrainSize.y)) + new Vector2(mapBgTrans.localPosition.x, mapBgTrans.localPosition.y);
     }
 
     protected Vector3 GetWorldPosByMiniMap(Vector2 itemLocalPos)
     {
         // This inverts the non-self projection with y fixed at 0 and does not add the terrain
         // position back.
-        Vector3 pos = new Vector3(terrainSize.x * (itemLocalPos.x / mapSize.x), 0, (terrainSize.y * (itemLocalPos.y / mapSize.y)));
-        return pos;
+        return new Vector3(terrainSize.x * (itemLocalPos.x / mapSize.x), 0, (terrainSize.y * (itemLocalPos.y / mapSize.y)));
     }
 
     protected void ChangeMapIcon()
@@ -217,11 +215,11 @@ public class MapSystemBase : MonoBehaviour
 
     protected float GetMapArrowAngle(Vector3 targetPos)
     {
-        Vector3 vector1 = selfMapIconItem.transform.localPosition;
-        Vector3 cross = Vector3.Cross(vector1, targetPos.normalized);
-        float dis = Mathf.Asin(Vector3.Distance(Vector3.zero, cross)) * Mathf.Rad2Deg;
-        Debug.Log( -dis);
-        return -dis;
+        Vector3 selfPos = selfMapIconItem.transform.localPosition;
+        Vector3 cross = Vector3.Cross(selfPos, targetPos.normalized);
+        float angle = Mathf.Asin(Vector3.Distance(Vector3.zero, cross)) * Mathf.Rad2Deg;
+        Debug.Log( -angle);
+        return -angle;
     }
     
     //设置死亡的恐龙的位置
@@ -251,17 +249,17 @@ public class MapSystemBase : MonoBehaviour
     {
         // The sound position is projected into container space, and the player icon's position is
         // taken in that space too.
-        Vector3 selfPos = GetMiniMapMarkItemPosByWorld(worldPos);
-        selfPos.z = 0;
+        Vector3 soundPos = GetMiniMapMarkItemPosByWorld(worldPos);
+        soundPos.z = 0;
         Vector3 mapIconItemPos = selfMapIconItem.transform.localPosition;
         mapIconItemPos.z = 0;
-        if ((selfPos.x) > (mapIconItemPos.x))
+        if ((soundPos.x) > (mapIconItemPos.x))
         {
-            return -Vector3.Angle(Vector3.up, selfPos - mapIconItemPos);
+            return -Vector3.Angle(Vector3.up, soundPos - mapIconItemPos);
         }
         else
         {
-            return Vector3.Angle(Vector3.up, selfPos - mapIconItemPos);
+            return Vector3.Angle(Vector3.up, soundPos - mapIconItemPos);
         }
     }
     //恐龙图标显示和隐藏
