@@ -146,10 +146,9 @@ public class FootprintMgr : MonoSingletonBase<FootprintMgr>
                 // Height is dropped so only horizontal direction counts toward the 30 degree cone.
                 delta.y = 0;
                 dir.y = 0;
-                // This holds an angle in degrees, not a dot product; prints more than 30 degrees
-                // off the player's facing are skipped.
-                float dot = Vector3.Angle(delta, dir);
-                if (dot > 30f) continue;
+                // Prints more than 30 degrees off the player's facing are skipped.
+                float angle = Vector3.Angle(delta, dir);
+                if (angle > 30f) continue;
 
                 if (minFp != null) {
                     if (footprintList[i].dis < minFp.dis) {
