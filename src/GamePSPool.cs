@@ -41,18 +41,18 @@ public class GamePSPool : MonoBehaviour
     /// </summary>
     public void PlayPS(ref GamePSParam psParam)
     {
-        Transform deadPS = null;
+        Transform spawned = null;
 
-        deadPS = gamePSPool.Spawn(psParam.psName);
+        spawned = gamePSPool.Spawn(psParam.psName);
 
-        if (deadPS == null)
+        if (spawned == null)
         {
             Debug.LogError("No this PS : " + psParam.psName);
             return;
         }
-        psParam.psTrans = deadPS;
-        psParam.ps = deadPS.GetComponent<ParticleSystem>();
-        psParam.anim = deadPS.GetComponent<Animator>();
+        psParam.psTrans = spawned;
+        psParam.ps = spawned.GetComponent<ParticleSystem>();
+        psParam.anim = spawned.GetComponent<Animator>();
         if (psParam.anim != null)
         {
             psParam.anim.speed = psParam.animSpeed;
@@ -281,8 +281,8 @@ public class GamePSPool : MonoBehaviour
                                 float dis = (PSList[i].playerTrans.position - PSList[i].followTrans.position).sqrMagnitude;
                                 // The distance is shown in whole metres, rounded down: 12.9 shows
                                 // 12.
-                                float num = Mathf.FloorToInt(Mathf.Sqrt(dis));
-                                PSList[i].distanceText.text = StringUtils.Format("{0}{1}", num, SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("米"));
+                                float metres = Mathf.FloorToInt(Mathf.Sqrt(dis));
+                                PSList[i].distanceText.text = StringUtils.Format("{0}{1}", metres, SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("米"));
                             }
                         }
                     }
@@ -299,13 +299,13 @@ public class GamePSPool : MonoBehaviour
     private float GetSoundTraceAngle(Transform player,Transform animal)
     {
         Vector3 forward = player.transform.forward;
-        Vector3 forward2 = animal.position - player.position;
+        Vector3 toAnimal = animal.position - player.position;
         forward.y = 0;
-        forward2.y = 0;
-        float angle = Vector3.Angle(forward2, forward);
+        toAnimal.y = 0;
+        float angle = Vector3.Angle(toAnimal, forward);
         // Returns a signed angle on the ground plane, negative when the animal is to the player's
         // left and positive to the right.
-        angle = Vector3.Cross(forward2, forward).y > 0 ? -angle : angle;
+        angle = Vector3.Cross(toAnimal, forward).y > 0 ? -angle : angle;
         return angle;
     }
 
