@@ -17,7 +17,7 @@ public class CameraController : MonoBehaviour
 
     #region Private Variables
     private bool Zooming;
-    private float fovTemp;
+    private float defaultFOV;
     #endregion
 
     #region Public Variables
@@ -29,7 +29,7 @@ public class CameraController : MonoBehaviour
     {
         Instance = this;
         // The starting FOV is saved once in Awake as the value StopZoom returns to.
-        fovTemp = FPSCamera.fieldOfView;
+        defaultFOV = FPSCamera.fieldOfView;
     }
     #endregion
 
@@ -41,7 +41,7 @@ public class CameraController : MonoBehaviour
         float updateValue = FPSCamera.fieldOfView;
         // Tweens a local copy and writes it to both cameras on every update. Starting from the
         // current FOV means a zoom cut off halfway eases back smoothly.
-        DOTween.To(() => updateValue, (x) => updateValue = x, fovTemp, 0.3f).OnUpdate(() =>
+        DOTween.To(() => updateValue, (x) => updateValue = x, defaultFOV, 0.3f).OnUpdate(() =>
         {
             FPSCamera.fieldOfView = updateValue;
             BGCamera.fieldOfView = updateValue;
