@@ -41,10 +41,10 @@ public class TraceUI : MonoBehaviour
         string time = "很久";
         // Under 10 time units uses the newest label, under 30 the middle one, and anything else
         // the oldest.
-        float du = MonoSingletonBase<GameData>.Instance.gameTime - gameTime;
-        if (du < 10)
+        float age = MonoSingletonBase<GameData>.Instance.gameTime - gameTime;
+        if (age < 10)
             time = "刚刚";
-        else if (du < 30)
+        else if (age < 30)
             time = "不久之前";
         timeText.text = time;
 
