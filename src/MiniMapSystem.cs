@@ -138,11 +138,11 @@ public class MiniMapSystem : MapSystemBase
         // Icons placed before the self one in a frame use the previous offset.
         if(item.mapIconObj.mapIconParam.category==MapIconType.self)
         {
-            Vector3 tempPos = GetMiniMapPositionByWorld(item.mapIconObj.transform.position, true);
-            // With mapBgTrans at (10,0) and tempPos at (4,0), the offset is (-6,0), and mapBG
+            Vector3 mapPos = GetMiniMapPositionByWorld(item.mapIconObj.transform.position, true);
+            // With mapBgTrans at (10,0) and mapPos at (4,0), the offset is (-6,0), and mapBG
             // shifts by the same (-6,0) so it stays aligned.
-            Vector3 offsetPos = tempPos - mapBgTrans.localPosition;
-            mapBgTrans.localPosition = tempPos;
+            Vector3 offsetPos = mapPos - mapBgTrans.localPosition;
+            mapBgTrans.localPosition = mapPos;
             mapBG.transform.localPosition += offsetPos;
         }
         else
