@@ -7,8 +7,8 @@ public class MapAnimalData : IJsonData<MapAnimalData>
     /// </summary>
     public MapAnimalData()
     {
-        string str = InitData("MapAnimalData" , false , false);
-        data = JsonConvert.DeserializeObject<MapAnimalDataParam>(str);
+        string json = InitData("MapAnimalData" , false , false);
+        data = JsonConvert.DeserializeObject<MapAnimalDataParam>(json);
     }
 
     /// <summary>
@@ -16,7 +16,7 @@ public class MapAnimalData : IJsonData<MapAnimalData>
     /// </summary>
     public void SaveEditorData()
     {
-        string temp = JsonConvert.SerializeObject(data);
-        FileTool.createORwriteFile("Assets/Resources/Data/JSON/MapAnimalData.txt" , temp);
+        string json = JsonConvert.SerializeObject(data);
+        FileTool.createORwriteFile("Assets/Resources/Data/JSON/MapAnimalData.txt" , json);
     }
 }
