@@ -4,9 +4,9 @@ public class AnimatorMgr : MonoBehaviour
 {
 	private Animator anim;
 
-	public void Init(Animator a)
+	public void Init(Animator animator)
 	{
-		anim = a;
+		anim = animator;
 	}
 
 	public void Idle()
