@@ -1022,14 +1022,14 @@ public class EnemyAnimal : Animal
 
     public bool CheckObstacle(float index = 0)
     {
-        Vector3 o = mTransform.position;
-        Vector3 d = mTransform.forward + mTransform.right * index;
+        Vector3 origin = mTransform.position;
+        Vector3 dir = mTransform.forward + mTransform.right * index;
         // The straight-ahead ray reaches 7 units; side rays, with a nonzero index, reach 3. The
         // direction is not normalised, so side rays cover more ground per unit.
         float dis = index == 0 ? 7 : 3;
         // The buffer holds 3 hits; extra hits in the same cast are dropped.
-        int hitNumber = Physics.RaycastNonAlloc(o, d, rayHitList, dis, obstacleLayer.value);
-        DebugDrawTool.DrawLine(mTransform, o, o + d * dis);
+        int hitNumber = Physics.RaycastNonAlloc(origin, dir, rayHitList, dis, obstacleLayer.value);
+        DebugDrawTool.DrawLine(mTransform, origin, origin + dir * dis);
         if (hitNumber <= 0)
         {
             return false;
