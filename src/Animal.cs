@@ -141,10 +141,10 @@ public class Animal : MonoBehaviour
         {
             for (int j = 0; j < hitCount; j++)
             {
-                Vector3 m_targe = detectObjList[j].transform.position - GetDetectPos();
-                m_targe.y = 0;
-                float m_angle = Vector3.Angle(m_targe, animalForword);
-                if (m_angle < _angle)
+                Vector3 toTarget = detectObjList[j].transform.position - GetDetectPos();
+                toTarget.y = 0;
+                float angle = Vector3.Angle(toTarget, animalForword);
+                if (angle < _angle)
                 {
                     // Every collider on the detect layer must carry an FPSController. The string
                     // id is passed, not id_int.
