@@ -105,8 +105,8 @@ public class EscapeState : IState
         if (escapeRange == 0)
         {
             Vector3 delta = enemyAnimal.transform.position - enemyAnimal.attackTarget.position;
-            Vector3 angles2 = Quaternion.LookRotation(delta).eulerAngles;
-            targetRotation = Quaternion.Euler(0, angles2.y, 0);
+            Vector3 angles = Quaternion.LookRotation(delta).eulerAngles;
+            targetRotation = Quaternion.Euler(0, angles.y, 0);
         }
         else
         {
@@ -119,9 +119,9 @@ public class EscapeState : IState
             }
             else
             {
-                Vector3 delta2 = enemyAnimal.animalData.pos - enemyAnimal.transform.position;
-                Vector3 angles2 = Quaternion.LookRotation(delta2).eulerAngles;
-                targetRotation = Quaternion.Euler(0, angles2.y, 0);
+                Vector3 delta = enemyAnimal.animalData.pos - enemyAnimal.transform.position;
+                Vector3 angles = Quaternion.LookRotation(delta).eulerAngles;
+                targetRotation = Quaternion.Euler(0, angles.y, 0);
             }
         }
     }

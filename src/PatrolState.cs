@@ -136,8 +136,8 @@ public class PatrolState : IState
             // On a path the check always succeeds, so path animals idle whenever patrolTime runs
             // out.
             Vector3 deltaPos = pathNodeList[pathNextIndex] + enemyAnimal.animalData.pos - enemyAnimal.transform.position;
-            Vector3 angles1 = Quaternion.LookRotation(deltaPos).eulerAngles;
-            targetRotation = Quaternion.Euler(0, angles1.y, 0);
+            Vector3 angles = Quaternion.LookRotation(deltaPos).eulerAngles;
+            targetRotation = Quaternion.Euler(0, angles.y, 0);
             return true;
         }
 
