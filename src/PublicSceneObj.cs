@@ -51,8 +51,7 @@ public class PublicSceneObj : MonoSingletonBase<PublicSceneObj>
         }
         else
         {
-            var val = (SceneType)System.Enum.Parse(typeof(SceneType), sceneName);
-            CurScene = val;
+            CurScene = (SceneType)System.Enum.Parse(typeof(SceneType), sceneName);
             LoadGameScene(sceneName);
         }
     }
