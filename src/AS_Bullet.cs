@@ -110,8 +110,8 @@ public class AS_Bullet : MonoBehaviour {
     private bool DestroyerCheck(int layer) {
         // Bit test of the object's layer against destroyLayer. With the default mask of 0, no
         // layer destroys the bullet.
-        int a = (int)destroyLayer & (1 << layer);
-        return a == 0 ? false : true;
+        int layerBit = (int)destroyLayer & (1 << layer);
+        return layerBit == 0 ? false : true;
     }
 
     private float runningmMagnitude = 0f;
@@ -166,8 +166,8 @@ public class AS_Bullet : MonoBehaviour {
                     }
                     // Penetration cost is 1.1 minus hitPercent capped at 1. For example, 0.3 costs
                     // 0.8, and 1 or more costs 0.1.
-                    var p = bulletHiter.hitPercent > 1 ? 1 : bulletHiter.hitPercent;
-                    gunData.bulletPenetrate -= (1 - p + 0.1f);
+                    var cappedPercent = bulletHiter.hitPercent > 1 ? 1 : bulletHiter.hitPercent;
+                    gunData.bulletPenetrate -= (1 - cappedPercent + 0.1f);
 
                     bulletHiter.OnHit(casterhits[i], this);
 
@@ -290,7 +290,7 @@ public class AS_Bullet : MonoBehaviour {
         }
         if (actionPreset == null)
             return;
-        float p = gunData.bulletPenetrate;
+        float penetrate = gunData.bulletPenetrate;
         var dam = 0f;
         var size = Physics.RaycastNonAlloc(transform.position, transform.forward, casterhits, DetectorLength, detectHitLayer.value);
         List<RaycastHit> hits = new List<RaycastHit>();
@@ -305,12 +305,12 @@ public class AS_Bullet : MonoBehaviour {
         for (int i = 0; i < hits.Count; i++) {
             AS_BulletHiter bulletHiter = hits[i].collider.GetComponent<AS_BulletHiter>();
             if (bulletHiter != null && !bulletHiter.m_Animal.isDead) {
-                if (p <= 0) return;
+                if (penetrate <= 0) return;
                 var percent = bulletHiter.hitPercent;
                 var curdam = percent * gunData.damage;
                 dam += curdam;
-                var p0 = bulletHiter.hitPercent > 1 ? 1 : bulletHiter.hitPercent;
-                p -= (1 - p0 + 0.1f);
+                var cappedPercent = bulletHiter.hitPercent > 1 ? 1 : bulletHiter.hitPercent;
+                penetrate -= (1 - cappedPercent + 0.1f);
                 if (bulletHiter.m_Animal.curHp <= dam) {
                     if (hits[i].distance < 10) {
                         return;
