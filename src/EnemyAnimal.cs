@@ -983,8 +983,8 @@ public class EnemyAnimal : Animal
     private bool IsPlayerInDis(float dis)
     {
         float disSqr = dis * dis;
-        float distance = (playerTrans.position - mTransform.position).sqrMagnitude;
-        if (distance <= disSqr)
+        float sqrDistance = (playerTrans.position - mTransform.position).sqrMagnitude;
+        if (sqrDistance <= disSqr)
         {
             return true;
         }
