@@ -9,9 +9,9 @@ public static class AnimalPrefabs
 {
     public static void Prepare()
     {
-        foreach (string id in SingletonBase<EnemyAnimalData>.Instance.GetIDList())
+        foreach (string id in EnemyAnimalData.Instance.GetIDList())
         {
-            PrepareAnimalPrefab(Resources.Load<GameObject>(SingletonBase<EnemyAnimalData>.Instance.GetPrefabName(id)));
+            PrepareAnimalPrefab(Resources.Load<GameObject>(EnemyAnimalData.Instance.GetPrefabName(id)));
         }
     }
 

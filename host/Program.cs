@@ -189,18 +189,18 @@ public static class Program
     {
         FPSController player = FPSController.Instance;
         float hp = (float)typeof(FPSController).GetField("curHp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player);
-        Console.WriteLine("[hunt] HP " + hp + "/" + player.maxHp + ", a drag of 1 turns " + player.aimSpeed * SingletonBase<SettingData>.Instance.Sensitive + "°");
+        Console.WriteLine("[hunt] HP " + hp + "/" + player.maxHp + ", a drag of 1 turns " + player.aimSpeed * SettingData.Instance.Sensitive + "°");
         Transform eye = Camera.main.transform;
         UnityEngine.Object[] animals = UnityEngine.Object.FindObjectsOfType(typeof(EnemyAnimal));
         for (int i = 0; i < animals.Length; i++)
         {
             EnemyAnimal animal = (EnemyAnimal)animals[i];
-            if (!MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList().Contains(animal)) continue; // a trophy's 3D model
+            if (!AnimalMgr.Instance.GetEnemyAnimalList().Contains(animal)) continue; // a trophy's 3D model
             BoxCollider body = animal.GetComponentInChildren<Hit_Body>().GetComponent<BoxCollider>();
             Vector3 dir = body.transform.TransformPoint(body.center) - eye.position;
             float right = Turn(eye.eulerAngles.y, Mathf.Atan2(dir.x, dir.z) * Mathf.Rad2Deg);
             float up = Mathf.Atan2(dir.y, new Vector2(dir.x, dir.z).magnitude) * Mathf.Rad2Deg + Turn(0f, eye.eulerAngles.x);
-            Console.WriteLine("  EnemyAnimal[" + i + "] " + LocalizationManager.Instance.GetText(SingletonBase<EnemyAnimalData>.Instance.GetName(animal.id))
+            Console.WriteLine("  EnemyAnimal[" + i + "] " + LocalizationManager.Instance.GetText(EnemyAnimalData.Instance.GetName(animal.id))
                 + ": " + (animal.isDead ? "dead" : "alive, " + animal.curStateType) + ", " + dir.magnitude.ToString("0") + " m, "
                 + (right < 0 ? "left " : "right ") + Mathf.Abs(right).ToString("0.#", CultureInfo.InvariantCulture) + "°, "
                 + (up < 0 ? "down " : "up ") + Mathf.Abs(up).ToString("0.#", CultureInfo.InvariantCulture) + "°");

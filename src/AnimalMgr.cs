@@ -23,8 +23,8 @@ public class AnimalMgr : MonoSingletonBase<AnimalMgr>
     {
         CreateAllAnimal();
         // Unsubscribing first keeps the handler from being attached twice if Init runs again.
-        SingletonBase<SettingData>.Instance.QualityOnChange -= QualityChange;
-        SingletonBase<SettingData>.Instance.QualityOnChange += QualityChange;
+        SettingData.Instance.QualityOnChange -= QualityChange;
+        SettingData.Instance.QualityOnChange += QualityChange;
     }
 
     private void CreateAllAnimal()
@@ -33,7 +33,7 @@ public class AnimalMgr : MonoSingletonBase<AnimalMgr>
         waitRebornAnimalList.Clear();
         // The level layout is looked up by the selected level id as a string, so the id must exist
         // in the level data or levelData is null here.
-        MapAnimalDataParam levelData = SingletonBase<LevelJsonData>.Instance.GetLevelData(SingletonBase<PlayerData>.Instance.CurSelectLevelId.ToString());
+        MapAnimalDataParam levelData = LevelJsonData.Instance.GetLevelData(PlayerData.Instance.CurSelectLevelId.ToString());
         // The player must be placed before playerTrans is read and before animals register the
         // player.
         FPSController.Instance.Init(levelData.playerPos, levelData.playerRot);
@@ -43,10 +43,10 @@ public class AnimalMgr : MonoSingletonBase<AnimalMgr>
             for (int j = 0; j < levelData.AnimalGroupList[i].AnimalList.Count; j++)
             {
                 MapAnimalSingleDataParam mapAnimalSingleDataParam = levelData.AnimalGroupList[i].AnimalList[j];
-                string prefabName = SingletonBase<EnemyAnimalData>.Instance.GetPrefabName(mapAnimalSingleDataParam.animalId.ToString());
+                string prefabName = EnemyAnimalData.Instance.GetPrefabName(mapAnimalSingleDataParam.animalId.ToString());
                 // Animals come from a pool and are parented under this manager, so they are reused
                 // rather than created again.
-                Transform animalTrans = MonoSingletonBase<ResourcesManager>.Instance.LoadPoolAnimal(prefabName, base.transform);
+                Transform animalTrans = ResourcesManager.Instance.LoadPoolAnimal(prefabName, base.transform);
                 animalTrans.gameObject.SetActive(true);
                 EnemyAnimal enemyAnimal = animalTrans.GetComponent<EnemyAnimal>();
                 enemyAnimal.Init(mapAnimalSingleDataParam);
@@ -84,7 +84,7 @@ public class AnimalMgr : MonoSingletonBase<AnimalMgr>
         }
         // Respawn timers only tick when the level allows respawning; otherwise the wait list stays
         // empty anyway.
-        if (MonoSingletonBase<GameData>.Instance.canReborn)
+        if (GameData.Instance.canReborn)
         {
             for (int j = 0; j < waitRebornAnimalList.Count; j++)
             {
@@ -149,13 +149,13 @@ public class AnimalMgr : MonoSingletonBase<AnimalMgr>
     public void WaitForReborn(EnemyAnimal ea)
     {
         enemyAnimalList.Remove(ea);
-        if (MonoSingletonBase<GameData>.Instance.canReborn)
+        if (GameData.Instance.canReborn)
         {
             waitRebornAnimalList.Add(ea);
         }
         else
         {
-            MonoSingletonBase<ResourcesManager>.Instance.RecyclePoolAnimale(ea.transform);
+            ResourcesManager.Instance.RecyclePoolAnimale(ea.transform);
         }
     }
 
@@ -196,7 +196,7 @@ public class AnimalMgr : MonoSingletonBase<AnimalMgr>
     {
         // The 0.2 s delay lets animals react a moment after the shot instead of on the same frame.
         // Inactive animals are skipped when the delay ends.
-        MonoSingletonBase<TimeManager>.Instance.AddTimeTask(0.2f, false, delegate
+        TimeManager.Instance.AddTimeTask(0.2f, false, delegate
         {
             for (int i = 0; i < enemyAnimalList.Count; i++)
             {

@@ -10,14 +10,14 @@ public class AudioManager : MonoSingletonBase<AudioManager>
 
     public float MusicVolume
     {
-        get { return SingletonBase<SettingData>.Instance.settingData.musicVol; }
-        set { SingletonBase<SettingData>.Instance.settingData.musicVol = value; }
+        get { return SettingData.Instance.settingData.musicVol; }
+        set { SettingData.Instance.settingData.musicVol = value; }
     }
 
     public float SoundVolume
     {
-        get { return SingletonBase<SettingData>.Instance.settingData.soundVol; }
-        set { SingletonBase<SettingData>.Instance.settingData.soundVol = value; }
+        get { return SettingData.Instance.settingData.soundVol; }
+        set { SettingData.Instance.settingData.soundVol = value; }
     }
 
     public void PlaySound(string soundName)

@@ -58,8 +58,8 @@ public class BigMapSystem : MapSystemBase, IPointerDownHandler, IPointerUpHandle
         string nowScene = SceneManager.GetActiveScene().name;
         // Sprite names are built from the active scene name, so each scene needs matching
         // "ditu-<scene>" atlas entries.
-        mapBG.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.BigUIAtlas, StringUtils.Format("ditu-{0}-miniMapdi", nowScene));
-        map.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.BigUIAtlas, StringUtils.Format("ditu-{0}", nowScene));
+        mapBG.sprite = AtlasManager.Instance.GetSprite(AtlasType.BigUIAtlas, StringUtils.Format("ditu-{0}-miniMapdi", nowScene));
+        map.sprite = AtlasManager.Instance.GetSprite(AtlasType.BigUIAtlas, StringUtils.Format("ditu-{0}", nowScene));
     }
 
     public override void MapUpdate(float dt)
@@ -165,7 +165,7 @@ public class BigMapSystem : MapSystemBase, IPointerDownHandler, IPointerUpHandle
             // with y mapped to world z, and it ignores the current zoom and pan.
             Vector3 worldPos = GetWorldPosByMiniMap(markItem.rectTransform().anchoredPosition);
             lastMarkPos = worldPos;
-            MonoSingletonBase<GameData>.Instance.markWorldPos = worldPos;
+            GameData.Instance.markWorldPos = worldPos;
             markItem.gameObject.SetActive(true);
         }
     }

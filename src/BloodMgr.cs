@@ -39,13 +39,13 @@ public class BloodMgr : MonoSingletonBase<BloodMgr>
 		GamePSPool.Instance.PlayPS(ref param);
 		Blood blood = param.psTrans.GetComponent<Blood>();
 		blood.animal = ea;
-		blood.bloodTime = MonoSingletonBase<GameData>.Instance.gameTime;
+		blood.bloodTime = GameData.Instance.gameTime;
 		blood.ps = param;
 		MapIcon mapIcon = blood.gameObject.AddComponent<MapIcon>();
 		MapIconParam mapIconParam = new MapIconParam
 		{
 			category = MapIconType.Trace,
-			textureIcon = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "icon-jiaoyin"),
+			textureIcon = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "icon-jiaoyin"),
 			isBlinking = true,
 			iconScale = 0.2f
 		};
@@ -125,10 +125,10 @@ public class BloodMgr : MonoSingletonBase<BloodMgr>
 			{
 				if (curShowTraceUI != null)
 				{
-					MonoSingletonBase<TraceUIManager>.Instance.RecyleTraceUI(curShowTraceUI);
+					TraceUIManager.Instance.RecyleTraceUI(curShowTraceUI);
 					curShowTraceUI = null;
 				}
-				TraceUI traceUI = MonoSingletonBase<TraceUIManager>.Instance.SpawnTraceUI();
+				TraceUI traceUI = TraceUIManager.Instance.SpawnTraceUI();
 				traceUI.transform.SetParent(blood.transform);
 				traceUI.Init(blood.animal, TraceType.BloodStain, blood.bloodTime);
 				curShowTraceUI = traceUI;
@@ -136,7 +136,7 @@ public class BloodMgr : MonoSingletonBase<BloodMgr>
 		}
 		else if (curShowTraceUI != null)
 		{
-			MonoSingletonBase<TraceUIManager>.Instance.RecyleTraceUI(curShowTraceUI);
+			TraceUIManager.Instance.RecyleTraceUI(curShowTraceUI);
 			curShowTraceUI = null;
 		}
 		curShowBlood = blood;

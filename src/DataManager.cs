@@ -68,7 +68,7 @@ public class DataManager : MonoSingletonBase<DataManager>
                 spriteName = "wuduanwei";
                 break;
         }
-        return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, spriteName);
+        return AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, spriteName);
     }
     /// <summary>
     /// 获取徽章文本
@@ -264,7 +264,7 @@ public class DataManager : MonoSingletonBase<DataManager>
     public int GetDinosaurRarityGrade(int animalID, int animalLv)
     {
         Debug.Log("AnimalID = " + animalID + "  AnimalLv = " + animalLv);
-        int maxAnimalLevel = SingletonBase<EnemyAnimalData>.Instance.GetMaxLevel(animalID.ToString());
+        int maxAnimalLevel = EnemyAnimalData.Instance.GetMaxLevel(animalID.ToString());
         // Scales level against the species' max level onto 0 to 500. For example, level 3 of 6
         // gives floor(0.5 * 500) = 250.
         int rarityGrade = Mathf.FloorToInt(((float)animalLv / maxAnimalLevel) * 500);
@@ -343,7 +343,7 @@ public class DataManager : MonoSingletonBase<DataManager>
     /// </summary>
     public bool GetIsHaveSkillPoint()
     {
-        return SingletonBase<PlayerData>.Instance.GetSurplusSkillPoint() > 0;
+        return PlayerData.Instance.GetSurplusSkillPoint() > 0;
     }
 
     /// <summary>
@@ -351,13 +351,13 @@ public class DataManager : MonoSingletonBase<DataManager>
     /// </summary>
     public bool GetIsHaveRewardMissionCanGetAward()
     {
-        RewardMissionInfoParam[] rewardMissionInfoParams = SingletonBase<PlayerData>.Instance.playerData.rewardMissionInfo.rewardMissionInfoParams;
+        RewardMissionInfoParam[] rewardMissionInfoParams = PlayerData.Instance.playerData.rewardMissionInfo.rewardMissionInfoParams;
         for (int i = 0; i < rewardMissionInfoParams.Length; i++)
         {
             RewardMissionInfoParam rewardMissionInfo = rewardMissionInfoParams[i];
             if (rewardMissionInfo.missionState == 0)
             {
-                if (rewardMissionInfo.curKillCount >= SingletonBase<RewardMissionData>.Instance.GetTargetDinosaurCount(rewardMissionInfo.missionID))
+                if (rewardMissionInfo.curKillCount >= RewardMissionData.Instance.GetTargetDinosaurCount(rewardMissionInfo.missionID))
                 {
                     return true;
                 }
@@ -371,10 +371,10 @@ public class DataManager : MonoSingletonBase<DataManager>
     /// </summary>
     public void SetGunRedPointState(int curCoin)
     {
-        for (int i = 0; i < SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.allGunList.Count; i++)
+        for (int i = 0; i < PlayerData.Instance.playerData.WeaponInfo.allGunList.Count; i++)
         {
-            int gunPrice = SingletonBase<GunData>.Instance.GetGunPrice(SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.allGunList[i].gunID);
-            SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.allGunList[i].isShowRedPoint = curCoin >= gunPrice;
+            int gunPrice = GunData.Instance.GetGunPrice(PlayerData.Instance.playerData.WeaponInfo.allGunList[i].gunID);
+            PlayerData.Instance.playerData.WeaponInfo.allGunList[i].isShowRedPoint = curCoin >= gunPrice;
         }
     }
 
@@ -383,11 +383,11 @@ public class DataManager : MonoSingletonBase<DataManager>
     /// </summary>
     public bool GetWeaponRedPointState()
     {
-        int curCoin = SingletonBase<PlayerData>.Instance.Coin;
-        for (int i = 0; i < SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.allGunList.Count; i++)
+        int curCoin = PlayerData.Instance.Coin;
+        for (int i = 0; i < PlayerData.Instance.playerData.WeaponInfo.allGunList.Count; i++)
         {
-            int gunPrice = SingletonBase<GunData>.Instance.GetGunPrice(SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.allGunList[i].gunID);
-            if (curCoin >= gunPrice && !SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.allGunList[i].isShowRedPoint)
+            int gunPrice = GunData.Instance.GetGunPrice(PlayerData.Instance.playerData.WeaponInfo.allGunList[i].gunID);
+            if (curCoin >= gunPrice && !PlayerData.Instance.playerData.WeaponInfo.allGunList[i].isShowRedPoint)
             {
                 return true;
             }

@@ -107,7 +107,7 @@ public class EnemyAnimal : Animal
             lv = animalData.lv;
             // Respawn-enabled games roll a level from the base level up to maxlv. Random.Range
             // with int arguments excludes the upper bound, so maxlv itself is never rolled.
-            if (MonoSingletonBase<GameData>.Instance.canReborn)
+            if (GameData.Instance.canReborn)
             {
                 lv = UnityEngine.Random.Range(animalData.lv, maxlv);
             }
@@ -158,40 +158,40 @@ public class EnemyAnimal : Animal
         isEscape = false;
         isChase = false;
         SetLvData();
-        maxlv = SingletonBase<EnemyAnimalData>.Instance.GetMaxLevel(id);
-        animalType = SingletonBase<EnemyAnimalData>.Instance.GetAnimalType(id);
-        attackRange = SingletonBase<EnemyAnimalData>.Instance.GetAttackRange(id);
-        attackAngle = SingletonBase<EnemyAnimalData>.Instance.GetAttackAngle(id);
-        attackSpeed = SingletonBase<EnemyAnimalData>.Instance.GetAttackSpeed(id);
-        walkSpeed = SingletonBase<EnemyAnimalData>.Instance.GetWalkSpeed(id);
-        runSpeed = SingletonBase<EnemyAnimalData>.Instance.GetRunSpeed(id);
-        crippleSpeed = SingletonBase<EnemyAnimalData>.Instance.GetCrippleSpeed(id);
-        rotateSpeed = SingletonBase<EnemyAnimalData>.Instance.GetRotateSpeed(id);
-        enemyAnimalType = SingletonBase<EnemyAnimalData>.Instance.GetEnemyAnimalType(id);
-        patrolRange = SingletonBase<EnemyAnimalData>.Instance.GetPatrolRange(id);
-        chaseRange = SingletonBase<EnemyAnimalData>.Instance.GetChaseRange(id);
-        escapeTime = SingletonBase<EnemyAnimalData>.Instance.GetEscapeTime(id);
-        modelScale = SingletonBase<EnemyAnimalData>.Instance.GetModelScale(id);
-        hearRange = SingletonBase<EnemyAnimalData>.Instance.GetHearingRange(id);
-        visionRange = SingletonBase<EnemyAnimalData>.Instance.GetVisionRange(id);
-        smellRange = SingletonBase<EnemyAnimalData>.Instance.GetSmellRange(id);
-        patrolTime = SingletonBase<EnemyAnimalData>.Instance.GetPatrolTime(id);
-        idleTime = SingletonBase<EnemyAnimalData>.Instance.GetIdleTime(id);
-        footprintType = SingletonBase<EnemyAnimalData>.Instance.GetFootprintType(id);
-        intergrity = SingletonBase<EnemyAnimalData>.Instance.GetIntergrity(id);
-        knowPlayerRange = SingletonBase<EnemyAnimalData>.Instance.GetKnowPlayerRange(id);
+        maxlv = EnemyAnimalData.Instance.GetMaxLevel(id);
+        animalType = EnemyAnimalData.Instance.GetAnimalType(id);
+        attackRange = EnemyAnimalData.Instance.GetAttackRange(id);
+        attackAngle = EnemyAnimalData.Instance.GetAttackAngle(id);
+        attackSpeed = EnemyAnimalData.Instance.GetAttackSpeed(id);
+        walkSpeed = EnemyAnimalData.Instance.GetWalkSpeed(id);
+        runSpeed = EnemyAnimalData.Instance.GetRunSpeed(id);
+        crippleSpeed = EnemyAnimalData.Instance.GetCrippleSpeed(id);
+        rotateSpeed = EnemyAnimalData.Instance.GetRotateSpeed(id);
+        enemyAnimalType = EnemyAnimalData.Instance.GetEnemyAnimalType(id);
+        patrolRange = EnemyAnimalData.Instance.GetPatrolRange(id);
+        chaseRange = EnemyAnimalData.Instance.GetChaseRange(id);
+        escapeTime = EnemyAnimalData.Instance.GetEscapeTime(id);
+        modelScale = EnemyAnimalData.Instance.GetModelScale(id);
+        hearRange = EnemyAnimalData.Instance.GetHearingRange(id);
+        visionRange = EnemyAnimalData.Instance.GetVisionRange(id);
+        smellRange = EnemyAnimalData.Instance.GetSmellRange(id);
+        patrolTime = EnemyAnimalData.Instance.GetPatrolTime(id);
+        idleTime = EnemyAnimalData.Instance.GetIdleTime(id);
+        footprintType = EnemyAnimalData.Instance.GetFootprintType(id);
+        intergrity = EnemyAnimalData.Instance.GetIntergrity(id);
+        knowPlayerRange = EnemyAnimalData.Instance.GetKnowPlayerRange(id);
 
         //技能对系统值的影响
-        int skill1Lv = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Survival_ReducePlayerNoise);                //玩家技能：减少脚步声
+        int skill1Lv = PlayerData.Instance.GetSkillPoint(SkillEffectType.Survival_ReducePlayerNoise);                //玩家技能：减少脚步声
         // Each noise skill level cuts hearing range by 7%, so level 3 gives 0.79 × range. Levels
         // above 14 would make the factor zero or negative.
         hearRange *= (1- (skill1Lv * 0.07f));
-        int skill2Lv = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Survival_ReduceFootprintCT);                //玩家技能：少足迹生成时间
+        int skill2Lv = PlayerData.Instance.GetSkillPoint(SkillEffectType.Survival_ReduceFootprintCT);                //玩家技能：少足迹生成时间
         // Footprint interval multiplier: 5% shorter per level, so level 4 gives 0.8.
         reduceFootprintTimePercent = 1 - (skill2Lv * 0.05f);
-        int skill3Lv = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Survival_AddCorpseIntegrity);               //玩家技能：增加尸骸完整度
+        int skill3Lv = PlayerData.Instance.GetSkillPoint(SkillEffectType.Survival_AddCorpseIntegrity);               //玩家技能：增加尸骸完整度
         intergrity *= (1 + (skill3Lv * 0.1f));
-        int skill4Lv = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Survival_AddHearing);                       //玩家技能：听觉范围增加10%
+        int skill4Lv = PlayerData.Instance.GetSkillPoint(SkillEffectType.Survival_AddHearing);                       //玩家技能：听觉范围增加10%
         // The trace cooldown is 10% shorter per hearing skill level. Level 10 or more brings it to
         // zero or below, which lets the trace show on every sensing pass.
         knowPlayerTime *= (1 - (skill4Lv * 0.1f));
@@ -199,7 +199,7 @@ public class EnemyAnimal : Animal
 
     protected virtual void SetLvData()
     {
-        maxHp = SingletonBase<EnemyAnimalData>.Instance.GetHp(id);
+        maxHp = EnemyAnimalData.Instance.GetHp(id);
         curHp = maxHp;
         killExp = 100;
         killCoin = 100;
@@ -284,7 +284,7 @@ public class EnemyAnimal : Animal
     #region 受伤
     public override bool BeAttack(AS_Bullet bullet, AS_BulletHiter hitPart)
     {
-        if (MonoSingletonBase<GameData>.Instance.isConclusion)
+        if (GameData.Instance.isConclusion)
         {
             return false;
         }
@@ -310,7 +310,7 @@ public class EnemyAnimal : Animal
 
         if (bullet.gunData.gunType == GunType.Handgun)
         {
-            int skillLv = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Handgun_AddMoveSpeed);
+            int skillLv = PlayerData.Instance.GetSkillPoint(SkillEffectType.Handgun_AddMoveSpeed);
             float speedUp = skillLv * 0.1f;
 
             if (speedUp != 0)
@@ -374,16 +374,16 @@ public class EnemyAnimal : Animal
                 killAnimalRecord.animalLv = lv;
                 killAnimalRecord.deadType = DeadType.KillByBleed;
                 killAnimalRecord.IntegrityRungs = intergrity;
-                killAnimalRecord.expReward = SingletonBase<EnemyAnimalData>.Instance.GetExpReward(killAnimalRecord.animalId);
-                killAnimalRecord.coinReward = SingletonBase<EnemyAnimalData>.Instance.GetCoinReward(killAnimalRecord.animalId);
+                killAnimalRecord.expReward = EnemyAnimalData.Instance.GetExpReward(killAnimalRecord.animalId);
+                killAnimalRecord.coinReward = EnemyAnimalData.Instance.GetCoinReward(killAnimalRecord.animalId);
                 killAnimalRecord.quickHuntGrade = quickScore;
 
                 // The kill list keeps at most 7 records; the oldest is dropped first.
-                if (MonoSingletonBase<GameData>.Instance.killAnimalList.Count >= 7)
+                if (GameData.Instance.killAnimalList.Count >= 7)
                 {
-                    MonoSingletonBase<GameData>.Instance.killAnimalList.RemoveAt(0);
+                    GameData.Instance.killAnimalList.RemoveAt(0);
                 }
-                MonoSingletonBase<GameData>.Instance.killAnimalList.Add(killAnimalRecord);
+                GameData.Instance.killAnimalList.Add(killAnimalRecord);
 
                 Dead();
             }
@@ -439,13 +439,13 @@ public class EnemyAnimal : Animal
 
         // Free levels get no death marker, and WaitForRebornImmediate checks the same condition
         // before recycling it.
-        if(!MonoSingletonBase<DataManager>.Instance.GetIsFreeLevel(SingletonBase<PlayerData>.Instance.CurSelectLevelId))
+        if(!DataManager.Instance.GetIsFreeLevel(PlayerData.Instance.CurSelectLevelId))
         {
             deadMapIcon = gameObject.AddComponent<MapIcon>();
             MapIconParam param = new MapIconParam
             {
                 category = MapIconType.Dead,
-                textureIcon = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "long-siwang"),
+                textureIcon = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "long-siwang"),
                 iconScale = 1f,
                 animal = this,
                 isBlinking = false,
@@ -456,17 +456,17 @@ public class EnemyAnimal : Animal
             BigMapSystem.Instance.CreateMapDinosaurDeadItem(deadMapIcon);
         }
 
-        MonoSingletonBase<RewardMissionCheckManager>.Instance.MissionCheck(MissionType.Kill_AllParts,int.Parse(id), 1);
+        RewardMissionCheckManager.Instance.MissionCheck(MissionType.Kill_AllParts,int.Parse(id), 1);
 
-        MonoSingletonBase<LevelMissionCheckManager>.Instance.MissionCheck(int.Parse(id), 1);
+        LevelMissionCheckManager.Instance.MissionCheck(int.Parse(id), 1);
 
         deadPs = new GamePSParam("TX_dinosaur_over", -1, transform);
         GamePSPool.Instance.PlayPS(ref deadPs);
 
         //引导
-        MonoSingletonBase<TimeManager>.Instance.AddTimeTask(1,false, (() =>
+        TimeManager.Instance.AddTimeTask(1,false, (() =>
           {
-              MonoSingletonBase<GuideEvent>.Instance.FirstTrophyGuideCheck();
+              GuideEvent.Instance.FirstTrophyGuideCheck();
           }));
 
     }
@@ -582,7 +582,7 @@ public class EnemyAnimal : Animal
     {
         if (!isActive || isDead)
             return;
-        if (MonoSingletonBase<GameData>.Instance.isConclusion)
+        if (GameData.Instance.isConclusion)
         {
             return;
         }
@@ -723,12 +723,12 @@ public class EnemyAnimal : Animal
         isActive = false;
         mTransform.gameObject.SetActive(false);
         rebornCount = 0;
-        MonoSingletonBase<AnimalMgr>.Instance.WaitForReborn(this);
-        MonoSingletonBase<MapManager>.Instance.RecyleMapIcon(mapIcon);
+        AnimalMgr.Instance.WaitForReborn(this);
+        MapManager.Instance.RecyleMapIcon(mapIcon);
 
-        if(!MonoSingletonBase<DataManager>.Instance.GetIsFreeLevel(SingletonBase<PlayerData>.Instance.CurSelectLevelId))
+        if(!DataManager.Instance.GetIsFreeLevel(PlayerData.Instance.CurSelectLevelId))
         {
-            MonoSingletonBase<MapManager>.Instance.RecyleMapIcon(deadMapIcon);
+            MapManager.Instance.RecyleMapIcon(deadMapIcon);
         }
 
     }
@@ -737,7 +737,7 @@ public class EnemyAnimal : Animal
     {
         base.Reborn();
       
-        MonoSingletonBase<AnimalMgr>.Instance.Reborn(this);
+        AnimalMgr.Instance.Reborn(this);
         ControlShadow(true);
         animalCollider.enabled = true;
         // SetData must run before Upgrade, because Upgrade calls SetLvData, which refills HP from
@@ -916,7 +916,7 @@ public class EnemyAnimal : Animal
             GameUIPanel.Instance.ShowAnimalSoundTrace(this, playerTrans);
 
             //引导
-            MonoSingletonBase<GuideEvent>.Instance.FirstTraceGuideCheck();
+            GuideEvent.Instance.FirstTraceGuideCheck();
 
 
         }
@@ -1005,7 +1005,7 @@ public class EnemyAnimal : Animal
         {
             traceTime = 3.0f;
             footprintTime = GameScriptableObj.Instance.footprintShowTime * reduceFootprintTimePercent;
-            MonoSingletonBase<FootprintMgr>.Instance.SetFootprint(this);
+            FootprintMgr.Instance.SetFootprint(this);
         }
         // Blood trails appear only once the animal has lost any HP.
         if (curHp != maxHp)
@@ -1015,7 +1015,7 @@ public class EnemyAnimal : Animal
             {
                 traceTime = 3.0f;
                 bloodTime = GameScriptableObj.Instance.bloodShowTime;
-                MonoSingletonBase<BloodMgr>.Instance.SetBlood(this);
+                BloodMgr.Instance.SetBlood(this);
             }
         }
     }

@@ -15,9 +15,9 @@ public class EnvironmentMgr : MonoSingletonBase<EnvironmentMgr>
         sceneLight = FindObjectOfType<Light>();
         terrain = FindObjectOfType<Terrain>();
         // Applies the current quality once now, since the event only fires on later changes.
-        QualityOnChange(SingletonBase<SettingData>.Instance.QualityLevel);
-        SingletonBase<SettingData>.Instance.QualityOnChange -= QualityOnChange;
-        SingletonBase<SettingData>.Instance.QualityOnChange += QualityOnChange;
+        QualityOnChange(SettingData.Instance.QualityLevel);
+        SettingData.Instance.QualityOnChange -= QualityOnChange;
+        SettingData.Instance.QualityOnChange += QualityOnChange;
     }
 
     private void QualityOnChange(DevicesQualityLevel lv)

@@ -111,7 +111,7 @@ public class FPSController : MonoSingletonBase<FPSController>
         {
             return;
         }
-        float sensitive = SingletonBase<SettingData>.Instance.Sensitive;
+        float sensitive = SettingData.Instance.Sensitive;
         yaw += delta.x * aimSpeed * sensitive;
         pitch -= delta.y * aimSpeed * sensitive;
         pitch = Mathf.Clamp(pitch, minPitch, maxPitch);
@@ -166,7 +166,7 @@ public class FPSController : MonoSingletonBase<FPSController>
     {
         EnemyAnimal nearest = null;
         float minSqrDis = checkTrophyDistance * checkTrophyDistance;
-        List<EnemyAnimal> animalList = MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList();
+        List<EnemyAnimal> animalList = AnimalMgr.Instance.GetEnemyAnimalList();
         for (int i = 0; i < animalList.Count; i++)
         {
             if (!animalList[i].CanCheckDeadInfo())

@@ -166,11 +166,11 @@ public class FootprintMgr : MonoSingletonBase<FootprintMgr>
             if (minFp != curShowFootprint) {
                 // 显示新的
                 if (curShowTraceUI != null) {
-                    MonoSingletonBase<TraceUIManager>.Instance.RecyleTraceUI(curShowTraceUI);
+                    TraceUIManager.Instance.RecyleTraceUI(curShowTraceUI);
                     curShowTraceUI = null;
                 }
 
-                TraceUI tr = MonoSingletonBase<TraceUIManager>.Instance.SpawnTraceUI();
+                TraceUI tr = TraceUIManager.Instance.SpawnTraceUI();
                 // Parented to the footprint so the hint follows it and sits at its position.
                 tr.transform.SetParent(minFp.transform);
                 tr.Init(minFp.animal, TraceType.FootMark, minFp.footprintTime);
@@ -179,7 +179,7 @@ public class FootprintMgr : MonoSingletonBase<FootprintMgr>
             }
         } else if (curShowTraceUI != null) {
             // 只有当前存在的时候回收, 可能0.5秒第一次检测没有
-            MonoSingletonBase<TraceUIManager>.Instance.RecyleTraceUI(curShowTraceUI);
+            TraceUIManager.Instance.RecyleTraceUI(curShowTraceUI);
             curShowTraceUI = null;
         }
 

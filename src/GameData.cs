@@ -21,7 +21,7 @@ public class GameData : MonoSingletonBase<GameData>
         gameTime = 0;
         killAnimalList.Clear();
         // Whether dead animals respawn is decided per level; AnimalMgr reads this flag.
-        canReborn = SingletonBase<LevelData>.Instance.GetCanReborn(SingletonBase<PlayerData>.Instance.CurSelectLevelId);
+        canReborn = LevelData.Instance.GetCanReborn(PlayerData.Instance.CurSelectLevelId);
         isConclusion = false;
     }
 }

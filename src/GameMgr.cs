@@ -15,18 +15,18 @@ public class GameMgr : MonoBehaviour
     void Start()
     {
         // 先初始化环境
-        MonoSingletonBase<EnvironmentMgr>.Instance.Init();
-        MonoSingletonBase<GameData>.Instance.Init();
-        MonoSingletonBase<ResourcesManager>.Instance.Init();
-        MonoSingletonBase<AnimalMgr>.Instance.Init();
+        EnvironmentMgr.Instance.Init();
+        GameData.Instance.Init();
+        ResourcesManager.Instance.Init();
+        AnimalMgr.Instance.Init();
         GamePSPool.Instance.Init();
-        MonoSingletonBase<UIManager>.Instance.Init();
-        MonoSingletonBase<FootprintMgr>.Instance.Init();
-        MonoSingletonBase<BloodMgr>.Instance.Init();
-        MonoSingletonBase<AtlasManager>.Instance.Init();
-        MonoSingletonBase<TraceUIManager>.Instance.Init();
+        UIManager.Instance.Init();
+        FootprintMgr.Instance.Init();
+        BloodMgr.Instance.Init();
+        AtlasManager.Instance.Init();
+        TraceUIManager.Instance.Init();
         AudioManager.Instance.Init();
-        MonoSingletonBase<PopUpManager>.Instance.Init();
+        PopUpManager.Instance.Init();
 
         gameState = State.Live;
     }
@@ -40,8 +40,8 @@ public class GameMgr : MonoBehaviour
         if (gameState != State.Live)
             return;
         float deltaTime = Time.deltaTime;
-        MonoSingletonBase<GameData>.Instance.gameTime += deltaTime;
-        MonoSingletonBase<AnimalMgr>.Instance.UpdateFrame(deltaTime);
+        GameData.Instance.gameTime += deltaTime;
+        AnimalMgr.Instance.UpdateFrame(deltaTime);
         FPSController.Instance.UpdateFrame(deltaTime);
     }
 
@@ -50,7 +50,7 @@ public class GameMgr : MonoBehaviour
         if (gameState != State.Live)
             return;
         float fixdeltaTime = Time.fixedDeltaTime;
-        MonoSingletonBase<AnimalMgr>.Instance.FixedUpdateFrame(fixdeltaTime);
+        AnimalMgr.Instance.FixedUpdateFrame(fixdeltaTime);
         FPSController.Instance.FixedUpdateFrame(fixdeltaTime);
     }
 
@@ -64,9 +64,9 @@ public class GameMgr : MonoBehaviour
         }
         if (gameState != State.Live)
             return;
-        MonoSingletonBase<AnimalMgr>.Instance.LateUpdateFrame(deltaTime);
-        MonoSingletonBase<FootprintMgr>.Instance.LateUpdateFrame(deltaTime);
-        MonoSingletonBase<BloodMgr>.Instance.LateUpdateFrame(deltaTime);
+        AnimalMgr.Instance.LateUpdateFrame(deltaTime);
+        FootprintMgr.Instance.LateUpdateFrame(deltaTime);
+        BloodMgr.Instance.LateUpdateFrame(deltaTime);
     }
 
     private void KeyBoardInput()
@@ -78,14 +78,14 @@ public class GameMgr : MonoBehaviour
         gameState = State.Live;
 
         AudioManager.Instance.UnPauseSound();
-        MonoSingletonBase<TimeManager>.Instance.SetGamePause(false);
+        TimeManager.Instance.SetGamePause(false);
     }
 
     public void GameEnd()
     {
         gameState = State.End;
 
-        MonoSingletonBase<AnimalMgr>.Instance.GameEnd();
+        AnimalMgr.Instance.GameEnd();
         AudioManager.Instance.PauseSound();
         // Cancelling first means calling GameEnd twice still opens the end panel only once, 1 s
         // after the last call.
@@ -95,7 +95,7 @@ public class GameMgr : MonoBehaviour
 
     private void ShowGameEnd()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.LevelEndPanel);
+        UIManager.Instance.ShowPanel(PanelType.LevelEndPanel);
     }
 
     public void Restart()
@@ -103,13 +103,13 @@ public class GameMgr : MonoBehaviour
         gameState = State.Live;
 
         AudioManager.Instance.UnPauseSound();
-        MonoSingletonBase<TimeManager>.Instance.SetGamePause(false);
+        TimeManager.Instance.SetGamePause(false);
     }
 
     public void Reborn()
     {
         gameState = State.Live;
-        MonoSingletonBase<TimeManager>.Instance.SetGamePause(false);
+        TimeManager.Instance.SetGamePause(false);
         FPSController.Instance.Reborn();
     }
 
@@ -120,16 +120,16 @@ public class GameMgr : MonoBehaviour
             return;
         gameState = State.Pause;
         AudioManager.Instance.PauseSound();
-        MonoSingletonBase<AnimalMgr>.Instance.GamePause();
-        MonoSingletonBase<TimeManager>.Instance.SetGamePause(true);
+        AnimalMgr.Instance.GamePause();
+        TimeManager.Instance.SetGamePause(true);
     }
 
     public void GameResume()
     {
         gameState = State.Live;
         AudioManager.Instance.UnPauseSound();
-        MonoSingletonBase<TimeManager>.Instance.SetGamePause(false);
-        MonoSingletonBase<AnimalMgr>.Instance.GameResume();
+        TimeManager.Instance.SetGamePause(false);
+        AnimalMgr.Instance.GameResume();
     }
 
     // 不用再判断是否在雾内了，直接开启雾的显示

@@ -74,7 +74,7 @@ public class GamePSPool : MonoBehaviour
             psParam.distanceText = psParam.psTrans.Find("DistanceText").GetComponent<TextMeshProUGUI>();
             // The distance label shows only if the hearing-distance skill was unlocked when the
             // effect spawned.
-            psParam.isUnlockSkillPoint = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Survival_HearingDistanceEnable) > 0;
+            psParam.isUnlockSkillPoint = PlayerData.Instance.GetSkillPoint(SkillEffectType.Survival_HearingDistanceEnable) > 0;
         }
         PSList.Add(psParam);
     }
@@ -282,7 +282,7 @@ public class GamePSPool : MonoBehaviour
                                 // The distance is shown in whole metres, rounded down: 12.9 shows
                                 // 12.
                                 float metres = Mathf.FloorToInt(Mathf.Sqrt(dis));
-                                PSList[i].distanceText.text = StringUtils.Format("{0}{1}", metres, SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("米"));
+                                PSList[i].distanceText.text = StringUtils.Format("{0}{1}", metres, LocalizationManager.Instance.GetText("米"));
                             }
                         }
                     }

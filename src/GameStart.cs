@@ -22,8 +22,8 @@ public class GameStart : MonoBehaviour
             selectLevelPanel.toggles[i].onValueChanged.AddListener(isOn => { if (isOn) SelectLevelPanel.Instance.ChangeTab(chapterID); });
         }
         Instantiate(Resources.Load<GameObject>("UI/LoadingPanel")).GetComponent<LoadingPanel>().Init();
-        MonoSingletonBase<PublicSceneObj>.Instance.PlayerDataInit();
-        MonoSingletonBase<PublicSceneObj>.Instance.Init();
+        PublicSceneObj.Instance.PlayerDataInit();
+        PublicSceneObj.Instance.Init();
     }
 
     private void OnDestroy()
@@ -34,7 +34,7 @@ public class GameStart : MonoBehaviour
     private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
         // 上个场景的界面订阅的存档事件随场景销毁，清掉，由新场景的界面重新订阅
-        SingletonBase<PlayerData>.Instance.ClearAction();
+        PlayerData.Instance.ClearAction();
         Transform cameras = new GameObject("Camera").transform;
         NewChild(cameras, "UICamera", "UICamera").AddComponent<Camera>();
         NewChild(cameras, "UIModelCamera", "Untagged").AddComponent<Camera>();
@@ -44,12 +44,12 @@ public class GameStart : MonoBehaviour
             NewChild(canvas, layerType.ToString(), "Untagged");
         }
         NewChild(NewChild(canvas, "UIModel", "Untagged").transform, "ModelContainer", "Untagged");
-        MonoSingletonBase<UIPSPool>.Instance.Init();
+        UIPSPool.Instance.Init();
 
         if (scene.name == "UIScene")
         {
-            MonoSingletonBase<PopUpManager>.Instance.Init();
-            MonoSingletonBase<UIManager>.Instance.Init();
+            PopUpManager.Instance.Init();
+            UIManager.Instance.Init();
             LoadingPanel.Instance.StartLoadUISceneProgress();
             return;
         }
@@ -79,9 +79,9 @@ public class GameStart : MonoBehaviour
         GameUIPanel gameUIPanel = Resources.Load<GameObject>("UI/Panel/GameUIPanel").GetComponent<GameUIPanel>();
         gameUIPanel.bigMapSystem.mapType = MapType.BigMap;
         gameUIPanel.checkTrophyBtn.gameObject.SetActive(false);
-        foreach (string id in SingletonBase<EnemyAnimalData>.Instance.GetIDList())
+        foreach (string id in EnemyAnimalData.Instance.GetIDList())
         {
-            Resources.Load<GameObject>(SingletonBase<EnemyAnimalData>.Instance.GetPrefabName(id)).GetComponent<MapIcon>().mapIconParam.category = MapIconType.Dinosaur;
+            Resources.Load<GameObject>(EnemyAnimalData.Instance.GetPrefabName(id)).GetComponent<MapIcon>().mapIconParam.category = MapIconType.Dinosaur;
         }
 
         new GameObject("GamePSPool").AddComponent<GamePSPool>();

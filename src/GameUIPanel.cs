@@ -111,15 +111,15 @@ public class GameUIPanel : BasePanel
         bigMapSystem.Init();
         // Assumes at least one equipped gun; the first slot becomes the current gun, matching the
         // first item clicked in Show.
-        curGunID = SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.equippedGunIDList[0];
+        curGunID = PlayerData.Instance.playerData.WeaponInfo.equippedGunIDList[0];
         // Mission progress text is rebuilt whenever the mission manager reports an accomplished
         // target.
-        MonoSingletonBase<LevelMissionCheckManager>.Instance.levelMissionAccomplishEvent += RefreshMissionDesc;
+        LevelMissionCheckManager.Instance.levelMissionAccomplishEvent += RefreshMissionDesc;
         LorbetraSdkUtil.GetInstance().LogEvent("Level_Start", new Dictionary<string, string>
         {
             {
                 "levelID",
-                SingletonBase<PlayerData>.Instance.CurSelectLevelId.ToString()
+                PlayerData.Instance.CurSelectLevelId.ToString()
             }
         });
     }
@@ -159,31 +159,31 @@ public class GameUIPanel : BasePanel
         {
             return;
         }
-        MonoSingletonBase<TimeManager>.Instance.RemoveTimeTask(gameEndTimeID);
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.LevelEndPanel);
+        TimeManager.Instance.RemoveTimeTask(gameEndTimeID);
+        UIManager.Instance.ShowPanel(PanelType.LevelEndPanel);
         LorbetraSdkUtil.GetInstance().LogEvent("Time_Notenough", new Dictionary<string, string>
         {
             {
                 "state",
-                SingletonBase<PlayerData>.Instance.CurSelectLevelId.ToString()
+                PlayerData.Instance.CurSelectLevelId.ToString()
             }
         });
     }
 
     private void RefreshMissionDesc()
     {
-        string missionDesc = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("LevelMissionDesc_" + SingletonBase<PlayerData>.Instance.CurSelectLevelId);
+        string missionDesc = LocalizationManager.Instance.GetText("LevelMissionDesc_" + PlayerData.Instance.CurSelectLevelId);
         // The localized description is split on the full-width comma (U+FF0C); the loop below
         // skips the last piece, so the text is expected to end with that separator.
         string[] targetDescs = missionDesc.Split('\uff0c');
-        List<LevelMissionTargetAnimalParam> targetAnimalParams = SingletonBase<PlayerData>.Instance.playerData.levelMissionInfo.targetAnimalParams;
+        List<LevelMissionTargetAnimalParam> targetAnimalParams = PlayerData.Instance.playerData.levelMissionInfo.targetAnimalParams;
         // All rows are hidden first so rows left over from a longer list do not stay visible.
         for (int i = 0; i < missionDescList.Count; i++)
             missionDescList[i].gameObject.SetActive(false);
         // Free levels have no targets, so a single localized placeholder row is shown instead.
-        if (MonoSingletonBase<DataManager>.Instance.GetIsFreeLevel(SingletonBase<PlayerData>.Instance.CurSelectLevelId))
+        if (DataManager.Instance.GetIsFreeLevel(PlayerData.Instance.CurSelectLevelId))
         {
-            missionDescList[0].text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("无");
+            missionDescList[0].text = LocalizationManager.Instance.GetText("无");
             missionDescList[0].gameObject.SetActive(true);
             return;
         }
@@ -205,13 +205,13 @@ public class GameUIPanel : BasePanel
         // loaded by Init.
         gunCTItems[0].OnItemClick();
         RefreshMissionDesc();
-        missionTitle.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("任务目标");
-        countDownTitle.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("关卡剩余时间");
+        missionTitle.text = LocalizationManager.Instance.GetText("任务目标");
+        countDownTitle.text = LocalizationManager.Instance.GetText("关卡剩余时间");
         // Timer setup and the intro animation run only on the first show, so coming back from
         // another panel does not restart the 20-minute countdown.
         if (isFirstShow)
         {
-            if (MonoSingletonBase<DataManager>.Instance.GetIsFreeLevel(SingletonBase<PlayerData>.Instance.CurSelectLevelId))
+            if (DataManager.Instance.GetIsFreeLevel(PlayerData.Instance.CurSelectLevelId))
             {
                 gameCountDownText.text = "∞";
             }
@@ -226,7 +226,7 @@ public class GameUIPanel : BasePanel
                 // Kept as the starting total so StartLevelEndCountDown can report used time as
                 // start minus remaining, e.g. 1200 - 845 = 355 seconds.
                 gameStartSeconds = gameCountDownSeconds;
-                gameEndTimeID = MonoSingletonBase<TimeManager>.Instance.AddTimeTask(1f, isCycle: true, delegate
+                gameEndTimeID = TimeManager.Instance.AddTimeTask(1f, isCycle: true, delegate
                 {
                     RefreshCountDownTime();
                 });
@@ -234,14 +234,14 @@ public class GameUIPanel : BasePanel
             isFirstShow = false;
             ShowAnimation();
         }
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.open_battle_page, null);
-        MonoSingletonBase<GuideEvent>.Instance.FirstEnterGameSceneCheck();
+        AdManager.Instance.PlayerAD(AdType.open_battle_page, null);
+        GuideEvent.Instance.FirstEnterGameSceneCheck();
         dinosaurPosTipsBtn.gameObject.SetActive(BuildSetting.Instance.IsShowAds);
         dinosaurPosTipsBtn.transform.Find("Image").gameObject.SetActive(BuildSetting.Instance.IsShowAdsIcon);
-        missionObj.SetActive(!MonoSingletonBase<DataManager>.Instance.GetIsFreeLevel(SingletonBase<PlayerData>.Instance.CurSelectLevelId));
+        missionObj.SetActive(!DataManager.Instance.GetIsFreeLevel(PlayerData.Instance.CurSelectLevelId));
         // An active map-tips gift shows the prey locations permanently, so the ad-rewarded hint
         // button is hidden.
-        if (SingletonBase<PlayerData>.Instance.playerData.giftInfo.mapTipsEnable)
+        if (PlayerData.Instance.playerData.giftInfo.mapTipsEnable)
         {
             dinosaurPosTipsBtn.gameObject.SetActive(value: false);
             miniMapSystem.ShowDinosaurPosTip();
@@ -286,14 +286,14 @@ public class GameUIPanel : BasePanel
     {
         // One item is created per equipped slot, including slots with ID 0; the reload event
         // wiring below skips ID 0.
-        for (int i = 0; i < SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.equippedGunIDList.Length; i++)
+        for (int i = 0; i < PlayerData.Instance.playerData.WeaponInfo.equippedGunIDList.Length; i++)
         {
-            GunCTItem gunCTItem = MonoSingletonBase<ResourcesManager>.Instance.LoadUIItem("GunCTItem").GetComponent<GunCTItem>();
+            GunCTItem gunCTItem = ResourcesManager.Instance.LoadUIItem("GunCTItem").GetComponent<GunCTItem>();
             gunCTItem.transform.SetParent(gunContainer);
             gunCTItem.rectTransform().anchoredPosition3D = Vector3.zero;
             gunCTItem.transform.localEulerAngles = Vector3.zero;
             gunCTItem.transform.localScale = Vector3.one;
-            gunCTItem.Init(SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.equippedGunIDList[i]);
+            gunCTItem.Init(PlayerData.Instance.playerData.WeaponInfo.equippedGunIDList[i]);
             gunCTItems.Add(gunCTItem);
         }
         // The grid is sorted once after all items are added so they are laid out together.
@@ -357,11 +357,11 @@ public class GameUIPanel : BasePanel
         joystick.onTouchUp.AddListener(AutoRunCheckEnd);
         autoRunBtn.onPointerEnter.AddListener(AutoRunStart);
         autoRunBtn.onPointerExit.AddListener(AutoRunEnd);
-        for (int i = 0; i < SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.equippedGunIDList.Length; i++)
+        for (int i = 0; i < PlayerData.Instance.playerData.WeaponInfo.equippedGunIDList.Length; i++)
         {
-            if (SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.equippedGunIDList[i] != 0)
+            if (PlayerData.Instance.playerData.WeaponInfo.equippedGunIDList[i] != 0)
             {
-                Gun gun = gunHanddle.GetGun(SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.equippedGunIDList[i]);
+                Gun gun = gunHanddle.GetGun(PlayerData.Instance.playerData.WeaponInfo.equippedGunIDList[i]);
                 gun.reloadFinishEvent += ReloadBulletCallBack;
             }
         }
@@ -431,17 +431,17 @@ public class GameUIPanel : BasePanel
             {
                 // The selected gun gets the highlighted background and a 1.3 scale; the others go
                 // back to normal size.
-                gunCTItems[i].GetComponent<Image>().sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "bg-qiangdi2");
+                gunCTItems[i].GetComponent<Image>().sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "bg-qiangdi2");
                 gunCTItems[i].transform.DOScale(new Vector3(1.3f, 1.3f, 1f), 0.2f);
             }
             else
             {
-                gunCTItems[i].GetComponent<Image>().sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "bg-qiangdi1");
+                gunCTItems[i].GetComponent<Image>().sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "bg-qiangdi1");
                 gunCTItems[i].transform.DOScale(new Vector3(1f, 1f, 1f), 0.2f);
             }
         }
-        GunType gunType = SingletonBase<GunData>.Instance.GetGunType(gunID);
-        sightBeadImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, GetGunSightBeadSpriteName(gunType));
+        GunType gunType = GunData.Instance.GetGunType(gunID);
+        sightBeadImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, GetGunSightBeadSpriteName(gunType));
         // The zoom button only exists for sniper guns.
         zoomBtn.gameObject.SetActive(gunType == GunType.Sniper);
     }
@@ -488,17 +488,17 @@ public class GameUIPanel : BasePanel
         DateTime end = now.AddSeconds(20.0);
         TimeSpan timeSpan = end - now;
         levelEndCountDownSeconds = timeSpan.TotalSeconds;
-        levelEndTimeID = MonoSingletonBase<TimeManager>.Instance.AddTimeTask(1f, isCycle: true, delegate
+        levelEndTimeID = TimeManager.Instance.AddTimeTask(1f, isCycle: true, delegate
         {
             RefreshLevelEndCountDown();
         });
         levelEndCountDownText.transform.parent.gameObject.SetActive(value: true);
         // Stopping the level timer here freezes gameCountDownSeconds, so the used time computed
         // just below matches the moment the level ended and the time-out path can no longer fire.
-        MonoSingletonBase<TimeManager>.Instance.RemoveTimeTask(gameEndTimeID);
+        TimeManager.Instance.RemoveTimeTask(gameEndTimeID);
         LevelConclusionPanel.Instance.missionUsedTimeSeconds = gameStartSeconds - gameCountDownSeconds;
-        MonoSingletonBase<AnimalMgr>.Instance.GameEnd();
-        MonoSingletonBase<GameData>.Instance.isConclusion = true;
+        AnimalMgr.Instance.GameEnd();
+        GameData.Instance.isConclusion = true;
     }
 
     private void RefreshLevelEndCountDown()
@@ -508,7 +508,7 @@ public class GameUIPanel : BasePanel
         // Only timeSpan.Seconds is passed to the localized text, which is enough while the
         // countdown stays under one minute.
         TimeSpan timeSpan = new TimeSpan(remainingSeconds / 3600, remainingSeconds % 3600 / 60, remainingSeconds % 60);
-        levelEndCountDownText.text = StringUtils.Format(SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("LevelEndCountDownDesc"), timeSpan.Seconds);
+        levelEndCountDownText.text = StringUtils.Format(LocalizationManager.Instance.GetText("LevelEndCountDownDesc"), timeSpan.Seconds);
         if (levelEndCountDownSeconds > 0.0)
         {
             return;
@@ -516,25 +516,25 @@ public class GameUIPanel : BasePanel
         levelEndCountDownText.transform.parent.gameObject.SetActive(value: false);
         // If the trophy panel is open when time runs out it is closed first so the conclusion
         // panel is shown on top of the game panel.
-        if (MonoSingletonBase<UIManager>.Instance.curUIPanelType == PanelType.TrophyPanel)
+        if (UIManager.Instance.curUIPanelType == PanelType.TrophyPanel)
         {
-            MonoSingletonBase<UIManager>.Instance.HidePanel();
+            UIManager.Instance.HidePanel();
         }
-        LevelConclusionPanel.Instance.SetData(MonoSingletonBase<GameData>.Instance.killAnimalList);
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.LevelConclusionPanel);
+        LevelConclusionPanel.Instance.SetData(GameData.Instance.killAnimalList);
+        UIManager.Instance.ShowPanel(PanelType.LevelConclusionPanel);
         // The cyclic task is removed after the conclusion panel is requested; until then a later
         // tick would repeat this block.
-        MonoSingletonBase<TimeManager>.Instance.RemoveTimeTask(levelEndTimeID);
-        SingletonBase<PlayerData>.Instance.SetIsFirstChallenge(SingletonBase<PlayerData>.Instance.CurSelectLevelId);
+        TimeManager.Instance.RemoveTimeTask(levelEndTimeID);
+        PlayerData.Instance.SetIsFirstChallenge(PlayerData.Instance.CurSelectLevelId);
     }
 
     public void ShowAnimalSoundTrace(EnemyAnimal animal, Transform playerTrans)
     {
-        AudioManager.Instance.PlaySound(StringUtils.Format("{0}_roar", SingletonBase<EnemyAnimalData>.Instance.GetPrefabName(animal.id)));
+        AudioManager.Instance.PlaySound(StringUtils.Format("{0}_roar", EnemyAnimalData.Instance.GetPrefabName(animal.id)));
         string prefabName = "UISoundEffect";
         GamePSParam param = new GamePSParam(prefabName, 3f, base.transform, animal.transform, playerTrans);
         GamePSPool.Instance.PlayPS(ref param);
-        int skillPoint = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.All_TraceMapIconEnable);
+        int skillPoint = PlayerData.Instance.GetSkillPoint(SkillEffectType.All_TraceMapIconEnable);
         if (skillPoint > 0)
         {
             miniMapSystem.CreateMapSoundItem(animal.transform.position);
@@ -562,7 +562,7 @@ public class GameUIPanel : BasePanel
 
     public void ReloadBtnClick()
     {
-        GunDataParam gunDataParam = SingletonBase<GunData>.Instance.GetGunDataParam(curGunID);
+        GunDataParam gunDataParam = GunData.Instance.GetGunDataParam(curGunID);
         Gun gun = gunHanddle.GetGun(curGunID);
         // A full clip means no reload; the cooldown and button lock are skipped.
         if (gun.curClip == gunDataParam.cartridgeClipCapacity)
@@ -574,7 +574,7 @@ public class GameUIPanel : BasePanel
         // refreshed in either case.
         if (gun.AllClipNum > 0)
         {
-            MonoSingletonBase<TimeManager>.Instance.AddTimeTask(reloadBulletSpeed, isCycle: false, ReloadCDTimeEnd, RefreshReloadCDTime);
+            TimeManager.Instance.AddTimeTask(reloadBulletSpeed, isCycle: false, ReloadCDTimeEnd, RefreshReloadCDTime);
             reloadCDImage.fillAmount = 1f;
             reloadCDImage.gameObject.SetActive(value: true);
             reloadCDText.gameObject.SetActive(value: true);
@@ -585,7 +585,7 @@ public class GameUIPanel : BasePanel
 
     public void RefreshReloadCDTime(float time)
     {
-        float reloadBulletSpeed = SingletonBase<GunData>.Instance.GetGunDataParam(curGunID).reloadBulletSpeed;
+        float reloadBulletSpeed = GunData.Instance.GetGunDataParam(curGunID).reloadBulletSpeed;
         // Fill goes from 1 toward 0 as time runs down, e.g. 0.75 s left of a 1.5 s reload gives
         // 0.5.
         reloadCDImage.fillAmount = time / reloadBulletSpeed;
@@ -610,11 +610,11 @@ public class GameUIPanel : BasePanel
 
     public void ZoomBtnClick()
     {
-        GunDataParam gunDataParam = SingletonBase<GunData>.Instance.GetGunDataParam(curGunID);
+        GunDataParam gunDataParam = GunData.Instance.GetGunDataParam(curGunID);
         float raiseGunTime = gunDataParam.raiseGunTime;
         // Zoom is locked for the gun's raise time, and the fill follows the same rule as the
         // reload cooldown.
-        MonoSingletonBase<TimeManager>.Instance.AddTimeTask(raiseGunTime, isCycle: false, ZoomCDTimeEnd, RefreshZoomCDTime);
+        TimeManager.Instance.AddTimeTask(raiseGunTime, isCycle: false, ZoomCDTimeEnd, RefreshZoomCDTime);
         zoomCDImage.fillAmount = 1f;
         zoomCDImage.gameObject.SetActive(value: true);
         zoomCDText.gameObject.SetActive(value: true);
@@ -623,7 +623,7 @@ public class GameUIPanel : BasePanel
 
     public void RefreshZoomCDTime(float time)
     {
-        float raiseGunTime = SingletonBase<GunData>.Instance.GetGunDataParam(curGunID).raiseGunTime;
+        float raiseGunTime = GunData.Instance.GetGunDataParam(curGunID).raiseGunTime;
         zoomCDImage.fillAmount = time / raiseGunTime;
         zoomCDText.text = StringUtils.Format("{0}s", time.ToString("F2"));
     }
@@ -638,7 +638,7 @@ public class GameUIPanel : BasePanel
 
     public void PauseBtnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.PausePanel);
+        UIManager.Instance.ShowPanel(PanelType.PausePanel);
     }
 
     public void ShowBigMapBtnClick()
@@ -648,7 +648,7 @@ public class GameUIPanel : BasePanel
         miniMapSystem.gameObject.SetActive(value: false);
         miniMapSystem.Hide();
         sightBeadImage.gameObject.SetActive(value: false);
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.click_minimap, null);
+        AdManager.Instance.PlayerAD(AdType.click_minimap, null);
         LorbetraSdkUtil.GetInstance().LogEvent("Ui_Map", new Dictionary<string, string>
         {
             {
@@ -665,7 +665,7 @@ public class GameUIPanel : BasePanel
         miniMapSystem.gameObject.SetActive(value: true);
         miniMapSystem.Show();
         sightBeadImage.gameObject.SetActive(value: true);
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.BigMap_Hide, null);
+        AdManager.Instance.PlayerAD(AdType.BigMap_Hide, null);
     }
 
     public void EnlargeBigMapClick()
@@ -706,12 +706,12 @@ public class GameUIPanel : BasePanel
 
     public void CheckTrophyBtnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TrophyPanel);
+        UIManager.Instance.ShowPanel(PanelType.TrophyPanel);
     }
 
     public void DinosaurPosTipBtnClick()
     {
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.click_mission_tips, delegate (bool isSuccess)
+        AdManager.Instance.PlayerAD(AdType.click_mission_tips, delegate (bool isSuccess)
         {
             DinosaurPosTipCB(isSuccess);
         });
@@ -738,7 +738,7 @@ public class GameUIPanel : BasePanel
         dinosaurPosTipsBtn.interactable = false;
         miniMapSystem.ShowDinosaurPosTip();
         bigMapSystem.ShowDinosaurPosTip();
-        dinosaurPosTipCDText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("倒计时") + " : 05:00";
+        dinosaurPosTipCDText.text = LocalizationManager.Instance.GetText("倒计时") + " : 05:00";
         dinosaurPosTipCDText.gameObject.SetActive(value: true);
         DateTime now = DateTime.Now;
         // Location hints last a fixed 5 minutes (300 seconds), matching the initial "05:00" text
@@ -746,7 +746,7 @@ public class GameUIPanel : BasePanel
         DateTime end = now.AddMinutes(5.0);
         TimeSpan timeSpan = end - now;
         posTipCountDownSeconds = timeSpan.TotalSeconds;
-        dinosaurPosTipTimeID = MonoSingletonBase<TimeManager>.Instance.AddTimeTask(1f, isCycle: true, delegate
+        dinosaurPosTipTimeID = TimeManager.Instance.AddTimeTask(1f, isCycle: true, delegate
         {
             RefreshPosTipCDText();
         });
@@ -758,7 +758,7 @@ public class GameUIPanel : BasePanel
         int remainingSeconds = Convert.ToInt32(posTipCountDownSeconds);
         // Minutes and seconds are not zero padded here either, so 299 seconds reads as 4:59 and 65
         // as 1:5.
-        dinosaurPosTipCDText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("倒计时") + " : " + StringUtils.Format("{0}:{1}", remainingSeconds % 3600 / 60, remainingSeconds % 60);
+        dinosaurPosTipCDText.text = LocalizationManager.Instance.GetText("倒计时") + " : " + StringUtils.Format("{0}:{1}", remainingSeconds % 3600 / 60, remainingSeconds % 60);
         if (posTipCountDownSeconds > 0.0)
         {
             return;
@@ -767,7 +767,7 @@ public class GameUIPanel : BasePanel
         // for another ad-rewarded hint.
         miniMapSystem.HideAllDinosaurPosTip();
         bigMapSystem.HideAllDinosaurPosTip();
-        MonoSingletonBase<TimeManager>.Instance.RemoveTimeTask(dinosaurPosTipTimeID);
+        TimeManager.Instance.RemoveTimeTask(dinosaurPosTipTimeID);
         dinosaurPosTipsBtn.interactable = true;
         dinosaurPosTipCDText.gameObject.SetActive(value: false);
     }

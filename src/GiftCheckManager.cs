@@ -19,7 +19,7 @@ public class GiftCheckManager : MonoSingletonBase<GiftCheckManager>
     public override void Init()
     {
         //获得数据
-        this.giftVersionParam = SingletonBase<PlayerData>.Instance.GetGiftVersionParam(BuildSetting.Instance.giftVersionType);
+        this.giftVersionParam = PlayerData.Instance.GetGiftVersionParam(BuildSetting.Instance.giftVersionType);
         //设置礼包开关
         this.giftVersionParam.isAPackage = BuildSetting.Instance.aPackageEnable;
         this.giftVersionParam.isBPackage = BuildSetting.Instance.bPackageEnable;
@@ -44,7 +44,7 @@ public class GiftCheckManager : MonoSingletonBase<GiftCheckManager>
         }
         // No gift is counted until the guide is complete, and never for the review (ShenHe) version or English
         // builds.
-        if (!SingletonBase<PlayerData>.Instance.GetGuideAllComplishState() || BuildSetting.Instance.giftVersionType == GiftVersionType.ShenHe || BuildSetting.Instance.language == LanguageType.EN)
+        if (!PlayerData.Instance.GetGuideAllComplishState() || BuildSetting.Instance.giftVersionType == GiftVersionType.ShenHe || BuildSetting.Instance.language == LanguageType.EN)
         {
             return;
         }
@@ -55,7 +55,7 @@ public class GiftCheckManager : MonoSingletonBase<GiftCheckManager>
             case GiftType.Coin_20000:
                 if (this.giftVersionParam.isCPackage == true)
                 {
-                    if (SingletonBase<PlayerData>.Instance.playerData.giftInfo.coin20000BuyState == false)
+                    if (PlayerData.Instance.playerData.giftInfo.coin20000BuyState == false)
                     {
                         this.AddGiftShowTime(giftType);
                     }
@@ -65,7 +65,7 @@ public class GiftCheckManager : MonoSingletonBase<GiftCheckManager>
             case GiftType.Coin_100000:
                 if (this.giftVersionParam.isCPackage == true)
                 {
-                    if (SingletonBase<PlayerData>.Instance.playerData.giftInfo.coin100000BuyState == false)
+                    if (PlayerData.Instance.playerData.giftInfo.coin100000BuyState == false)
                     {
                         this.AddGiftShowTime(giftType);
                     }
@@ -75,7 +75,7 @@ public class GiftCheckManager : MonoSingletonBase<GiftCheckManager>
             case GiftType.InfiniteBullet:
                 if (this.giftVersionParam.isBPackage == true)
                 {
-                    if (SingletonBase<PlayerData>.Instance.playerData.giftInfo.infiniteBulletEnable == false)
+                    if (PlayerData.Instance.playerData.giftInfo.infiniteBulletEnable == false)
                     {
                         this.AddGiftShowTime(giftType);
                     }
@@ -85,7 +85,7 @@ public class GiftCheckManager : MonoSingletonBase<GiftCheckManager>
             case GiftType.MapTips:
                 if (this.giftVersionParam.isAPackage == true)
                 {
-                    if (SingletonBase<PlayerData>.Instance.playerData.giftInfo.mapTipsEnable == false)
+                    if (PlayerData.Instance.playerData.giftInfo.mapTipsEnable == false)
                     {
                         this.AddGiftShowTime(giftType);
                     }
@@ -120,7 +120,7 @@ public class GiftCheckManager : MonoSingletonBase<GiftCheckManager>
     public void ShowGiftPanel(GiftType giftType)
     {
         GiftPanel.Instance.SetData(giftType);
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.GiftPanel);
+        UIManager.Instance.ShowPanel(PanelType.GiftPanel);
         switch (giftType)
         {
             //监测20000金币礼包
@@ -162,7 +162,7 @@ public class GiftCheckManager : MonoSingletonBase<GiftCheckManager>
         giftCurShowTimesDict.Clear();
         // The number of counters follows the GiftData ID count, not the config list. Entries
         // missing from the config start at 0.
-        int giftTypeCounts = SingletonBase<GiftData>.Instance.GetIDList().Count;
+        int giftTypeCounts = GiftData.Instance.GetIDList().Count;
         for (int i = 0; i < giftTypeCounts; i++)
         {
             GiftType giftType = (GiftType)(i + 1);

@@ -26,7 +26,7 @@ public class GiftData : ICSVData<GiftData>
     public Sprite GetSprite(int ID)
     {
         var iconName = GetProperty("IconName", ID);
-        return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, iconName);
+        return AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, iconName);
     }
 
     /// <summary>
@@ -79,12 +79,12 @@ public class GiftParam
     {
         this.giftID = giftID;
         // The Name cell is a localization key, not display text.
-        this.nameStr = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText(SingletonBase<GiftData>.Instance.GetName(giftID));
+        this.nameStr = LocalizationManager.Instance.GetText(GiftData.Instance.GetName(giftID));
         // Description key comes from the id, not the GiftDesc column: gift 3 reads "GiftDesc_3".
-        this.descStr = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText(StringUtils.Format("GiftDesc_{0}", giftID));
-        this.Sprite = SingletonBase<GiftData>.Instance.GetSprite(giftID);
-        this.giftPrice = SingletonBase<GiftData>.Instance.GetGiftPrice(giftID);
-        this.payCode = SingletonBase<GiftData>.Instance.GetPayCode(giftID);
+        this.descStr = LocalizationManager.Instance.GetText(StringUtils.Format("GiftDesc_{0}", giftID));
+        this.Sprite = GiftData.Instance.GetSprite(giftID);
+        this.giftPrice = GiftData.Instance.GetGiftPrice(giftID);
+        this.payCode = GiftData.Instance.GetPayCode(giftID);
 
         // GiftType values must equal gift ids; an id with no matching member still casts without
         // error.

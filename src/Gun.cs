@@ -25,7 +25,7 @@ public class Gun : MonoBehaviour
     public void Init(int gunId)
     {
         this.gunId = gunId;
-        gunData = SingletonBase<GunData>.Instance.GetGunDataParam(gunId);
+        gunData = GunData.Instance.GetGunDataParam(gunId);
         ApplySkill();
         curClip = gunData.cartridgeClipCapacity;
         AllClipNum = gunData.allClipNum;
@@ -36,7 +36,7 @@ public class Gun : MonoBehaviour
     /// </summary>
     private void ApplySkill()
     {
-        PlayerData playerData = SingletonBase<PlayerData>.Instance;
+        PlayerData playerData = PlayerData.Instance;
         //所有猎人：储存弹药数量
         int lv = playerData.GetSkillPoint(SkillEffectType.All_AddSpareBulletsAmount);
         gunData.allClipNum = Mathf.RoundToInt(gunData.allClipNum * (1 + lv * 0.1f));
@@ -73,7 +73,7 @@ public class Gun : MonoBehaviour
         GunDataParam data = gunData;
         if (gunData.gunType == GunType.Sniper && curClip == gunData.cartridgeClipCapacity)
         {
-            int lv = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Sniper_AddFirstShootDamage);
+            int lv = PlayerData.Instance.GetSkillPoint(SkillEffectType.Sniper_AddFirstShootDamage);
             data.damage *= 1 + lv * 0.1f;
         }
         return data;
@@ -88,7 +88,7 @@ public class Gun : MonoBehaviour
         int need = gunData.cartridgeClipCapacity - curClip;
         if (need > 0)
         {
-            if (SingletonBase<PlayerData>.Instance.playerData.giftInfo.infiniteBulletEnable)
+            if (PlayerData.Instance.playerData.giftInfo.infiniteBulletEnable)
             {
                 curClip += need;
             }

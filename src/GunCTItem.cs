@@ -64,13 +64,13 @@ public class GunCTItem : BaseItem
                 {
                     TipsPanel.Instance.SetAdsData("子弹不足", "是否观看广告补充子弹", () =>
                     {
-                        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.click_addGunClip, (isSuccess) =>
+                        AdManager.Instance.PlayerAD(AdType.click_addGunClip, (isSuccess) =>
                          {
                              this.addGunClipCB(isSuccess);
                          });
                     },
                       null);
-                    MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TipsPanel);
+                    UIManager.Instance.ShowPanel(PanelType.TipsPanel);
                     //埋点
                     LorbetraSdkUtil.GetInstance().LogEvent("AD_AddBullet", new Dictionary<string, string>() {
                     {"times","1" }
@@ -86,7 +86,7 @@ public class GunCTItem : BaseItem
             }
             
             //刷新子弹数量
-            if (SingletonBase<PlayerData>.Instance.playerData.giftInfo.infiniteBulletEnable)
+            if (PlayerData.Instance.playerData.giftInfo.infiniteBulletEnable)
             {
                 this.bulletCount.text = StringUtils.Format("{0}/{1}", this.gun.curClip, "∞");
             }
@@ -102,8 +102,8 @@ public class GunCTItem : BaseItem
         {
             // A successful ad restores the configured reserve and a full clip, e.g. capacity 30
             // gives a display of "30/<allClipNum>".
-            this.gun.AllClipNum = SingletonBase<GunData>.Instance.GetGunDataParam(this.gun.gunId).allClipNum;
-            this.gun.curClip = SingletonBase<GunData>.Instance.GetGunDataParam(this.gun.gunId).cartridgeClipCapacity;
+            this.gun.AllClipNum = GunData.Instance.GetGunDataParam(this.gun.gunId).allClipNum;
+            this.gun.curClip = GunData.Instance.GetGunDataParam(this.gun.gunId).cartridgeClipCapacity;
             this.bulletCount.text = StringUtils.Format("{0}/{1}", this.gun.curClip, this.gun.AllClipNum);
             this.shootReloadClickTimes = 0;//重置射击按钮点击次数
         }

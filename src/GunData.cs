@@ -43,10 +43,10 @@ public class GunData : ICSVData<GunData>
     {
         if (ID == 0)
         {
-            return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "bg-tihuandi-3");
+            return AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "bg-tihuandi-3");
         }
         string iconName = GetProperty("IconName", ID);
-        return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, iconName);
+        return AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, iconName);
     }
 
     public string GetDesc(int id)

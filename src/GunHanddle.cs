@@ -36,7 +36,7 @@ public class GunHanddle : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        int[] equippedGunIDList = SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.equippedGunIDList;
+        int[] equippedGunIDList = PlayerData.Instance.playerData.WeaponInfo.equippedGunIDList;
         for (int i = 0; i < equippedGunIDList.Length; i++)
         {
             if (equippedGunIDList[i] != 0)
@@ -56,7 +56,7 @@ public class GunHanddle : MonoBehaviour
         {
             return gun;
         }
-        GameObject gunObj = new GameObject(SingletonBase<GunData>.Instance.GetPrefabName(gunId));
+        GameObject gunObj = new GameObject(GunData.Instance.GetPrefabName(gunId));
         gunObj.transform.SetParent(transform);
         gunObj.transform.localPosition = Vector3.zero;
         gunObj.transform.localEulerAngles = Vector3.zero;
@@ -81,7 +81,7 @@ public class GunHanddle : MonoBehaviour
         curGun = gun;
         curGun.gameObject.SetActive(true);
         isSwitching = true;
-        MonoSingletonBase<TimeManager>.Instance.AddTimeTask(curGun.gunData.changeGunTime, false, SwitchGunEnd);
+        TimeManager.Instance.AddTimeTask(curGun.gunData.changeGunTime, false, SwitchGunEnd);
     }
 
     private void SwitchGunEnd()
@@ -120,7 +120,7 @@ public class GunHanddle : MonoBehaviour
             }
             FireBullet(aim.position, rot, shootData, showSlowMotion && i == 0);
         }
-        MonoSingletonBase<AnimalMgr>.Instance.GunShoot();
+        AnimalMgr.Instance.GunShoot();
     }
 
     //每颗子弹拿一份参数（子弹会改自己的伤害和穿透）
@@ -152,13 +152,13 @@ public class GunHanddle : MonoBehaviour
         {
             return;
         }
-        if (curGun.AllClipNum <= 0 && !SingletonBase<PlayerData>.Instance.playerData.giftInfo.infiniteBulletEnable)
+        if (curGun.AllClipNum <= 0 && !PlayerData.Instance.playerData.giftInfo.infiniteBulletEnable)
         {
             return;
         }
         Gun gun = curGun;
         gun.isReloading = true;
-        MonoSingletonBase<TimeManager>.Instance.AddTimeTask(gun.gunData.reloadBulletSpeed, false, gun.ReloadFinish);
+        TimeManager.Instance.AddTimeTask(gun.gunData.reloadBulletSpeed, false, gun.ReloadFinish);
     }
 
     /// <summary>

@@ -72,7 +72,7 @@ public class HeadHpSlider : MonoBehaviour
     //回收血条
     public void RecyleHpSlider()
     {
-        MonoSingletonBase<HpSliderManager>.Instance.RecyleHpSlider(this);
+        HpSliderManager.Instance.RecyleHpSlider(this);
     }
 
 }

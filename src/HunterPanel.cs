@@ -39,9 +39,9 @@ public class HunterPanel : BasePanel {
         }
         // Item i goes into child slot i, so skillItemContainer needs at least as many children as
         // there are IDs, or GetChild throws.
-        List<string> IDList = SingletonBase<PlayerSkillData>.Instance.GetIDList();
+        List<string> IDList = PlayerSkillData.Instance.GetIDList();
         for (int i = 0; i < IDList.Count; i++) {
-            SkillItem skillItem = MonoSingletonBase<ResourcesManager>.Instance.LoadUIItem("SkillItem").
+            SkillItem skillItem = ResourcesManager.Instance.LoadUIItem("SkillItem").
                 GetComponent<SkillItem>();
             skillItem.transform.SetParent(skillItemContainer.GetChild(i));
             skillItem.transform.localPosition = Vector3.zero;
@@ -55,8 +55,8 @@ public class HunterPanel : BasePanel {
     public override void Show() {
         base.Show();
         RefreshInfo(curSkillID);
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.open_hunter_page, null);
-        MonoSingletonBase<GuideEvent>.Instance.FirstEnterHunterPanelCheck();
+        AdManager.Instance.PlayerAD(AdType.open_hunter_page, null);
+        GuideEvent.Instance.FirstEnterHunterPanelCheck();
         resetBtn.gameObject.SetActive(BuildSetting.Instance.IsShowAds);
         resetBtn.transform.Find("Image").gameObject.SetActive(BuildSetting.Instance.IsShowAdsIcon);
         //reset文本距左，否则显示不全
@@ -76,12 +76,12 @@ public class HunterPanel : BasePanel {
     }
     public override void OnResume() {
         base.OnResume();
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.open_hunter_page, null);
+        AdManager.Instance.PlayerAD(AdType.open_hunter_page, null);
     }
 
     public override void Hide() {
         base.Hide();
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.HunterPanel_Hide, null);
+        AdManager.Instance.PlayerAD(AdType.HunterPanel_Hide, null);
 
     }
 
@@ -92,24 +92,24 @@ public class HunterPanel : BasePanel {
     private SkillItem RefreshInfo(int skillID) {
         SkillItem targetSkillItem = null;
         curSkillID = skillID;
-        PlayerSkillParam param = SingletonBase<PlayerData>.Instance.GetPlayerSkillParam(skillID);
+        PlayerSkillParam param = PlayerData.Instance.GetPlayerSkillParam(skillID);
         // UpgradeSkillBtnClick checks this cached count, so it must be recached after every point
         // change.
-        surplusSkillPoint = SingletonBase<PlayerData>.Instance.GetSurplusSkillPoint();
+        surplusSkillPoint = PlayerData.Instance.GetSurplusSkillPoint();
         skilltitle1.text = LocalizationManager.Instance.GetText("生存专家");
         skilltitle2.text = LocalizationManager.Instance.GetText("枪械大师");
         resetBtnText.text = LocalizationManager.Instance.GetText("重置");
         skillInfoTitle.text = LocalizationManager.Instance.GetText("技能详情");
-        skillName.text = LocalizationManager.Instance.GetText(SingletonBase<PlayerSkillData>.Instance.GetName(skillID));
+        skillName.text = LocalizationManager.Instance.GetText(PlayerSkillData.Instance.GetName(skillID));
         skillDesc.text = LocalizationManager.Instance.GetText($"SkillDesc_{skillID}");
         needSkillPointText.text = LocalizationManager.Instance.GetText("NeedSkillPoint");
         upgradeBtnText.text = LocalizationManager.Instance.GetText("升级");
-        hadSkillPointText.text = $"{LocalizationManager.Instance.GetText("剩余技能点")}:{SingletonBase<PlayerData>.Instance.GetSurplusSkillPoint()}";
-        bool isUnlock = SingletonBase<PlayerData>.Instance.GetSkillUnlockState(skillID);
+        hadSkillPointText.text = $"{LocalizationManager.Instance.GetText("剩余技能点")}:{PlayerData.Instance.GetSurplusSkillPoint()}";
+        bool isUnlock = PlayerData.Instance.GetSkillUnlockState(skillID);
         //解锁状态下能升级
         bool canUpgrade = surplusSkillPoint > 0 && param.skillLevel < param.maxSkillLevel && isUnlock;
         upgradeBtn.interactable = canUpgrade;
-        upgradeBtn.GetComponent<Image>().sprite = canUpgrade ? MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "btn-lv") : MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "btn-hui");
+        upgradeBtn.GetComponent<Image>().sprite = canUpgrade ? AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "btn-lv") : AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "btn-hui");
         // Every item is redrawn, not only the selected one, so the same call also serves after a
         // reset of all skills.
         for (int i = 0; i < skillItems.Count; i++) {
@@ -141,7 +141,7 @@ public class HunterPanel : BasePanel {
         // Only the point count is checked here. Locked or maxed skills rely on upgradeBtn being
         // non-interactable.
         if (surplusSkillPoint > 0) {
-            SingletonBase<PlayerData>.Instance.AddSkillPoint(curSkillID, 1);
+            PlayerData.Instance.AddSkillPoint(curSkillID, 1);
             // The panel is redrawn first so the new level shows, then the effect plays on the
             // returned item.
             SkillItem skillItem = RefreshInfo(curSkillID);
@@ -153,7 +153,7 @@ public class HunterPanel : BasePanel {
     public void ResetBtnClick() {
         // Skills are reset only inside the ad callback, and only on success. The event below is
         // logged on every click.
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.click_hunter_reset, (isSuccess) => {
+        AdManager.Instance.PlayerAD(AdType.click_hunter_reset, (isSuccess) => {
             ResetSkillCB(isSuccess);
         });
         Dictionary<string, string> logDict = new Dictionary<string, string>() {
@@ -164,10 +164,10 @@ public class HunterPanel : BasePanel {
     private void ResetSkillCB(bool isSuccess) {
         //广告回调才会重置技能
         if (isSuccess) {
-            SingletonBase<PlayerData>.Instance.ResetAllSkill();
+            PlayerData.Instance.ResetAllSkill();
             RefreshInfo(curSkillID);
             TipsPanel.Instance.SetData("重置技能点", "重置成功", null, null, 0, 0);
-            MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TipsPanel);
+            UIManager.Instance.ShowPanel(PanelType.TipsPanel);
         }
     }
     public void TipsBtnClick() {
@@ -185,12 +185,12 @@ public class SkillItem : BaseItem {
         RefreshSelfInfo();
     }
     public void RefreshSelfInfo() {
-        bool isUnlock = SingletonBase<PlayerData>.Instance.GetSkillUnlockState(skillID);
+        bool isUnlock = PlayerData.Instance.GetSkillUnlockState(skillID);
         // Locked skills show a lock sprite picked by icon colour, and their level text is hidden.
-        skillIcon.sprite = isUnlock ? SingletonBase<PlayerSkillData>.Instance.GetSprite(skillID) : GetLockIconSprite(skillID);
+        skillIcon.sprite = isUnlock ? PlayerSkillData.Instance.GetSprite(skillID) : GetLockIconSprite(skillID);
         if (isUnlock) {
-            PlayerSkillParam param = SingletonBase<PlayerData>.Instance.GetPlayerSkillParam(skillID);
-            levelText.text = $"{param.skillLevel}/{SingletonBase<PlayerSkillData>.Instance.GetMaxLevel(skillID)}";
+            PlayerSkillParam param = PlayerData.Instance.GetPlayerSkillParam(skillID);
+            levelText.text = $"{param.skillLevel}/{PlayerSkillData.Instance.GetMaxLevel(skillID)}";
             levelText.gameObject.SetActive(true);
         }
         else {
@@ -198,18 +198,18 @@ public class SkillItem : BaseItem {
         }
     }
     private Sprite GetLockIconSprite(int skillID) {
-        string iconColor = SingletonBase<PlayerSkillData>.Instance.GetIconColor(skillID);
+        string iconColor = PlayerSkillData.Instance.GetIconColor(skillID);
         // Every colour other than "Blue" gets the second lock sprite.
         string iconName = iconColor == "Blue" ? "jineng-1-suo" : "jineng-2-suo";
-        return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, iconName);
+        return AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, iconName);
     }
     public void Upgrade() {
         // The effect name comes from the lowercased icon colour, so each colour needs a matching
         // effect asset.
-        string upgradePSName = $"TX_UI_Up_{SingletonBase<PlayerSkillData>.Instance.GetIconColor(skillID).ToLower()}";
+        string upgradePSName = $"TX_UI_Up_{PlayerSkillData.Instance.GetIconColor(skillID).ToLower()}";
         UIPSParam param = new UIPSParam(upgradePSName, 1f, transform);
         param.needClearTrail = true;
-        MonoSingletonBase<UIPSPool>.Instance.PlayPS(param);
+        UIPSPool.Instance.PlayPS(param);
     }
     public override void OnItemClick() {
         base.OnItemClick();

@@ -19,30 +19,30 @@ public class InfoPanel : BasePanel {
 
     public override void Init() {
         base.Init();
-        SingletonBase<PlayerData>.Instance.CoinChangeEvent += CoinChangeEvent;
-        SingletonBase<PlayerData>.Instance.ExpChangeEvent += ExpChangeEvent;
+        PlayerData.Instance.CoinChangeEvent += CoinChangeEvent;
+        PlayerData.Instance.ExpChangeEvent += ExpChangeEvent;
     }
 
     public override void Show() {
         base.Show();
-        coinText.text = SingletonBase<PlayerData>.Instance.Coin.ToString();
-        backBtn.SetActive(MonoSingletonBase<UIManager>.Instance.curUIPanelType != PanelType.MainUIPanel);
-        settingBtn.SetActive(MonoSingletonBase<UIManager>.Instance.curUIPanelType == PanelType.MainUIPanel);
-        longBg.SetActive(MonoSingletonBase<UIManager>.Instance.curUIPanelType != PanelType.MainUIPanel);
+        coinText.text = PlayerData.Instance.Coin.ToString();
+        backBtn.SetActive(UIManager.Instance.curUIPanelType != PanelType.MainUIPanel);
+        settingBtn.SetActive(UIManager.Instance.curUIPanelType == PanelType.MainUIPanel);
+        longBg.SetActive(UIManager.Instance.curUIPanelType != PanelType.MainUIPanel);
         // Moved to the current panel's parent and put last among its siblings, so it draws above
         // that panel.
-        transform.SetParent(MonoSingletonBase<UIManager>.Instance.panelDict[MonoSingletonBase<UIManager>.Instance.curUIPanelType].transform.parent);
+        transform.SetParent(UIManager.Instance.panelDict[UIManager.Instance.curUIPanelType].transform.parent);
         transform.SetAsLastSibling();
         // Level 25 and above shows the max-level text and a full bar instead of an exp fraction.
-        if (SingletonBase<PlayerData>.Instance.PlayerLevel >= 25) {
+        if (PlayerData.Instance.PlayerLevel >= 25) {
             playerExpText.text = LocalizationManager.Instance.GetText("已到达满级");
             expSlider.fillAmount = 1f;
-            playerGradeText.text = $"{LocalizationManager.Instance.GetText("等级")}：{SingletonBase<PlayerData>.Instance.PlayerLevel}";
+            playerGradeText.text = $"{LocalizationManager.Instance.GetText("等级")}：{PlayerData.Instance.PlayerLevel}";
         }
         else {
-            playerGradeText.text = $"{LocalizationManager.Instance.GetText("等级")}:{SingletonBase<PlayerData>.Instance.PlayerLevel}";
-            int curExp = SingletonBase<PlayerData>.Instance.Exp;
-            int totalExp = SingletonBase<PlayerExpData>.Instance.GetLevelNeedExp(SingletonBase<PlayerData>.Instance.PlayerLevel);
+            playerGradeText.text = $"{LocalizationManager.Instance.GetText("等级")}:{PlayerData.Instance.PlayerLevel}";
+            int curExp = PlayerData.Instance.Exp;
+            int totalExp = PlayerExpData.Instance.GetLevelNeedExp(PlayerData.Instance.PlayerLevel);
             playerExpText.text = $"{curExp}/{totalExp}";
             // The ratio fills the bar, e.g. 30 / 120 = 0.25.
             expSlider.fillAmount = curExp * 1f / totalExp;
@@ -68,16 +68,16 @@ public class InfoPanel : BasePanel {
     }
     private void ExpChangeEvent(int exp) {
         if (SceneManager.GetActiveScene().name == "UIScene") {
-            if (SingletonBase<PlayerData>.Instance.PlayerLevel >= 25) {
+            if (PlayerData.Instance.PlayerLevel >= 25) {
                 playerExpText.text = LocalizationManager.Instance.GetText("已到达满级");
                 expSlider.fillAmount = 1f;
-                playerGradeText.text = $"{LocalizationManager.Instance.GetText("等级")}：{SingletonBase<PlayerData>.Instance.PlayerLevel}";
+                playerGradeText.text = $"{LocalizationManager.Instance.GetText("等级")}：{PlayerData.Instance.PlayerLevel}";
             }
             else {
                 // Expects the "cur/total" text written by Show or the previous update.
                 string[] texts = playerExpText.text.Split('/');
                 int curNum = int.Parse(texts[0]);
-                int levelNeedTotalExp = SingletonBase<PlayerExpData>.Instance.GetLevelNeedExp(SingletonBase<PlayerData>.Instance.PlayerLevel);
+                int levelNeedTotalExp = PlayerExpData.Instance.GetLevelNeedExp(PlayerData.Instance.PlayerLevel);
                 // Text and bar both tween to exp over the same second.
                 DOTween.To(() => curNum, (x) => curNum = x, exp, 1f).OnUpdate(() => {
                     playerExpText.text = $"{curNum}/{levelNeedTotalExp}";
@@ -85,16 +85,16 @@ public class InfoPanel : BasePanel {
                 DOTween.To(() => curNum, (x) => curNum = x, exp, 1f).OnUpdate(() => {
                     expSlider.fillAmount = curNum * 1f / levelNeedTotalExp;
                 });
-                playerGradeText.text = $"{LocalizationManager.Instance.GetText("等级")}：{SingletonBase<PlayerData>.Instance.PlayerLevel}";
+                playerGradeText.text = $"{LocalizationManager.Instance.GetText("等级")}：{PlayerData.Instance.PlayerLevel}";
             }
         }
     }
 
     public void SettingBtnClick() {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.SettingPanel);
+        UIManager.Instance.ShowPanel(PanelType.SettingPanel);
     }
 
     public void BackBtnClick() {
-        MonoSingletonBase<UIManager>.Instance.HidePanel();
+        UIManager.Instance.HidePanel();
     }
 }

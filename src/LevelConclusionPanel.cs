@@ -94,8 +94,8 @@ public class LevelConclusionPanel : BasePanel
         missionUsedTimeText.text = StringUtils
             .Format("{0}:{1}", ((int)(missionUsedTimeSeconds % 3600 / 60)).ToString("00"), ((int)(missionUsedTimeSeconds % 60)).ToString("00"));
         UIModelController.Instance.SelectAnimal(animalID, curRecord);
-        SingletonBase<PlayerData>.Instance.Exp += rewardExp;
-        SingletonBase<PlayerData>.Instance.Coin += rewardCoin;
+        PlayerData.Instance.Exp += rewardExp;
+        PlayerData.Instance.Coin += rewardCoin;
         //引导流程
         GuideEvent.Instance.BattleGuideOver();
         // 双倍领取按钮 广告标志 是否显示
@@ -116,7 +116,7 @@ public class LevelConclusionPanel : BasePanel
         // 广告 结算界面打开
         AdManager.Instance.PlayerAD(AdType.open_settlement_page, null);
 
-        LorbetraSdkUtil.GetInstance().LogEvent("UI_Settlement", new Dictionary<string, string> { { "levelID", SingletonBase<PlayerData>.Instance.CurSelectLevelId.ToString() } });
+        LorbetraSdkUtil.GetInstance().LogEvent("UI_Settlement", new Dictionary<string, string> { { "levelID", PlayerData.Instance.CurSelectLevelId.ToString() } });
     }
 
 
@@ -213,13 +213,13 @@ public class LevelConclusionPanel : BasePanel
         }
 
         // First clears of a level use the first-clear reward table, replays the replay table.
-        if (SingletonBase<PlayerData>.Instance.GetIsFirstChallenge(PlayerData.Instance.CurSelectLevelId))
+        if (PlayerData.Instance.GetIsFirstChallenge(PlayerData.Instance.CurSelectLevelId))
         {
-            curLevelRewardParam = SingletonBase<LevelUIData>.Instance.GetFirstRewardParam(PlayerData.Instance.CurSelectLevelId);
+            curLevelRewardParam = LevelUIData.Instance.GetFirstRewardParam(PlayerData.Instance.CurSelectLevelId);
         }
         else
         {
-            curLevelRewardParam = SingletonBase<LevelUIData>.Instance.GetReplayRewardParam(PlayerData.Instance.CurSelectLevelId);
+            curLevelRewardParam = LevelUIData.Instance.GetReplayRewardParam(PlayerData.Instance.CurSelectLevelId);
         }
 
         // The first kill is shown by default, matching the first toggle turned on below.
@@ -257,13 +257,13 @@ public class LevelConclusionPanel : BasePanel
         // picks its text.
         var quickHuntScore = Mathf.FloorToInt(param.quickHuntGrade);
         //最大等级
-        var maxLevel = SingletonBase<EnemyAnimalData>.Instance.GetMaxLevel(param.animalId.ToString());
+        var maxLevel = EnemyAnimalData.Instance.GetMaxLevel(param.animalId.ToString());
 
         var totalScore = DataManager.Instance.GetTotalScore(param.animalLv, maxLevel, quickHuntScore, integrityScore);
         BadgeType badgeType = DataManager.Instance.GetBadgeType(totalScore);
 
         dinosaurName.text = LocalizationManager
-            .Instance.GetText(SingletonBase<EnemyAnimalData>.Instance.GetName(param.animalId.ToString()));
+            .Instance.GetText(EnemyAnimalData.Instance.GetName(param.animalId.ToString()));
 
         huntDifficultText.text = DataManager.Instance.GetDinosaurRarityText(param.animalId, param.animalLv);
         huntDifficultGradeText.text = rarityScore.ToString() + LocalizationManager.Instance.GetText("分");
@@ -323,7 +323,7 @@ public class LevelConclusionPanel : BasePanel
     {
         // Players still in the reward-mission guide go back to level selection; others go to the
         // default panel.
-        if (SingletonBase<PlayerData>.Instance.playerData.guideInfo.firstEnterRewardMissionPanel)
+        if (PlayerData.Instance.playerData.guideInfo.firstEnterRewardMissionPanel)
         {
             //返回选中进入的任务奖励界面
             PublicSceneObj.Instance.ReturnShowPanel = PanelType.SelectLevelPanel;
@@ -368,8 +368,8 @@ public class LevelConclusionPanel : BasePanel
             // granted in Show.
             TipsPanel.Instance.SetData("领取奖励", string.Empty,
                 null, null, rewardCoin * 2, rewardExp * 2);
-            SingletonBase<PlayerData>.Instance.Exp += rewardExp;
-            SingletonBase<PlayerData>.Instance.Coin += rewardCoin;
+            PlayerData.Instance.Exp += rewardExp;
+            PlayerData.Instance.Coin += rewardCoin;
 
             UIManager.Instance.ShowPanel(PanelType.TipsPanel);
         }

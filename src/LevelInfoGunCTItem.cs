@@ -34,7 +34,7 @@ public class LevelInfoGunCTItem : BaseItem
             changeBtnText.text = LocalizationManager.Instance.GetText("替换");
         }
 
-        this.icon.sprite = SingletonBase<GunData>.Instance.GetSprite(gunID);
+        this.icon.sprite = GunData.Instance.GetSprite(gunID);
         this.icon.SetNativeSize();
 
         // The slot number sprite is chosen by ctIndex.

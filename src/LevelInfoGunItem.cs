@@ -17,10 +17,10 @@ public class LevelInfoGunItem : BaseItem
         curGunID = gunID;
         // The gun type is the id's tens part: id 23 gives type 2.
         gt = (GunType)(gunID / 10);
-        gunIcon.sprite = SingletonBase<GunData>.Instance.GetSprite(gunID);
+        gunIcon.sprite = GunData.Instance.GetSprite(gunID);
 
         //是否购买
-        isBuy = SingletonBase<PlayerData>.Instance.GetGunIsBuy(gunID);
+        isBuy = PlayerData.Instance.GetGunIsBuy(gunID);
         gunIcon.SetNativeSize();
     }
 

@@ -52,15 +52,15 @@ public class LevelInfoPanel : BasePanel
             Instance = this;
         }
         // Gun types are numbered from 1, so index i maps to GunType i + 1.
-        int gunTypeCount = SingletonBase<GunData>.Instance.GetGunTypeCount();
+        int gunTypeCount = GunData.Instance.GetGunTypeCount();
         for (int i = 0; i < gunTypeCount; i++)
         {
-            List<int> gunIDList = SingletonBase<GunData>.Instance.GetGunIDList((GunType)(i + 1));
+            List<int> gunIDList = GunData.Instance.GetGunIDList((GunType)(i + 1));
             for (int j = 0; j < gunIDList.Count; j++)
             {
                 // One item is built per gun of every type, bought or not. They stay hidden in
                 // allGunItemContainer until the scroll list opens.
-                LevelInfoGunItem gunItem = MonoSingletonBase<ResourcesManager>.Instance.LoadUIItem("LevelInfoGunItem").GetComponent<LevelInfoGunItem>();
+                LevelInfoGunItem gunItem = ResourcesManager.Instance.LoadUIItem("LevelInfoGunItem").GetComponent<LevelInfoGunItem>();
                 gunItem.Init(gunIDList[j]);
                 gunItem.transform.SetParent(allGunItemContainer);
                 gunItem.rectTransform().anchoredPosition3D = Vector3.zero;
@@ -72,10 +72,10 @@ public class LevelInfoPanel : BasePanel
         }
 
         // Slot indices passed to the slot items are 1-based, matching curSelectctIndex.
-        for (int i = 0; i < SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.equippedGunIDList.Length; i++)
+        for (int i = 0; i < PlayerData.Instance.playerData.WeaponInfo.equippedGunIDList.Length; i++)
         {
-            LevelInfoGunCTItem gunItem = MonoSingletonBase<ResourcesManager>.Instance.LoadUIItem("LevelInfoGunCTItem").GetComponent<LevelInfoGunCTItem>();
-            gunItem.Init(SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.equippedGunIDList[i], i + 1);
+            LevelInfoGunCTItem gunItem = ResourcesManager.Instance.LoadUIItem("LevelInfoGunCTItem").GetComponent<LevelInfoGunCTItem>();
+            gunItem.Init(PlayerData.Instance.playerData.WeaponInfo.equippedGunIDList[i], i + 1);
             gunItem.transform.SetParent(equipGunItemContainer);
             gunItem.rectTransform().anchoredPosition3D = Vector3.zero;
             gunItem.transform.localEulerAngles = Vector3.zero;
@@ -89,13 +89,13 @@ public class LevelInfoPanel : BasePanel
         this.levelID = levelID;
         // SetData runs again after every gun selection, so everything here has to be safe to
         // repeat.
-        title.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText(StringUtils.Format("LevelName_{0}", levelID));
-        equipTitle.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("正在装备的枪械");
-        missionDesc.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText(StringUtils.Format("LevelMissionDesc_{0}", levelID));
+        title.text = LocalizationManager.Instance.GetText(StringUtils.Format("LevelName_{0}", levelID));
+        equipTitle.text = LocalizationManager.Instance.GetText("正在装备的枪械");
+        missionDesc.text = LocalizationManager.Instance.GetText(StringUtils.Format("LevelMissionDesc_{0}", levelID));
 
         // Free levels have no reward block, so the description and target toggles move up to fill
         // the gap.
-        if (MonoSingletonBase<DataManager>.Instance.GetIsFreeLevel(levelID))
+        if (DataManager.Instance.GetIsFreeLevel(levelID))
         {
             transform.Find("Content/Award").gameObject.SetActive(false);
             (transform.Find("Content/DescBG")).rectTransform().anchoredPosition = new Vector2(-220, -270f);
@@ -109,23 +109,23 @@ public class LevelInfoPanel : BasePanel
             (transform.Find("Content/DescBG")).rectTransform().anchoredPosition = new Vector2(-220, -180f);
             (transform.Find("ToggleGroup")).rectTransform().anchoredPosition = new Vector2(-145, -92.6f);
 
-            awardTitle.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("任务奖励");
+            awardTitle.text = LocalizationManager.Instance.GetText("任务奖励");
             LevelRewardParam param;
             // The first clear and replays use separate reward tables.
-            if (SingletonBase<PlayerData>.Instance.GetIsFirstChallenge(levelID))
+            if (PlayerData.Instance.GetIsFirstChallenge(levelID))
             {
-                param = SingletonBase<LevelUIData>.Instance.GetFirstRewardParam(levelID);
+                param = LevelUIData.Instance.GetFirstRewardParam(levelID);
             }
             else
             {
-                param = SingletonBase<LevelUIData>.Instance.GetReplayRewardParam(levelID);
+                param = LevelUIData.Instance.GetReplayRewardParam(levelID);
             }
             coinText.text = param.coinReward.ToString();
             expText.text = param.expReward.ToString();
         }
-        startBtnText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("进入游戏");
-        targetAnimalTitle.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("任务目标");
-        levelMissionTargetAnimalParams = SingletonBase<LevelUIData>.Instance.GetTargetAnimalParam(levelID);
+        startBtnText.text = LocalizationManager.Instance.GetText("进入游戏");
+        targetAnimalTitle.text = LocalizationManager.Instance.GetText("任务目标");
+        levelMissionTargetAnimalParams = LevelUIData.Instance.GetTargetAnimalParam(levelID);
 
         // Toggles beyond the target count stay hidden. The toggles list must have at least as many
         // entries as the level has targets, or indexing throws.
@@ -140,7 +140,7 @@ public class LevelInfoPanel : BasePanel
 
         if (levelMissionTargetAnimalParams.Count == 1)
         {
-            targetAnimalName.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText(SingletonBase<EnemyAnimalData>.Instance.GetName(levelMissionTargetAnimalParams[0].targetAnimalID.ToString()));
+            targetAnimalName.text = LocalizationManager.Instance.GetText(EnemyAnimalData.Instance.GetName(levelMissionTargetAnimalParams[0].targetAnimalID.ToString()));
         }
         else
         {
@@ -150,14 +150,14 @@ public class LevelInfoPanel : BasePanel
             string targetAnimalNames = string.Empty;
             for (int i = 0; i < levelMissionTargetAnimalParams.Count; i++)
             {
-                targetAnimalNames += (SingletonMonoBehaviour<LocalizationManager>.Instance.GetText(SingletonBase<EnemyAnimalData>.Instance.GetName(levelMissionTargetAnimalParams[i].targetAnimalID.ToString())) + "-");
+                targetAnimalNames += (LocalizationManager.Instance.GetText(EnemyAnimalData.Instance.GetName(levelMissionTargetAnimalParams[i].targetAnimalID.ToString())) + "-");
             }
             targetAnimalNames = targetAnimalNames.Substring(0, targetAnimalNames.Length - 1);
             targetAnimalName.text = targetAnimalNames;
         }
 
 
-        int[] curEquippedGunIDs = SingletonBase<PlayerData>.Instance.GetCurEquippedGun();
+        int[] curEquippedGunIDs = PlayerData.Instance.GetCurEquippedGun();
         // Assumes gunCTItems has at least as many slots as the current equipped list, which was
         // sized from equippedGunIDList in Init.
         for (int i = 0; i < curEquippedGunIDs.Length; i++)
@@ -170,7 +170,7 @@ public class LevelInfoPanel : BasePanel
     private void ChangeAnimalModel(int animalID)
     {
         //切换动物动画
-        MonoSingletonBase<UIModelController>.Instance.SelectAnimal(animalID, null);
+        UIModelController.Instance.SelectAnimal(animalID, null);
     }
 
 
@@ -184,13 +184,13 @@ public class LevelInfoPanel : BasePanel
 
         // Resets to the first target. This throws if the level lists no targets.
         ChangeTab(1);
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.LevelInfoPanel_Show, null);
+        AdManager.Instance.PlayerAD(AdType.LevelInfoPanel_Show, null);
     }
 
     public override void Hide()
     {
         base.Hide();
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.LevelInfoPanel_Hide, null);
+        AdManager.Instance.PlayerAD(AdType.LevelInfoPanel_Hide, null);
     }
 
     public override void OnResume()
@@ -206,13 +206,13 @@ public class LevelInfoPanel : BasePanel
     public void StartBtnClick()
     {
 
-        SingletonBase<PlayerData>.Instance.CurSelectLevelId = levelID;
-        SingletonBase<PlayerData>.Instance.SetLevelMission(levelID);
-        string sceneName = SingletonBase<LevelData>.Instance.GetSceneName(levelID);
+        PlayerData.Instance.CurSelectLevelId = levelID;
+        PlayerData.Instance.SetLevelMission(levelID);
+        string sceneName = LevelData.Instance.GetSceneName(levelID);
         // The scene name must match a SceneType member name exactly, or Enum.Parse throws.
-        MonoSingletonBase<PublicSceneObj>.Instance.CurScene = (SceneType)System.Enum.Parse(typeof(SceneType), sceneName);
-        MonoSingletonBase<UIModelController>.Instance.HideAllModel();
-        MonoSingletonBase<PublicSceneObj>.Instance.LoadScene(sceneName);
+        PublicSceneObj.Instance.CurScene = (SceneType)System.Enum.Parse(typeof(SceneType), sceneName);
+        UIModelController.Instance.HideAllModel();
+        PublicSceneObj.Instance.LoadScene(sceneName);
     }
 
     public void ChangeGunBtnClick(int gunID, int ctIndex)
@@ -240,8 +240,8 @@ public class LevelInfoPanel : BasePanel
 
     public void ExchangeGunBtnClick()
     {
-        SingletonBase<PlayerData>.Instance.ExchangeGun();
-        int[] curEquippedGunIDs = SingletonBase<PlayerData>.Instance.GetCurEquippedGun();
+        PlayerData.Instance.ExchangeGun();
+        int[] curEquippedGunIDs = PlayerData.Instance.GetCurEquippedGun();
         for (int i = 0; i < curEquippedGunIDs.Length; i++)
         {
             gunCTItems[i].Init(curEquippedGunIDs[i], i + 1);
@@ -250,7 +250,7 @@ public class LevelInfoPanel : BasePanel
 
     public void CloseBtnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.HidePanel();
+        UIManager.Instance.HidePanel();
     }
 
     public void ShowGunItemContainer(GunType gt, bool state)
@@ -296,7 +296,7 @@ public class LevelInfoPanel : BasePanel
         selectIcon.SetParent(gunItem.transform);
         selectIcon.SetAsFirstSibling();
         selectIcon.transform.localPosition = Vector3.zero;
-        SingletonBase<PlayerData>.Instance.EquipGun(gunItem.curGunID, curSelectctIndex);
+        PlayerData.Instance.EquipGun(gunItem.curGunID, curSelectctIndex);
         gunCTItems[curSelectctIndex - 1].Init(gunItem.curGunID, curSelectctIndex);
         // Rebuilds the whole briefing so the panel reflects the new loadout.
         SetData(levelID);

@@ -21,9 +21,9 @@ public class LevelItem : BaseItem
         this.levelID = levelID;
         this.itemID = itemID;
 
-        levelIcon.sprite = SingletonBase<LevelUIData>.Instance.GetLevelSprite(levelID);
-        levelName.text = SingletonBase<LevelUIData>.Instance.GetLevelNote(levelID);
-        bool isUnlock = SingletonBase<PlayerData>.Instance.GetLevelIsUnlock(levelID);
+        levelIcon.sprite = LevelUIData.Instance.GetLevelSprite(levelID);
+        levelName.text = LevelUIData.Instance.GetLevelNote(levelID);
+        bool isUnlock = PlayerData.Instance.GetLevelIsUnlock(levelID);
         levelBtn.interactable = isUnlock;
         lockIcon.gameObject.SetActive(!isUnlock);
 
@@ -32,15 +32,15 @@ public class LevelItem : BaseItem
         bgImage.rectTransform.anchoredPosition = Vector2.zero;
         levelIcon.SetNativeSize();
         // Free levels use their own background and hide the level icon, whether locked or not.
-        if (MonoSingletonBase<DataManager>.Instance.GetIsFreeLevel(levelID))
+        if (DataManager.Instance.GetIsFreeLevel(levelID))
         {
             if (!isUnlock)
             {
-                bgImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "bg-guanqia-tansuo");
+                bgImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "bg-guanqia-tansuo");
             }
             else
             {
-                bgImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "bg-guanqia-tansuo-2");
+                bgImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "bg-guanqia-tansuo-2");
             }
             levelIcon.gameObject.SetActive(false);
         }
@@ -48,21 +48,21 @@ public class LevelItem : BaseItem
         {
             if (!isUnlock)
             {
-                bgImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "bg-guanqia-suo");
+                bgImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "bg-guanqia-suo");
             }
             else
             {
                 // Among unlocked normal levels, only the highest one gets the raised highlight
                 // background.
-                bool isCurMaxID = SingletonBase<PlayerData>.Instance.GetIsCurMaxLevel(levelID);
+                bool isCurMaxID = PlayerData.Instance.GetIsCurMaxLevel(levelID);
                 if(isCurMaxID)
                 {
-                    bgImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "bg-guanqia-dangqian");
+                    bgImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "bg-guanqia-dangqian");
                     bgImage.rectTransform.anchoredPosition = new Vector2(0, 13.5f);
                 }
                 else
                 {
-                    bgImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "bg-guanqia-jiesuo");
+                    bgImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "bg-guanqia-jiesuo");
                 }
             }
             levelIcon.gameObject.SetActive(true);
@@ -84,6 +84,6 @@ public class LevelItem : BaseItem
     {
         base.OnItemClick();
         LevelInfoPanel.Instance.SetData(levelID);
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.LevelInfoPanel);
+        UIManager.Instance.ShowPanel(PanelType.LevelInfoPanel);
     }
 }

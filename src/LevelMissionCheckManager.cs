@@ -22,7 +22,7 @@ public class LevelMissionCheckManager : MonoSingletonBase<LevelMissionCheckManag
     /// </summary>
     public void MissionCheck(int animalId, int num = 1)
     {
-        LevelMissionInfo levelMissionInfo = SingletonBase<PlayerData>.Instance.playerData.levelMissionInfo;
+        LevelMissionInfo levelMissionInfo = PlayerData.Instance.playerData.levelMissionInfo;
         // Once the mission is Finish, later kills are ignored.
         if (levelMissionInfo.missionState == LevelMissionState.Finish)
         {
@@ -59,19 +59,19 @@ public class LevelMissionCheckManager : MonoSingletonBase<LevelMissionCheckManag
     public void LevelEnd()
     {
         //如果是免费关卡则不做任何操作
-        if (MonoSingletonBase<DataManager>.Instance.GetIsFreeLevel(SingletonBase<PlayerData>.Instance.CurSelectLevelId))
+        if (DataManager.Instance.GetIsFreeLevel(PlayerData.Instance.CurSelectLevelId))
         {
             return;
         }
         //解锁下一关
-        List<int> levelNextIDList = SingletonBase<LevelUIData>.Instance.GetLevelNextID(SingletonBase<PlayerData>.Instance.CurSelectLevelId);
+        List<int> levelNextIDList = LevelUIData.Instance.GetLevelNextID(PlayerData.Instance.CurSelectLevelId);
         for (int i = 0; i < levelNextIDList.Count; i++)
         {
-            SingletonBase<PlayerData>.Instance.UnlockLevel(levelNextIDList[i]);
+            PlayerData.Instance.UnlockLevel(levelNextIDList[i]);
         }
         //触发关卡结束倒计时
         GameUIPanel.Instance.StartLevelEndCountDown();
         //标记关卡为完成
-        SingletonBase<PlayerData>.Instance.playerData.levelMissionInfo.missionState = LevelMissionState.Finish;
+        PlayerData.Instance.playerData.levelMissionInfo.missionState = LevelMissionState.Finish;
     }
 }

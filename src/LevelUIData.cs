@@ -27,7 +27,7 @@ public class LevelUIData : ICSVData<LevelUIData> {
 
     public Sprite GetLevelSprite(int id)
     {
-        return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, GetProperty("LevelSprite",id));
+        return AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, GetProperty("LevelSprite",id));
     }
 
     /// <summary>

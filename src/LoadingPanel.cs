@@ -35,7 +35,7 @@ public class LoadingPanel : MonoBehaviour
     public void StartLoadUISceneProgress()
     {
         // Analytics events fire only while guideId is 0.
-        if (SingletonBase<PlayerData>.Instance.playerData.guideInfo.guideId == 0)
+        if (PlayerData.Instance.playerData.guideInfo.guideId == 0)
         {
             LorbetraSdkUtil.GetInstance().LogEvent("GameLoadingStart", new System.Collections.Generic.Dictionary<string, string>() { { "state", "1" } });
         }
@@ -60,19 +60,19 @@ public class LoadingPanel : MonoBehaviour
     {
         progressUIText.text = "0";
         loadingSlider.value = 0;
-        tipText.text = SingletonBase<LoadingTipData>.Instance.GetRandomDesc();
-        sliderText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("正在加载");
-        title.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("提示");
-        sliderTips.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("LoadingTip");
+        tipText.text = LoadingTipData.Instance.GetRandomDesc();
+        sliderText.text = LocalizationManager.Instance.GetText("正在加载");
+        title.text = LocalizationManager.Instance.GetText("提示");
+        sliderTips.text = LocalizationManager.Instance.GetText("LoadingTip");
 
         float progressVal = 0;
         WaitForEndOfFrame wait = new WaitForEndOfFrame();
         // The bar advances at most 0.02 per frame toward the share of panels loaded, e.g. 3 of 4
         // panels gives 0.75. It can lag behind but never passes that share.
-        while (MonoSingletonBase<UIManager>.Instance.loadingPanelIndex < MonoSingletonBase<UIManager>.Instance.loadingPanelCount)
+        while (UIManager.Instance.loadingPanelIndex < UIManager.Instance.loadingPanelCount)
         {
             yield return wait;
-            float percent = (MonoSingletonBase<UIManager>.Instance.loadingPanelIndex / (float)MonoSingletonBase<UIManager>.Instance.loadingPanelCount);
+            float percent = (UIManager.Instance.loadingPanelIndex / (float)UIManager.Instance.loadingPanelCount);
             if (progressVal < percent)
             {
                 progressVal += 0.02f;
@@ -103,18 +103,18 @@ public class LoadingPanel : MonoBehaviour
         progressUIText.text = "0";
         loadingSlider.value = 0;
 
-        tipText.text = SingletonBase<LoadingTipData>.Instance.GetRandomDesc();
-        sliderText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("正在加载");
-        title.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("提示");
-        sliderTips.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("LoadingTip");
+        tipText.text = LoadingTipData.Instance.GetRandomDesc();
+        sliderText.text = LocalizationManager.Instance.GetText("正在加载");
+        title.text = LocalizationManager.Instance.GetText("提示");
+        sliderTips.text = LocalizationManager.Instance.GetText("LoadingTip");
 
         WaitForEndOfFrame wait = new WaitForEndOfFrame();
         // Loops until the scene progress exceeds 100. The coroutine does not hide the panel
         // itself; EndLoadGameScene does that.
-        while (MonoSingletonBase<PublicSceneObj>.Instance.loadGameSceneProgress <= 100)
+        while (PublicSceneObj.Instance.loadGameSceneProgress <= 100)
         {
-            float precent = MonoSingletonBase<PublicSceneObj>.Instance.loadGameSceneProgress / 100f;
-            progressUIText.text = StringUtils.Format("{0}%", MonoSingletonBase<PublicSceneObj>.Instance.loadGameSceneProgress);
+            float precent = PublicSceneObj.Instance.loadGameSceneProgress / 100f;
+            progressUIText.text = StringUtils.Format("{0}%", PublicSceneObj.Instance.loadGameSceneProgress);
             loadingSlider.value = precent;
             yield return wait;
         }
@@ -125,7 +125,7 @@ public class LoadingPanel : MonoBehaviour
     /// </summary>
     public void EndLoadUIScene()
     {
-        if (SingletonBase<PlayerData>.Instance.playerData.guideInfo.guideId == 0)
+        if (PlayerData.Instance.playerData.guideInfo.guideId == 0)
         {
             LorbetraSdkUtil.GetInstance().LogEvent("GameLoadingEnd", new System.Collections.Generic.Dictionary<string, string>() { { "state", "1" } });
         }

@@ -26,7 +26,7 @@ public class LoadingTipData : ICSVData<LoadingTipData>
     public string GetRandomDesc()
     {
         int Id = UnityEngine.Random.Range(1, GetIDList().Count + 1);
-        return SingletonMonoBehaviour<LocalizationManager>.Instance.GetText(StringUtils.Format("Tips_{0}", Id));
+        return LocalizationManager.Instance.GetText(StringUtils.Format("Tips_{0}", Id));
     }
 
 }

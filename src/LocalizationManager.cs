@@ -10,7 +10,7 @@ public class LocalizationManager : SingletonMonoBehaviour<LocalizationManager>
 
     public string GetText(string key)
     {
-        string text = SingletonBase<LocalizationData>.Instance.GetText(key, BuildSetting.Instance.language);
+        string text = LocalizationData.Instance.GetText(key, BuildSetting.Instance.language);
         if (string.IsNullOrEmpty(text))
         {
             return key;

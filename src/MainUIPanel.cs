@@ -26,20 +26,20 @@ public class MainUIPanel : BasePanel
     public override void Show()
     {
         base.Show();
-        if (SingletonBase<PlayerData>.Instance.playerData.guideInfo.guideId == 0)
+        if (PlayerData.Instance.playerData.guideInfo.guideId == 0)
         {
             LorbetraSdkUtil.GetInstance().LogEvent("PlayerFirst_UIMain", new System.Collections.Generic.Dictionary<string, string>() { { "state", "1" } });
         }
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.open_home_page, null);
-        MonoSingletonBase<GuideEvent>.Instance.FirstEnterUISceneCheck();
-        MonoSingletonBase<GuideEvent>.Instance.FirstEnterWeaponPanelCheck();
-        MonoSingletonBase<GuideEvent>.Instance.FirstRewardMissionCheck();
+        AdManager.Instance.PlayerAD(AdType.open_home_page, null);
+        GuideEvent.Instance.FirstEnterUISceneCheck();
+        GuideEvent.Instance.FirstEnterWeaponPanelCheck();
+        GuideEvent.Instance.FirstRewardMissionCheck();
         // The gift button is always hidden on Show, whatever the daily count.
         coinGiftBtn.gameObject.SetActive(false);
         shopBtn.gameObject.SetActive(BuildSetting.Instance.shopEnable);
-        hunterRedPoint.SetActive(MonoSingletonBase<DataManager>.Instance.GetIsHaveSkillPoint());
-        missionRedPoint.SetActive(MonoSingletonBase<DataManager>.Instance.GetIsHaveRewardMissionCanGetAward());
-        weaponRedPoint.SetActive(MonoSingletonBase<DataManager>.Instance.GetWeaponRedPointState());
+        hunterRedPoint.SetActive(DataManager.Instance.GetIsHaveSkillPoint());
+        missionRedPoint.SetActive(DataManager.Instance.GetIsHaveRewardMissionCanGetAward());
+        weaponRedPoint.SetActive(DataManager.Instance.GetWeaponRedPointState());
         ShowAnimation();
     }
 
@@ -63,36 +63,36 @@ public class MainUIPanel : BasePanel
     public override void Hide()
     {
         base.Hide();
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.MainUIPanel_Hide, null);
+        AdManager.Instance.PlayerAD(AdType.MainUIPanel_Hide, null);
     }
 
     public void SelectLevelBtnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.SelectLevelPanel);
+        UIManager.Instance.ShowPanel(PanelType.SelectLevelPanel);
     }
 
     public void HunterBtnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.HunterPanel);
+        UIManager.Instance.ShowPanel(PanelType.HunterPanel);
     }
 
     public void WeaponBtnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.WeaponPanel);
+        UIManager.Instance.ShowPanel(PanelType.WeaponPanel);
     }
 
     public void MissionBtnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.RewardMissionPanel);
+        UIManager.Instance.ShowPanel(PanelType.RewardMissionPanel);
     }
 
     public void CoinGiftBtnClick()
     {
         // The ad is offered only while today's claims stay under the configured limit. Otherwise a
         // tip panel explains why. The click is logged either way.
-        if (SingletonBase<PlayerData>.Instance.playerData.adInfo.todayCoinGiftTime < BuildSetting.Instance.giftShowTimeLimitDict[ADGiftType.CoinGift])
+        if (PlayerData.Instance.playerData.adInfo.todayCoinGiftTime < BuildSetting.Instance.giftShowTimeLimitDict[ADGiftType.CoinGift])
         {
-            MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.coinGift, isSuccess =>
+            AdManager.Instance.PlayerAD(AdType.coinGift, isSuccess =>
             {
                 CoinGiftCallBack(isSuccess);
             });
@@ -100,7 +100,7 @@ public class MainUIPanel : BasePanel
         else
         {
             TipsPanel.Instance.SetData("提示", "CoinGiftTip", null, null, 0, 0);
-            MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TipsPanel);
+            UIManager.Instance.ShowPanel(PanelType.TipsPanel);
         }
         LorbetraSdkUtil.GetInstance().LogEvent("AD_GoldGift", new System.Collections.Generic.Dictionary<string, string>() { { "times", "1" } });
     }
@@ -110,15 +110,15 @@ public class MainUIPanel : BasePanel
         if (isSuccess)
         {
             // A successful ad grants 2000 coins and uses up one claim for today.
-            SingletonBase<PlayerData>.Instance.Coin += 2000;
-            SingletonBase<PlayerData>.Instance.playerData.adInfo.todayCoinGiftTime++;
+            PlayerData.Instance.Coin += 2000;
+            PlayerData.Instance.playerData.adInfo.todayCoinGiftTime++;
             TipsPanel.Instance.SetData("金币礼包", string.Empty, null, null, 2000, 0);
-            MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TipsPanel);
+            UIManager.Instance.ShowPanel(PanelType.TipsPanel);
         }
     }
 
     public void ShopBtnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.ShopPanel);
+        UIManager.Instance.ShowPanel(PanelType.ShopPanel);
     }
 }

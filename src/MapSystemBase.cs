@@ -43,7 +43,7 @@ public class MapSystemBase : MonoBehaviour
 
     public virtual void Init()
     {
-        MonoSingletonBase<MapManager>.Instance.RegisterMapSystem(this.mapType, this);
+        MapManager.Instance.RegisterMapSystem(this.mapType, this);
         // Throws if no pool named "UIItemPool" is registered when Init runs.
         uiItemPool = PathologicalGames.PoolManager.Pools["UIItemPool"];
         terrain = GameObject.FindGameObjectWithTag("Terrain").transform;
@@ -51,7 +51,7 @@ public class MapSystemBase : MonoBehaviour
         // it.
         terrainSize = new Vector2(500, 500);//地图大小，如果把相应的地图挪为相应的大小的话。（地图资源是烘焙一次生成的，并不是每一份代码都会重新编译）
         mapSize = mapBgTrans.sizeDelta;
-        List<EnemyAnimal> animalList = MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList();
+        List<EnemyAnimal> animalList = AnimalMgr.Instance.GetEnemyAnimalList();
         for (int i = 0; i < animalList.Count; i++)
         {
             MapIcon mapIcon = animalList[i].gameObject.GetComponent<MapIcon>();
@@ -88,7 +88,7 @@ public class MapSystemBase : MonoBehaviour
 
         //初始化中心标记物
         Image bg = new GameObject("bg").AddComponent<Image>();
-        bg.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.BigUIAtlas, "diwei-wo-2");
+        bg.sprite = AtlasManager.Instance.GetSprite(AtlasType.BigUIAtlas, "diwei-wo-2");
         bg.SetNativeSize();
         bg.transform.SetParent(selfMapIconItem.transform);
         bg.transform.localPosition = new Vector3(-2.6f, 118.6f, 0);

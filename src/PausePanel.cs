@@ -30,19 +30,19 @@ public class PausePanel : BasePanel
     public override void Init()
     {
         base.Init();
-        musicSlider.value = SingletonBase<SettingData>.Instance.settingData.musicVol;
-        soundSlider.value = SingletonBase<SettingData>.Instance.settingData.soundVol;
-        sensitiveSlider.value = SingletonBase<SettingData>.Instance.Sensitive;
+        musicSlider.value = SettingData.Instance.settingData.musicVol;
+        soundSlider.value = SettingData.Instance.settingData.soundVol;
+        sensitiveSlider.value = SettingData.Instance.Sensitive;
         // The quality toggles are set from the saved level; the others are left as they are.
-        if (SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.High)
+        if (SettingData.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.High)
         {
             highToggle.isOn = true;
         }
-        if (SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.Mid)
+        if (SettingData.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.Mid)
         {
             midToggle.isOn = true;
         }
-        if (SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.Low)
+        if (SettingData.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.Low)
         {
             lowToggle.isOn = true;
         }
@@ -55,18 +55,18 @@ public class PausePanel : BasePanel
     public override void Show()
     {
         base.Show();
-        bool isFreeLevel = MonoSingletonBase<DataManager>.Instance.GetIsFreeLevel(SingletonBase<PlayerData>.Instance.CurSelectLevelId);
+        bool isFreeLevel = DataManager.Instance.GetIsFreeLevel(PlayerData.Instance.CurSelectLevelId);
         // Free levels get a settle-up button in place of go-home.
         conclusionBtn.gameObject.SetActive(isFreeLevel);
         goHomeBtn.gameObject.SetActive(!isFreeLevel);
-        title.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("暂停");
-        soundName.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("音效");
-        musicName.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("音乐");
-        gohomeBtnText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("返回主界面");
-        conclusionBtnText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("结算");
-        continueBtnText.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("继续");
-        conclusionBtnTip.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("回到主界面");
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.open_pause_page, null);
+        title.text = LocalizationManager.Instance.GetText("暂停");
+        soundName.text = LocalizationManager.Instance.GetText("音效");
+        musicName.text = LocalizationManager.Instance.GetText("音乐");
+        gohomeBtnText.text = LocalizationManager.Instance.GetText("返回主界面");
+        conclusionBtnText.text = LocalizationManager.Instance.GetText("结算");
+        continueBtnText.text = LocalizationManager.Instance.GetText("继续");
+        conclusionBtnTip.text = LocalizationManager.Instance.GetText("回到主界面");
+        AdManager.Instance.PlayerAD(AdType.open_pause_page, null);
         GameMgr.Instance.GamePause();
     }
 
@@ -74,14 +74,14 @@ public class PausePanel : BasePanel
     {
         base.OnResume();
         // Resuming from a stacked panel pauses again, because that panel may have resumed play.
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.open_pause_page, null);
+        AdManager.Instance.PlayerAD(AdType.open_pause_page, null);
         GameMgr.Instance.GamePause();
     }
 
     public override void Hide()
     {
         base.Hide();
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.PausePanel_Hide, null);
+        AdManager.Instance.PlayerAD(AdType.PausePanel_Hide, null);
         GameMgr.Instance.GameResume();
     }
 
@@ -89,27 +89,27 @@ public class PausePanel : BasePanel
     {
         // Leaves the level without any result screen.
         SceneManager.LoadScene("UIScene");
-        LorbetraSdkUtil.GetInstance().LogEvent("Level_Quit", new Dictionary<string, string>() { { "state", SingletonBase<PlayerData>.Instance.CurSelectLevelId.ToString() } });
+        LorbetraSdkUtil.GetInstance().LogEvent("Level_Quit", new Dictionary<string, string>() { { "state", PlayerData.Instance.CurSelectLevelId.ToString() } });
     }
 
     public void ContinueBtnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.HidePanel();
+        UIManager.Instance.HidePanel();
     }
 
     public void ConclusionBtnClick()
     {
         // With no kills there is nothing to settle, so this falls back to going home.
-        if (MonoSingletonBase<GameData>.Instance.killAnimalList.Count < 1)
+        if (GameData.Instance.killAnimalList.Count < 1)
         {
             GoHomeBtnClick();
             return;
         }
-        LevelConclusionPanel.Instance.SetData(MonoSingletonBase<GameData>.Instance.killAnimalList);
+        LevelConclusionPanel.Instance.SetData(GameData.Instance.killAnimalList);
         // The pause panel is hidden before the conclusion panel opens, and hiding also resumes the
         // game.
-        MonoSingletonBase<UIManager>.Instance.HidePanel();
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.LevelConclusionPanel);
+        UIManager.Instance.HidePanel();
+        UIManager.Instance.ShowPanel(PanelType.LevelConclusionPanel);
     }
 
     /// <summary>
@@ -118,13 +118,13 @@ public class PausePanel : BasePanel
     public void OnSoundSliderValueChange(int value)
     {
         AudioManager.Instance.SoundVolume = soundSlider.value;
-        SingletonBase<SettingData>.Instance.settingData.soundVol = soundSlider.value;
+        SettingData.Instance.settingData.soundVol = soundSlider.value;
     }
 
     public void OnMusicSliderValueChange(int value)
     {
         AudioManager.Instance.MusicVolume = musicSlider.value;
-        SingletonBase<SettingData>.Instance.settingData.musicVol = musicSlider.value;
+        SettingData.Instance.settingData.musicVol = musicSlider.value;
     }
 
 
@@ -135,23 +135,23 @@ public class PausePanel : BasePanel
     public void HighQualityOnClick(bool v)
     {
         if (v)
-            SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.High;
+            SettingData.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.High;
 
     }
     public void MidQualityOnClick(bool v)
     {
         if (v)
-            SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.Mid;
+            SettingData.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.Mid;
     }
     public void LowQualityOnClick(bool v)
     {
 
         if (v)
-            SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.Low;
+            SettingData.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.Low;
     }
 
     public void OnSensitiveValueChange(float v)
     {
-        SingletonBase<SettingData>.Instance.Sensitive = v;
+        SettingData.Instance.Sensitive = v;
     }
 }

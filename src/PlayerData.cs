@@ -109,7 +109,7 @@ public class PlayerData : IJsonData<PlayerData>
             // level. Example: at level 1 with needs of 100 and 120, setting 250 gives level 3 and
             // exp 30.
             int _exp = value;
-            int _needExp = SingletonBase<PlayerExpData>.Instance.GetLevelNeedExp(PlayerLevel);
+            int _needExp = PlayerExpData.Instance.GetLevelNeedExp(PlayerLevel);
             if (_exp >= _needExp)
             {
                 if (_needExp > 0)
@@ -268,7 +268,7 @@ public class PlayerData : IJsonData<PlayerData>
     /// <returns></returns>
     public bool GetSkillUnlockState(int skillID)
     {
-        int lastSkillId = SingletonBase<PlayerSkillData>.Instance.GetLastSkillID(skillID);
+        int lastSkillId = PlayerSkillData.Instance.GetLastSkillID(skillID);
         // A previous-skill ID of 0 means the skill has no prerequisite. Otherwise the previous
         // skill must be at its table maximum.
         if (lastSkillId == 0)
@@ -277,7 +277,7 @@ public class PlayerData : IJsonData<PlayerData>
             return true;
         }
         //判断对应类型的技能有没有升满
-        int maxLevel = SingletonBase<PlayerSkillData>.Instance.GetMaxLevel(lastSkillId);
+        int maxLevel = PlayerSkillData.Instance.GetMaxLevel(lastSkillId);
 
         int curLevel = GetPlayerSkillParam(lastSkillId).skillLevel;
 
@@ -634,7 +634,7 @@ public class PlayerData : IJsonData<PlayerData>
             playerData.levelMissionInfo.targetAnimalParams.Clear();
         }
         playerData.levelMissionInfo.curLevelID = levelID;
-        List<LevelMissionTargetAnimalParam> _targetAnimaldata = SingletonBase<LevelUIData>.Instance.GetTargetAnimalParam(levelID);
+        List<LevelMissionTargetAnimalParam> _targetAnimaldata = LevelUIData.Instance.GetTargetAnimalParam(levelID);
         playerData.levelMissionInfo.targetAnimalParams = _targetAnimaldata;
         playerData.levelMissionInfo.missionState = LevelMissionState.UnFinish;
     }
@@ -724,55 +724,55 @@ public class PlayerData : IJsonData<PlayerData>
         {
             case GiftType.Coin_20000:
                 AddCoinNum(20000);
-                SingletonBase<PlayerData>.Instance.playerData.giftInfo.coin20000BuyState = true;
+                PlayerData.Instance.playerData.giftInfo.coin20000BuyState = true;
                 TipsPanel.Instance.SetData("提示", "20000金币奖励补发成功", null, null, 0, 0);
-                MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TipsPanel);
+                UIManager.Instance.ShowPanel(PanelType.TipsPanel);
                 break;
             case GiftType.Coin_100000:
                 AddCoinNum(100000);
-                SingletonBase<PlayerData>.Instance.playerData.giftInfo.coin100000BuyState = true;
+                PlayerData.Instance.playerData.giftInfo.coin100000BuyState = true;
                 TipsPanel.Instance.SetData("提示", "100000金币奖励补发成功", null, null, 0, 0);
-                MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TipsPanel);
+                UIManager.Instance.ShowPanel(PanelType.TipsPanel);
                 break;
             case GiftType.InfiniteBullet:
-                SingletonBase<PlayerData>.Instance.playerData.giftInfo.infiniteBulletEnable = true;
+                PlayerData.Instance.playerData.giftInfo.infiniteBulletEnable = true;
                 TipsPanel.Instance.SetData("提示", "奖励补发成功,解锁无限子弹功能", null, null, 0, 0);
-                MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TipsPanel);
+                UIManager.Instance.ShowPanel(PanelType.TipsPanel);
                 break;
             case GiftType.MapTips:
-                SingletonBase<PlayerData>.Instance.playerData.giftInfo.mapTipsEnable = true;
+                PlayerData.Instance.playerData.giftInfo.mapTipsEnable = true;
                 TipsPanel.Instance.SetData("提示", "奖励补发成功,解锁地图提示功能", null, null, 0, 0);
-                MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TipsPanel);
+                UIManager.Instance.ShowPanel(PanelType.TipsPanel);
                 break;
             case GiftType.Coin_50000:
                 AddCoinNum(50000);
-                SingletonBase<PlayerData>.Instance.playerData.giftInfo.coin50000BuyState = true;
+                PlayerData.Instance.playerData.giftInfo.coin50000BuyState = true;
                 TipsPanel.Instance.SetData("提示", "50000金币奖励补发成功", null, null, 0, 0);
-                MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TipsPanel);
+                UIManager.Instance.ShowPanel(PanelType.TipsPanel);
                 break;
             case GiftType.SkillPoint_5:
-                SingletonBase<PlayerData>.Instance.playerData.giftInfo.skillPoint5 = true;
+                PlayerData.Instance.playerData.giftInfo.skillPoint5 = true;
                 TipsPanel.Instance.SetData("提示", "5点技能点励补发成功", null, null, 0, 0);
-                MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TipsPanel);
+                UIManager.Instance.ShowPanel(PanelType.TipsPanel);
                 // With a single argument this resolves to the private AddSkillPoint(int num)
                 // overload, so it adds extension points and does not upgrade a skill.
                 AddSkillPoint(5);
                 break;
             case GiftType.Weapon:
-                SingletonBase<PlayerData>.Instance.playerData.giftInfo.weaponEnable = true;
+                PlayerData.Instance.playerData.giftInfo.weaponEnable = true;
                 TipsPanel.Instance.SetData("提示", "奖励补发成功,武器解锁补发成功", null, null, 0, 0);
-                MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TipsPanel);
+                UIManager.Instance.ShowPanel(PanelType.TipsPanel);
                 // Buys every gun ID in the gun table. BuyGun skips guns already owned.
-                var _weaponIDList = SingletonBase<GunData>.Instance.GetIDList();
+                var _weaponIDList = GunData.Instance.GetIDList();
                 for (int i = 0; i < _weaponIDList.Count; i++)
                 {
-                    SingletonBase<PlayerData>.Instance.BuyGun(int.Parse(_weaponIDList[i]));
+                    PlayerData.Instance.BuyGun(int.Parse(_weaponIDList[i]));
                 }
                 break;
             case GiftType.SkillPoint_20:
-                SingletonBase<PlayerData>.Instance.playerData.giftInfo.skillPoint20 = true;
+                PlayerData.Instance.playerData.giftInfo.skillPoint20 = true;
                 TipsPanel.Instance.SetData("提示", "20点技能点励补发成功", null, null, 0, 0);
-                MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TipsPanel);
+                UIManager.Instance.ShowPanel(PanelType.TipsPanel);
                 AddSkillPoint(20);
                 break;
         }
@@ -785,7 +785,7 @@ public class PlayerData : IJsonData<PlayerData>
     private void AddCoinNum(int num)
     {
         // Goes through the Coin setter, so CoinChangeEvent fires in play mode.
-        SingletonBase<PlayerData>.Instance.Coin += num;
+        PlayerData.Instance.Coin += num;
     }
 
     /// <summary>
@@ -794,7 +794,7 @@ public class PlayerData : IJsonData<PlayerData>
     /// <param name="num"></param>
     private void AddSkillPoint(int num)
     {
-        SingletonBase<PlayerData>.Instance.ExtSkillPoint += num;
+        PlayerData.Instance.ExtSkillPoint += num;
     }
 }
 /// <summary>
@@ -883,8 +883,8 @@ public class PlayerSkillParam
     {
         this.skillID = skillID;
         this.skillLevel = skillLevel;
-        this.skillEffectType = SingletonBase<PlayerSkillData>.Instance.GetSkillEffectType(skillID);
-        this.maxSkillLevel = SingletonBase<PlayerSkillData>.Instance.GetMaxLevel(skillID);
+        this.skillEffectType = PlayerSkillData.Instance.GetSkillEffectType(skillID);
+        this.maxSkillLevel = PlayerSkillData.Instance.GetMaxLevel(skillID);
     }
 }
 public class WeaponInfo

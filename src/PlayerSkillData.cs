@@ -25,7 +25,7 @@ public class PlayerSkillData : ICSVData<PlayerSkillData>
     public Sprite GetSprite(int ID)
     {
         string spriteName = GetProperty("Sprite", ID);
-        return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, spriteName);
+        return AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, spriteName);
     }
 
     public int GetMaxLevel(int id)

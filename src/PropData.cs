@@ -24,7 +24,7 @@ public class PropData : ICSVData<PropData>
     public Sprite GetSprite(int ID)
     {
         string iconName = GetProperty("IconName", ID);
-        return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, iconName);
+        return AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, iconName);
     }
 
     /// <summary>

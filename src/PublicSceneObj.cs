@@ -36,14 +36,14 @@ public class PublicSceneObj : MonoSingletonBase<PublicSceneObj>
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         gameObject.name = "PublicSceneObj";
         DontDestroyOnLoad(gameObject);
-        MonoSingletonBase<PlatformSetting>.Instance.Init();
+        PlatformSetting.Instance.Init();
 
         LoadScene(SceneType.UIScene);
     }
 
     public void LoadScene(string sceneName)
     {
-        SingletonBase<SettingData>.Instance.ChangeScene();
+        SettingData.Instance.ChangeScene();
         if (sceneName == "UIScene")
         {
             CurScene = SceneType.UIScene;
@@ -67,8 +67,8 @@ public class PublicSceneObj : MonoSingletonBase<PublicSceneObj>
     /// </summary>
     public void RestartGame()
     {
-        for (int i = 0; i < SingletonBase<PlayerData>.Instance.playerData.levelMissionInfo.targetAnimalParams.Count; i++)
-            SingletonBase<PlayerData>.Instance.playerData.levelMissionInfo.targetAnimalParams[i].curKillAnimalCount = 0;
+        for (int i = 0; i < PlayerData.Instance.playerData.levelMissionInfo.targetAnimalParams.Count; i++)
+            PlayerData.Instance.playerData.levelMissionInfo.targetAnimalParams[i].curKillAnimalCount = 0;
 
         string sceneName = SceneManager.GetActiveScene().name;
         LoadingPanel.Instance.StartLoadGameSceneProgress();
@@ -84,7 +84,7 @@ public class PublicSceneObj : MonoSingletonBase<PublicSceneObj>
         Debug.Log("游戏场景开始加载");
         LoadingPanel.Instance.StartLoadGameSceneProgress();
 
-        MonoSingletonBase<FadeUICamera>.Instance.FadeOut(0.5f);// 淡出
+        FadeUICamera.Instance.FadeOut(0.5f);// 淡出
         StartCoroutine(IELoadGameScene(sceneName));
     }
 
@@ -112,11 +112,11 @@ public class PublicSceneObj : MonoSingletonBase<PublicSceneObj>
             yield return wait;
         }
 
-        MonoSingletonBase<FadeUICamera>.Instance.FadeIn(0.3f, () =>// 渐显
+        FadeUICamera.Instance.FadeIn(0.3f, () =>// 渐显
         {
             loadGameSceneAsync.allowSceneActivation = true;
             LoadingPanel.Instance.EndLoadGameScene();
-            MonoSingletonBase<FadeUICamera>.Instance.FadeOut(0.3f);// 渐隐
+            FadeUICamera.Instance.FadeOut(0.3f);// 渐隐
         });
     }
 
@@ -125,24 +125,24 @@ public class PublicSceneObj : MonoSingletonBase<PublicSceneObj>
     /// </summary>
     public void PlayerDataInit()
     {
-        SingletonBase<PlayerData>.Instance.UnlockLevel(101);
-        SingletonBase<PlayerData>.Instance.BuyGun(11);
+        PlayerData.Instance.UnlockLevel(101);
+        PlayerData.Instance.BuyGun(11);
 
-        var idList = SingletonBase<GunData>.Instance.GetIDList();
+        var idList = GunData.Instance.GetIDList();
         for (int i = 0; i < idList.Count; i++)
         {
             var param = new WeaponParam(int.Parse(idList[i]));
             bool canAdd = true;
-            for (int j = 0; j < SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.allGunList.Count; j++)
+            for (int j = 0; j < PlayerData.Instance.playerData.WeaponInfo.allGunList.Count; j++)
             {
-                if (SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.allGunList[j].gunID == param.gunID)
+                if (PlayerData.Instance.playerData.WeaponInfo.allGunList[j].gunID == param.gunID)
                 {
                     canAdd = false;
                     break;
                 }
             }
             if (canAdd)
-                SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.allGunList.Add(param);
+                PlayerData.Instance.playerData.WeaponInfo.allGunList.Add(param);
         }
     }
 
@@ -151,8 +151,8 @@ public class PublicSceneObj : MonoSingletonBase<PublicSceneObj>
     /// </summary>
     private void OnApplicationQuit()
     {
-        SingletonBase<PlayerData>.Instance.SaveData();
-        SingletonBase<SettingData>.Instance.SaveData();
+        PlayerData.Instance.SaveData();
+        SettingData.Instance.SaveData();
     }
 
     /// <summary>
@@ -163,8 +163,8 @@ public class PublicSceneObj : MonoSingletonBase<PublicSceneObj>
     {
         if (pauseStatus)
         {
-            SingletonBase<PlayerData>.Instance.SaveData();
-            SingletonBase<SettingData>.Instance.SaveData();
+            PlayerData.Instance.SaveData();
+            SettingData.Instance.SaveData();
         }
     }
 }

@@ -44,10 +44,10 @@ public class ResourcesManager : MonoSingletonBase<ResourcesManager>
     public GameObject[] LoadAllUIGun()
     {
         List<string> names = new List<string>();
-        List<string> idList = SingletonBase<GunData>.Instance.GetIDList();
+        List<string> idList = GunData.Instance.GetIDList();
         for (int i = 0; i < idList.Count; i++)
         {
-            names.Add(SingletonBase<GunData>.Instance.GetPrefabName(int.Parse(idList[i])));
+            names.Add(GunData.Instance.GetPrefabName(int.Parse(idList[i])));
         }
         return LoadUIModels("UIModel/Gun/", names);
     }
@@ -58,10 +58,10 @@ public class ResourcesManager : MonoSingletonBase<ResourcesManager>
     public GameObject[] LoadAllUIAnimalModel()
     {
         List<string> names = new List<string>();
-        List<string> idList = SingletonBase<EnemyAnimalData>.Instance.GetIDList();
+        List<string> idList = EnemyAnimalData.Instance.GetIDList();
         for (int i = 0; i < idList.Count; i++)
         {
-            names.Add(SingletonBase<EnemyAnimalData>.Instance.GetPrefabName(idList[i]));
+            names.Add(EnemyAnimalData.Instance.GetPrefabName(idList[i]));
         }
         return LoadUIModels("UIModel/Animal/", names);
     }

@@ -12,20 +12,20 @@ public class RewardMissionCheckManager : MonoSingletonBase<RewardMissionCheckMan
     
     public void MissionCheck(MissionType missionType, int animalId, int num =1)
     {
-        RewardMissionInfo missionInfo = SingletonBase<PlayerData>.Instance.playerData.rewardMissionInfo;
+        RewardMissionInfo missionInfo = PlayerData.Instance.playerData.rewardMissionInfo;
         for (int i = 0; i < missionInfo.rewardMissionInfoParams.Length; i++)
         {
             if (missionInfo.rewardMissionInfoParams[i].missionState == MissionState.UnderWay)
             {
-                int targetDinosaurID = SingletonBase<RewardMissionData>.Instance.GetTargetDinosaurID(
+                int targetDinosaurID = RewardMissionData.Instance.GetTargetDinosaurID(
                     missionInfo.rewardMissionInfoParams[i].missionID);
                 MissionType type =
-                    SingletonBase<RewardMissionData>.Instance.GetMissionType(
+                    RewardMissionData.Instance.GetMissionType(
                         missionInfo.rewardMissionInfoParams[i].missionID);
                 if ((targetDinosaurID == animalId || targetDinosaurID == 0) && missionType == type)
                 {
                     missionInfo.rewardMissionInfoParams[i].curKillCount += num;
-                    SingletonBase<PlayerData>.Instance.SaveData();
+                    PlayerData.Instance.SaveData();
                 }
 
             }

@@ -33,7 +33,7 @@ public class RewardMissionData : ICSVData<RewardMissionData>
     public Sprite GetDinosaurIcon(int id)
     {
         string iconName = GetProperty("IconName",id);
-        return MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas,iconName);
+        return AtlasManager.Instance.GetSprite(AtlasType.UIAtlas,iconName);
     }
 
     public MissionType GetMissionType(int id)
@@ -81,10 +81,10 @@ public class RewardMissionData : ICSVData<RewardMissionData>
     {
         RewardMissionParam param = new RewardMissionParam();
         param.missionID = id;
-        param.missionName = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText(StringUtils.Format("RewardMissionName_{0}", id));
+        param.missionName = LocalizationManager.Instance.GetText(StringUtils.Format("RewardMissionName_{0}", id));
         param.targetDinosaurID = GetTargetDinosaurID(id);
         param.rewardPropParams = GetRewardPropParam(id);
-        param.desc = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText(StringUtils.Format("RewardMissionDesc_{0}", id));
+        param.desc = LocalizationManager.Instance.GetText(StringUtils.Format("RewardMissionDesc_{0}", id));
         param.limitLevel = GetLimitLevel(id);
         param.targetDinosaurCount = GetTargetDinosaurCount(id);
         param.dinosaurIcon = GetDinosaurIcon(id);
@@ -115,7 +115,7 @@ public class RewardMissionData : ICSVData<RewardMissionData>
     /// </summary>
     public RewardMissionParam GetCurRandomMissionParam(RewardMissionParam rewardMissionParam)
     {
-        int unlockLeveID=SingletonBase<PlayerData>.Instance.GetMaxUnlockLevelID();
+        int unlockLeveID=PlayerData.Instance.GetMaxUnlockLevelID();
         List<RewardMissionParam> rewardMissionParams = GetLimitLevelParams(unlockLeveID);
         int radom = UnityEngine.Random.Range(0,rewardMissionParams.Count);
         if (rewardMissionParam == null || rewardMissionParam.missionID != rewardMissionParams[radom].missionID || rewardMissionParams.Count == 1)

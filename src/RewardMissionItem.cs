@@ -45,8 +45,8 @@ public class RewardMissionItem : BaseItem
     public void Init(int itemID, int unlockLevel)
     {
         this.itemID = itemID;
-        infoParam = SingletonBase<PlayerData>.Instance.GetRewardMissionInfoParam(itemID);
-        int curLevel = SingletonBase<PlayerData>.Instance.PlayerLevel;
+        infoParam = PlayerData.Instance.GetRewardMissionInfoParam(itemID);
+        int curLevel = PlayerData.Instance.PlayerLevel;
         this.unlockLevel = unlockLevel;
         // Unlock is inclusive: with unlockLevel 7, a level 7 player already has the slot open.
         isUnlock = curLevel >= unlockLevel;
@@ -55,7 +55,7 @@ public class RewardMissionItem : BaseItem
         // fresh random mission. A CountDown slot loads no mission data here.
         if (infoParam.missionState == MissionState.UnderWay)
         {
-            rewardMissionParam = SingletonBase<RewardMissionData>.Instance.GetMissionParam(infoParam.missionID);
+            rewardMissionParam = RewardMissionData.Instance.GetMissionParam(infoParam.missionID);
         }
         else
         {
@@ -63,8 +63,8 @@ public class RewardMissionItem : BaseItem
             // missionID 0 and shows the generic title.
             if (isUnlock == true && infoParam.missionState == MissionState.Lock)
             {//开始任务
-                rewardMissionParam = SingletonBase<RewardMissionData>.Instance.GetCurRandomMissionParam(null);
-                infoParam = SingletonBase<PlayerData>.Instance.GetNewRewardMission(this.itemID, rewardMissionParam.missionID);
+                rewardMissionParam = RewardMissionData.Instance.GetCurRandomMissionParam(null);
+                infoParam = PlayerData.Instance.GetNewRewardMission(this.itemID, rewardMissionParam.missionID);
             }
         }
 
@@ -74,7 +74,7 @@ public class RewardMissionItem : BaseItem
         {
             // The scaling rewrites propCount in the mission param in place. Each call to Init, a
             // refresh or a new mission applies it again to whatever count the param holds then.
-            int point = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Survival_AddMissionAward);
+            int point = PlayerData.Instance.GetSkillPoint(SkillEffectType.Survival_AddMissionAward);
             float awardScale = 1f + point * 0.1f;
             for (int i = 0; i < rewardMissionParam.rewardPropParams.Length; i++)
             {
@@ -97,7 +97,7 @@ public class RewardMissionItem : BaseItem
     {
         if (infoParam.missionState == MissionState.CountDown)
         {
-            MonoSingletonBase<TimeManager>.Instance.RemoveTimeTask(timeID);
+            TimeManager.Instance.RemoveTimeTask(timeID);
         }
     }
 
@@ -111,7 +111,7 @@ public class RewardMissionItem : BaseItem
         //标题处
         if (infoParam.missionID == 0)
         {
-            transform.Find("TitleBG/Title").GetComponent<TextMeshProUGUI>().text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("任务");
+            transform.Find("TitleBG/Title").GetComponent<TextMeshProUGUI>().text = LocalizationManager.Instance.GetText("任务");
         }
         else
         {
@@ -127,8 +127,8 @@ public class RewardMissionItem : BaseItem
                 // Current kills are shown in yellow over the target count in a smaller font, e.g.
                 // "4/10".
                 transform.Find("MissionInfo/TargetNum").GetComponent<TextMeshProUGUI>().text = $"<color=yellow>{infoParam.curKillCount}</color><size=30>/{rewardMissionParam.targetDinosaurCount}</size>";
-                transform.Find("MissionInfo/MissionBG/MissionDesc").GetComponent<TextMeshProUGUI>().text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText($"RewardMissionDesc_{infoParam.missionID}");
-                transform.Find("MissionInfo/MissionBG/RewardTitle").GetComponent<TextMeshProUGUI>().text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("任务奖励");
+                transform.Find("MissionInfo/MissionBG/MissionDesc").GetComponent<TextMeshProUGUI>().text = LocalizationManager.Instance.GetText($"RewardMissionDesc_{infoParam.missionID}");
+                transform.Find("MissionInfo/MissionBG/RewardTitle").GetComponent<TextMeshProUGUI>().text = LocalizationManager.Instance.GetText("任务奖励");
                 // The coin widget shows reward 0 and the jewel widget shows reward 1. With one
                 // reward only the coin widget is shown, so a third reward is never displayed.
                 if (rewardMissionParam.rewardPropParams.Length > 1)
@@ -156,17 +156,17 @@ public class RewardMissionItem : BaseItem
                 refreshMissionBtn.transform.Find("Text").rectTransform().anchoredPosition = BuildSetting.Instance.IsShowAdsIcon ? new Vector2(22.6f, 0) : new Vector2(0, 0);
 
                 getRewardBtn.gameObject.SetActive(canGetReward);
-                refreshMissionBtn.transform.Find("Text").GetComponent<TextMeshProUGUI>().text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("刷新任务"); ;
-                getRewardBtn.transform.Find("Text").GetComponent<TextMeshProUGUI>().text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("领取奖励"); ;
+                refreshMissionBtn.transform.Find("Text").GetComponent<TextMeshProUGUI>().text = LocalizationManager.Instance.GetText("刷新任务"); ;
+                getRewardBtn.transform.Find("Text").GetComponent<TextMeshProUGUI>().text = LocalizationManager.Instance.GetText("领取奖励"); ;
 
                 break;
             case MissionState.CountDown:
                 // Any earlier tick task is cleared first, so redrawing a CountDown slot never
                 // leaves two timers running.
-                MonoSingletonBase<TimeManager>.Instance.RemoveTimeTask(timeID);
+                TimeManager.Instance.RemoveTimeTask(timeID);
                 timeID = -1;
-                transform.Find("MissionAccomplishInfo/Title").GetComponent<TextMeshProUGUI>().text = string.Format(SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("任务x已完成"), itemID);
-                transform.Find("MissionAccomplishInfo/Button/Text").GetComponent<TextMeshProUGUI>().text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("立即领取");
+                transform.Find("MissionAccomplishInfo/Title").GetComponent<TextMeshProUGUI>().text = string.Format(LocalizationManager.Instance.GetText("任务x已完成"), itemID);
+                transform.Find("MissionAccomplishInfo/Button/Text").GetComponent<TextMeshProUGUI>().text = LocalizationManager.Instance.GetText("立即领取");
                 DateTime dtNow = DateTime.Now;
                 // countDownTimeStamp is a numeric string; double.Parse throws on an empty or
                 // non-numeric value.
@@ -187,7 +187,7 @@ public class RewardMissionItem : BaseItem
                 {
                     // The timer fires once per second and repeats; each tick takes 1000 ms off the
                     // remaining time.
-                    timeID = MonoSingletonBase<TimeManager>.Instance.AddTimeTask(1, true, () =>
+                    timeID = TimeManager.Instance.AddTimeTask(1, true, () =>
                     {
                         RefreshCountDown();
                     });
@@ -197,7 +197,7 @@ public class RewardMissionItem : BaseItem
                 getNewMissionBtn.transform.Find("Text").rectTransform().anchoredPosition = BuildSetting.Instance.IsShowAdsIcon ? new Vector2(27.47f, 0) : new Vector2(0, 0);
                 break;
             case MissionState.Lock:
-                transform.Find("MissionLockInfo/Text").GetComponent<TextMeshProUGUI>().text = string.Format(SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("任务xx级解锁"), unlockLevel);
+                transform.Find("MissionLockInfo/Text").GetComponent<TextMeshProUGUI>().text = string.Format(LocalizationManager.Instance.GetText("任务xx级解锁"), unlockLevel);
                 break;
         }
 
@@ -220,12 +220,12 @@ public class RewardMissionItem : BaseItem
         // "2:5". Hours never appear in the text.
         TimeSpan ts = new TimeSpan(totalMilliseconds / 3600000, (totalMilliseconds % 3600000) / 60000, (totalMilliseconds % 60000) / 1000);
 
-        countDownText.text = $"{SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("刷新倒计时")}:  {ts.Minutes}:{ts.Seconds}";
+        countDownText.text = $"{LocalizationManager.Instance.GetText("刷新倒计时")}:  {ts.Minutes}:{ts.Seconds}";
         // At zero or below the slot draws a new mission before its tick task is removed.
         if (countDownMilliseconds <= 0)
         {
             TimeCountDownToGetNewMission();
-            MonoSingletonBase<TimeManager>.Instance.RemoveTimeTask(timeID);
+            TimeManager.Instance.RemoveTimeTask(timeID);
             timeID = -1;
         }
     }
@@ -236,7 +236,7 @@ public class RewardMissionItem : BaseItem
     public void GetRewardBtnClick()
     {
         Debug.Log("领取悬赏任务奖励");
-        SingletonBase<PlayerData>.Instance.AddPropCount(rewardMissionParam.rewardPropParams);
+        PlayerData.Instance.AddPropCount(rewardMissionParam.rewardPropParams);
 
         LorbetraSdkUtil.GetInstance().LogEvent("Complete_Mission", new Dictionary<string, string>() {
           { "state",rewardMissionParam.missionID.ToString()}
@@ -244,7 +244,7 @@ public class RewardMissionItem : BaseItem
 
         // After a claim the slot goes into cooldown; SetRewardMissionCountDown is expected to
         // store the end timestamp that the CountDown branch parses.
-        RewardMissionInfoParam infoParam = SingletonBase<PlayerData>.Instance.SetRewardMissionCountDown(itemID);
+        RewardMissionInfoParam infoParam = PlayerData.Instance.SetRewardMissionCountDown(itemID);
         SetInfomationShow(infoParam);
     }
     /// <summary>
@@ -253,9 +253,9 @@ public class RewardMissionItem : BaseItem
     void TimeCountDownToGetNewMission()
     {
         // The current mission is passed in, presumably so the random pick can avoid it.
-        rewardMissionParam = SingletonBase<RewardMissionData>.Instance.GetCurRandomMissionParam(rewardMissionParam);
+        rewardMissionParam = RewardMissionData.Instance.GetCurRandomMissionParam(rewardMissionParam);
 
-        int point = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Survival_AddMissionAward);
+        int point = PlayerData.Instance.GetSkillPoint(SkillEffectType.Survival_AddMissionAward);
         float awardScale = 1f + point * 0.1f;
         for (int i = 0; i < rewardMissionParam.rewardPropParams.Length; i++)
         {
@@ -264,7 +264,7 @@ public class RewardMissionItem : BaseItem
                 rewardMissionParam.rewardPropParams[i].propCount = (int)(rewardMissionParam.rewardPropParams[i].propCount * awardScale);
             }
         }
-        RewardMissionInfoParam infoParam = SingletonBase<PlayerData>.Instance.GetNewRewardMission(itemID, rewardMissionParam.missionID);
+        RewardMissionInfoParam infoParam = PlayerData.Instance.GetNewRewardMission(itemID, rewardMissionParam.missionID);
         SetInfomationShow(infoParam);
     }
 
@@ -275,9 +275,9 @@ public class RewardMissionItem : BaseItem
     {
         // Also used after an ad completes; the analytics event is logged only after the new
         // mission is drawn.
-        rewardMissionParam = SingletonBase<RewardMissionData>.Instance.GetCurRandomMissionParam(rewardMissionParam);
+        rewardMissionParam = RewardMissionData.Instance.GetCurRandomMissionParam(rewardMissionParam);
 
-        int point = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Survival_AddMissionAward);
+        int point = PlayerData.Instance.GetSkillPoint(SkillEffectType.Survival_AddMissionAward);
         float awardScale = 1f + point * 0.1f;
         for (int i = 0; i < rewardMissionParam.rewardPropParams.Length; i++)
         {
@@ -287,7 +287,7 @@ public class RewardMissionItem : BaseItem
             }
         }
 
-        RewardMissionInfoParam infoParam = SingletonBase<PlayerData>.Instance.GetNewRewardMission(itemID, rewardMissionParam.missionID);
+        RewardMissionInfoParam infoParam = PlayerData.Instance.GetNewRewardMission(itemID, rewardMissionParam.missionID);
         SetInfomationShow(infoParam);
         LorbetraSdkUtil.GetInstance().LogEvent("AD_GetMission", new Dictionary<string, string>() {
           { "times","1"}
@@ -299,7 +299,7 @@ public class RewardMissionItem : BaseItem
     /// </summary>
     public void PlayAdToGetNewMission()
     {
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.click_refresh_mission, (isSuccess) =>
+        AdManager.Instance.PlayerAD(AdType.click_refresh_mission, (isSuccess) =>
         {
             PlayAdToGetNewMissionCB(isSuccess);
         });
@@ -314,7 +314,7 @@ public class RewardMissionItem : BaseItem
         {
             // The cooldown tick is removed before the slot is replaced. SetInfomationShow then
             // handles the new UnderWay state.
-            MonoSingletonBase<TimeManager>.Instance.RemoveTimeTask(timeID);
+            TimeManager.Instance.RemoveTimeTask(timeID);
             GetNewMissionBtnClick();
         }
     }
@@ -324,7 +324,7 @@ public class RewardMissionItem : BaseItem
     /// </summary>
     public void RefreshMissionClick()
     {
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.click_refresh_mission, (isSuccess) =>
+        AdManager.Instance.PlayerAD(AdType.click_refresh_mission, (isSuccess) =>
         {
             RefreshMissionCB(isSuccess);
         });
@@ -342,9 +342,9 @@ public class RewardMissionItem : BaseItem
         // mission and its progress are kept.
         if (isSuccess)
         {
-            rewardMissionParam = SingletonBase<RewardMissionData>.Instance.GetCurRandomMissionParam(rewardMissionParam);
+            rewardMissionParam = RewardMissionData.Instance.GetCurRandomMissionParam(rewardMissionParam);
 
-            int point = SingletonBase<PlayerData>.Instance.GetSkillPoint(SkillEffectType.Survival_AddMissionAward);
+            int point = PlayerData.Instance.GetSkillPoint(SkillEffectType.Survival_AddMissionAward);
             float awardScale = 1f + point * 0.1f;
             for (int i = 0; i < rewardMissionParam.rewardPropParams.Length; i++)
             {
@@ -354,7 +354,7 @@ public class RewardMissionItem : BaseItem
                 }
             }
 
-            RewardMissionInfoParam infoParam = SingletonBase<PlayerData>.Instance.GetNewRewardMission(itemID, rewardMissionParam.missionID);
+            RewardMissionInfoParam infoParam = PlayerData.Instance.GetNewRewardMission(itemID, rewardMissionParam.missionID);
             SetInfomationShow(infoParam);
         }
     }

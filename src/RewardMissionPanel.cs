@@ -23,7 +23,7 @@ public class RewardMissionPanel : BasePanel
         // unlocks and cooldowns are re-evaluated.
         for (int i = 0; i < 3; i++)
         {
-            RewardMissionItem item = MonoSingletonBase<ResourcesManager>.Instance.LoadUIItem("RewardMissionItem").GetComponent<RewardMissionItem>();
+            RewardMissionItem item = ResourcesManager.Instance.LoadUIItem("RewardMissionItem").GetComponent<RewardMissionItem>();
             item.transform.SetParent(itemContainer);
             item.transform.localPosition = Vector3.zero;
             item.transform.localEulerAngles = Vector3.zero;
@@ -39,7 +39,7 @@ public class RewardMissionPanel : BasePanel
     {
         base.Show();
         RefreshAllItem();
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.open_mission_page);
+        AdManager.Instance.PlayerAD(AdType.open_mission_page);
         LorbetraSdkUtil.GetInstance().LogEvent("Ui_Mission", new Dictionary<string, string>() {
           { "times","5"}
         });
@@ -49,7 +49,7 @@ public class RewardMissionPanel : BasePanel
     {
         base.OnResume();
         RefreshAllItem();
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.open_mission_page);
+        AdManager.Instance.PlayerAD(AdType.open_mission_page);
     }
 
     public override void Hide()
@@ -59,7 +59,7 @@ public class RewardMissionPanel : BasePanel
         {
             rewardMissionItems[i].Hide();
         }
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.RewardMissionPanel_Hide);
+        AdManager.Instance.PlayerAD(AdType.RewardMissionPanel_Hide);
     }
     void RefreshAllItem()
     {

@@ -29,10 +29,10 @@ public class SelectLevelPanel : BasePanel
         {
             Instance = this;
         }
-        List<int> levelIDList = SingletonBase<LevelUIData>.Instance.GetChapterIDList(curChapterID);
+        List<int> levelIDList = LevelUIData.Instance.GetChapterIDList(curChapterID);
         for (int i = 0; i < levelIDList.Count; i++)
         {
-            LevelItem item = MonoSingletonBase<ResourcesManager>.Instance.LoadUIItem("LevelItem").GetComponent<LevelItem>();
+            LevelItem item = ResourcesManager.Instance.LoadUIItem("LevelItem").GetComponent<LevelItem>();
             item.Init(levelIDList[i], i);
             // The container's child order sets the layout: child (chapter-1) is the chapter page,
             // and its child i is the slot for level i.
@@ -54,9 +54,9 @@ public class SelectLevelPanel : BasePanel
         base.Show();
         // Page 0 means no page was chosen yet, so the page holding the highest unlocked level
         // opens. Level IDs are chapter*100 + index, e.g. 205 opens chapter 2.
-        if (MonoSingletonBase<PublicSceneObj>.Instance.levelOldPageID == 0)
+        if (PublicSceneObj.Instance.levelOldPageID == 0)
         {
-            int unlockMax = SingletonBase<PlayerData>.Instance.GetMaxUnlockLevelID();
+            int unlockMax = PlayerData.Instance.GetMaxUnlockLevelID();
             int chapterIndex = unlockMax / 100;
             // Setting isOn is expected to trigger ChangeTab through the toggle handlers.
             // RefreshLevelItem then draws again with curChapterID.
@@ -64,29 +64,29 @@ public class SelectLevelPanel : BasePanel
         }
         else
         {
-            toggles[MonoSingletonBase<PublicSceneObj>.Instance.levelOldPageID - 1].isOn = true;
+            toggles[PublicSceneObj.Instance.levelOldPageID - 1].isOn = true;
         }
 
         RefreshLevelItem(curChapterID);
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.open_choose_level);
+        AdManager.Instance.PlayerAD(AdType.open_choose_level);
     }
     public override void OnResume()
     {
         base.OnResume();
         RefreshLevelItem(curChapterID);
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.open_choose_level);
+        AdManager.Instance.PlayerAD(AdType.open_choose_level);
     }
 
     public override void Hide()
     {
         base.Hide();
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.SelectLevelPanel_Hide);
+        AdManager.Instance.PlayerAD(AdType.SelectLevelPanel_Hide);
     }
 
     public void RefreshLevelItem(int chapterID)
     {
         curChapterID = chapterID;
-        List<int> levelIDList = SingletonBase<LevelUIData>.Instance.GetChapterIDList(curChapterID);
+        List<int> levelIDList = LevelUIData.Instance.GetChapterIDList(curChapterID);
         // levelIDList[i] is indexed for every item, so a chapter with fewer levels than chapter 1
         // would throw.
         for (int i = 0; i < levelItems.Count; i++)
@@ -97,7 +97,7 @@ public class SelectLevelPanel : BasePanel
             levelItems[i].ShowAnim();
         }
 
-        MonoSingletonBase<UIBackGroundController>.Instance.SetBackGround(GetPageBgName(chapterID));
+        UIBackGroundController.Instance.SetBackGround(GetPageBgName(chapterID));
 
         freeLevelEffect.SetActive(false);
         commonLevelEffect.SetActive(false);
@@ -149,8 +149,8 @@ public class SelectLevelPanel : BasePanel
         RefreshLevelItem(tabIndex);
         // The chosen page is saved so the next Show reopens it instead of jumping to the latest
         // chapter.
-        MonoSingletonBase<PublicSceneObj>.Instance.levelOldPageID = tabIndex;
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.action_change_chapter);
+        PublicSceneObj.Instance.levelOldPageID = tabIndex;
+        AdManager.Instance.PlayerAD(AdType.action_change_chapter);
     }
 
     /// <summary>
@@ -159,7 +159,7 @@ public class SelectLevelPanel : BasePanel
     /// </summary>
     int GetCurChapterMaxLevelSlot(int chapterID)
     {
-        int maxLevelID = SingletonBase<PlayerData>.Instance.GetMaxUnlockLevelID();
+        int maxLevelID = PlayerData.Instance.GetMaxUnlockLevelID();
         int maxChapterID = maxLevelID / 100;
         if (chapterID < maxChapterID)
         {

@@ -25,21 +25,21 @@ public class SettingPanel : BasePanel
     {
         base.Init();
         //初始化声音大小
-        musicSlider.value = SingletonBase<SettingData>.Instance.settingData.musicVol;
-        soundSlider.value = SingletonBase<SettingData>.Instance.settingData.soundVol;
-        sensitiveSlider.value = SingletonBase<SettingData>.Instance.Sensitive;
+        musicSlider.value = SettingData.Instance.settingData.musicVol;
+        soundSlider.value = SettingData.Instance.settingData.soundVol;
+        sensitiveSlider.value = SettingData.Instance.Sensitive;
 
         // Only the toggle matching the saved quality is switched on. The toggles presumably share
         // a group, so the others turn off.
-        if (SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.High)
+        if (SettingData.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.High)
         {
             highToggle.isOn = true;
         }
-        if (SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.Mid)
+        if (SettingData.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.Mid)
         {
             midToggle.isOn = true;
         }
-        if (SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.Low)
+        if (SettingData.Instance.PlayerSettingQualityLevel == DevicesQualityLevel.Low)
         {
             lowToggle.isOn = true;
         }
@@ -53,28 +53,28 @@ public class SettingPanel : BasePanel
     public override void Show()
     {
         base.Show();
-        title.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("设置");
-        soundName.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("音效");
-        musicName.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("音乐");
+        title.text = LocalizationManager.Instance.GetText("设置");
+        soundName.text = LocalizationManager.Instance.GetText("音效");
+        musicName.text = LocalizationManager.Instance.GetText("音乐");
 
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.SettingPanel_Show);
+        AdManager.Instance.PlayerAD(AdType.SettingPanel_Show);
     }
 
     public override void OnResume()
     {
         base.OnResume();
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.SettingPanel_Show);
+        AdManager.Instance.PlayerAD(AdType.SettingPanel_Show);
     }
 
     public override void Hide()
     {
         base.Hide();
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.SettingPanel_Hide);
+        AdManager.Instance.PlayerAD(AdType.SettingPanel_Hide);
     }
 
     public void CloseBtnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.HidePanel();
+        UIManager.Instance.HidePanel();
     }
 
     /// <summary>
@@ -84,13 +84,13 @@ public class SettingPanel : BasePanel
     public void OnSoundSliderValueChange(float value)
     {
         AudioManager.Instance.SoundVolume = soundSlider.value;
-        SingletonBase<SettingData>.Instance.settingData.soundVol = soundSlider.value;
+        SettingData.Instance.settingData.soundVol = soundSlider.value;
     }
 
     public void OnMusicSliderValueChange(float value)
     {
         AudioManager.Instance.MusicVolume = musicSlider.value;
-        SingletonBase<SettingData>.Instance.settingData.musicVol = musicSlider.value;
+        SettingData.Instance.settingData.musicVol = musicSlider.value;
     }
 
     /// <summary>
@@ -101,7 +101,7 @@ public class SettingPanel : BasePanel
     {
         if (v == true)
         {
-            SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.High;
+            SettingData.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.High;
         }
     }
 
@@ -109,7 +109,7 @@ public class SettingPanel : BasePanel
     {
         if (v == true)
         {
-            SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.Mid;
+            SettingData.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.Mid;
         }
     }
 
@@ -117,12 +117,12 @@ public class SettingPanel : BasePanel
     {
         if (v == true)
         {
-            SingletonBase<SettingData>.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.Low;
+            SettingData.Instance.PlayerSettingQualityLevel = DevicesQualityLevel.Low;
         }
     }
 
     public void OnSensitiveValueChange(float v)
     {
-        SingletonBase<SettingData>.Instance.Sensitive = v;
+        SettingData.Instance.Sensitive = v;
     }
 }

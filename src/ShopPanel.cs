@@ -37,10 +37,10 @@ public class ShopPanel : BasePanel
     public override void Init()
     {
         base.Init();
-        List<string> idLists = SingletonBase<GiftData>.Instance.GetIDList();
+        List<string> idLists = GiftData.Instance.GetIDList();
         for (int i = 0; i < idLists.Count; i++)
         {
-            GameObject itemObj = MonoSingletonBase<ResourcesManager>.Instance.LoadUIItem("GiftItem");
+            GameObject itemObj = ResourcesManager.Instance.LoadUIItem("GiftItem");
             GiftItem giftItem = itemObj.GetComponent<GiftItem>();
             giftItem.Init(int.Parse(idLists[i]));
             giftItem.transform.SetParent(itemContainer);

@@ -10,12 +10,12 @@ public class StartGamePanel : BasePanel
     public override void Show()
     {
         base.Show();
-        tip.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("StartGameTip");
+        tip.text = LocalizationManager.Instance.GetText("StartGameTip");
     }
 
     public void StartGameBtnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.HidePanel();
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.GameUIPanel);
+        UIManager.Instance.HidePanel();
+        UIManager.Instance.ShowPanel(PanelType.GameUIPanel);
     }
 }

@@ -41,7 +41,7 @@ public class TraceUI : MonoBehaviour
         string time = "很久";
         // Under 10 time units uses the newest label, under 30 the middle one, and anything else
         // the oldest.
-        float age = MonoSingletonBase<GameData>.Instance.gameTime - gameTime;
+        float age = GameData.Instance.gameTime - gameTime;
         if (age < 10)
             time = "刚刚";
         else if (age < 30)
@@ -58,9 +58,9 @@ public class TraceUI : MonoBehaviour
         transform.localScale = Vector3.one * 0.01f;
 
         bg.sprite = traceType == TraceType.BloodStain ?
-            MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "xueji") :
-            MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "zuji");
-        dinosaurName.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText(SingletonBase<EnemyAnimalData>.Instance.GetName(enemyAnimal.id));
+            AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "xueji") :
+            AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "zuji");
+        dinosaurName.text = LocalizationManager.Instance.GetText(EnemyAnimalData.Instance.GetName(enemyAnimal.id));
     }
 
     public void PosUpdate(float dt)

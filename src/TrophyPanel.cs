@@ -66,58 +66,58 @@ public class TrophyPanel : BasePanel
         base.Show();
         GameMgr.Instance.GamePause();
         GameMgr.Instance.ShowFog(false);
-        topTitle.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("战利品");
-        deadlyReasonTitle.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("致死原因");
-        rewardTitle.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("任务奖励");
-        gradeTitle.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("评分");
+        topTitle.text = LocalizationManager.Instance.GetText("战利品");
+        deadlyReasonTitle.text = LocalizationManager.Instance.GetText("致死原因");
+        rewardTitle.text = LocalizationManager.Instance.GetText("任务奖励");
+        gradeTitle.text = LocalizationManager.Instance.GetText("评分");
 
-        huntDifficultName.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("稀有度");
-        integrityRungsName.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("完整度");
-        fenStr = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("分");
-        totalStr = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("总评分");
+        huntDifficultName.text = LocalizationManager.Instance.GetText("稀有度");
+        integrityRungsName.text = LocalizationManager.Instance.GetText("完整度");
+        fenStr = LocalizationManager.Instance.GetText("分");
+        totalStr = LocalizationManager.Instance.GetText("总评分");
 
 
 
 
         SetInfo();
         ShowAnimation();
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.click_pick_up);
+        AdManager.Instance.PlayerAD(AdType.click_pick_up);
 
-        LorbetraSdkUtil.GetInstance().LogEvent("UI_Prey", new Dictionary<string, string> { { "levelID", SingletonBase<PlayerData>.Instance.CurSelectLevelId.ToString() } });
+        LorbetraSdkUtil.GetInstance().LogEvent("UI_Prey", new Dictionary<string, string> { { "levelID", PlayerData.Instance.CurSelectLevelId.ToString() } });
     }
 
     public override void OnResume()
     {
         base.OnResume();
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.click_pick_up);
+        AdManager.Instance.PlayerAD(AdType.click_pick_up);
     }
 
     private void SetInfo()
     {
         animalID = curKillAnimalRecord.animalId;
-        huntDifficultScore = MonoSingletonBase<DataManager>.Instance.GetDinosaurRarityGrade(curKillAnimalRecord.animalId, curKillAnimalRecord.animalLv);
-        integrityRungsScore = MonoSingletonBase<DataManager>.Instance.GetDinosaurIntegrityGrade(curKillAnimalRecord.IntegrityRungs);
+        huntDifficultScore = DataManager.Instance.GetDinosaurRarityGrade(curKillAnimalRecord.animalId, curKillAnimalRecord.animalLv);
+        integrityRungsScore = DataManager.Instance.GetDinosaurIntegrityGrade(curKillAnimalRecord.IntegrityRungs);
         quickHuntScore = Mathf.FloorToInt(curKillAnimalRecord.quickHuntGrade);
-        int maxLevel = SingletonBase<EnemyAnimalData>.Instance.GetMaxLevel(curKillAnimalRecord.animalId.ToString());
-        totalScore = MonoSingletonBase<DataManager>.Instance.GetTotalScore(curKillAnimalRecord.animalLv, maxLevel, quickHuntScore, integrityRungsScore);
-        BadgeType badgeType = MonoSingletonBase<DataManager>.Instance.GetBadgeType(totalScore);
+        int maxLevel = EnemyAnimalData.Instance.GetMaxLevel(curKillAnimalRecord.animalId.ToString());
+        totalScore = DataManager.Instance.GetTotalScore(curKillAnimalRecord.animalLv, maxLevel, quickHuntScore, integrityRungsScore);
+        BadgeType badgeType = DataManager.Instance.GetBadgeType(totalScore);
 
 
         if (curKillAnimalRecord.deadType == DeadType.KillByBleed)
         {
-            hitDesc.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText(string.Format("DeadReason_{0}", curKillAnimalRecord.deadType));
+            hitDesc.text = LocalizationManager.Instance.GetText(string.Format("DeadReason_{0}", curKillAnimalRecord.deadType));
         }
         else
         {
-            hitDesc.text = SingletonMonoBehaviour<LocalizationManager>.Instance.GetText(string.Format("DeadReason_{0}_{1}", curKillAnimalRecord.deadType, curKillAnimalRecord.hitPartType));
+            hitDesc.text = LocalizationManager.Instance.GetText(string.Format("DeadReason_{0}_{1}", curKillAnimalRecord.deadType, curKillAnimalRecord.hitPartType));
         }
 
-        huntDifficultText.text = MonoSingletonBase<DataManager>.Instance.GetDinosaurRarityText(curKillAnimalRecord.animalId, curKillAnimalRecord.animalLv);
+        huntDifficultText.text = DataManager.Instance.GetDinosaurRarityText(curKillAnimalRecord.animalId, curKillAnimalRecord.animalLv);
         huntDifficultGradeText.text = "+" + huntDifficultScore + fenStr;
-        integrityRungsText.text = MonoSingletonBase<DataManager>.Instance.GetDinosauriIntegrityText(curKillAnimalRecord.IntegrityRungs);
+        integrityRungsText.text = DataManager.Instance.GetDinosauriIntegrityText(curKillAnimalRecord.IntegrityRungs);
         integrityRungsGradeText.text = integrityRungsScore + "%";
         quickHuntGradeText.text = quickHuntScore + "%";
-        quickHuntText.text = MonoSingletonBase<DataManager>.Instance.GetQuickHuntGradeText(curKillAnimalRecord.quickHuntGrade);
+        quickHuntText.text = DataManager.Instance.GetQuickHuntGradeText(curKillAnimalRecord.quickHuntGrade);
         coinText.text = curKillAnimalRecord.coinReward.ToString();
         expText.text = curKillAnimalRecord.expReward.ToString();
         totalScoreText.text = string.Format("{0}    {1}", totalStr, totalScore);
@@ -130,13 +130,13 @@ public class TrophyPanel : BasePanel
         }
         else
         {
-            badgeImage.sprite = MonoSingletonBase<DataManager>.Instance.GetBadgeSprite(badgeType);
-            badgeText.text = MonoSingletonBase<DataManager>.Instance.GetBadgeText(badgeType);
+            badgeImage.sprite = DataManager.Instance.GetBadgeSprite(badgeType);
+            badgeText.text = DataManager.Instance.GetBadgeText(badgeType);
             badgeImage.gameObject.SetActive(true);
             badgeText.gameObject.SetActive(true);
         }
 
-        MonoSingletonBase<UIModelController>.Instance.SelectAnimal(animalID, curKillAnimalRecord);
+        UIModelController.Instance.SelectAnimal(animalID, curKillAnimalRecord);
     }
     private void ShowAnimation()
     {
@@ -162,7 +162,7 @@ public class TrophyPanel : BasePanel
         badgeImage.transform.localScale = Vector3.one * 5;
         badgeImage.transform.DOScale(Vector3.one, 0.3f)
             .OnStart(() => { badgeImage.gameObject.SetActive(badgeText.gameObject.activeSelf); })
-             .OnComplete(() => { MonoSingletonBase<UIPSPool>.Instance.PlayPS(new UIPSParam("TX_UI_over", 1, badgeImage.transform)); })
+             .OnComplete(() => { UIPSPool.Instance.PlayPS(new UIPSParam("TX_UI_over", 1, badgeImage.transform)); })
             .SetEase(Ease.InExpo)
             .SetDelay(1.5f);
 
@@ -237,13 +237,13 @@ public class TrophyPanel : BasePanel
     public override void Hide()
     {
         base.Hide();
-        MonoSingletonBase<PopUpManager>.Instance.ShowPopUpTip(PopUpType.Exp, curKillAnimalRecord.expReward.ToString(), curAnimal.transform.position);
-        MonoSingletonBase<PopUpManager>.Instance.ShowPopUpTip(PopUpType.Coin, curKillAnimalRecord.coinReward.ToString(), curAnimal.transform.position);
-        SingletonBase<PlayerData>.Instance.Coin += curKillAnimalRecord.coinReward;
-        SingletonBase<PlayerData>.Instance.Exp += curKillAnimalRecord.expReward;
+        PopUpManager.Instance.ShowPopUpTip(PopUpType.Exp, curKillAnimalRecord.expReward.ToString(), curAnimal.transform.position);
+        PopUpManager.Instance.ShowPopUpTip(PopUpType.Coin, curKillAnimalRecord.coinReward.ToString(), curAnimal.transform.position);
+        PlayerData.Instance.Coin += curKillAnimalRecord.coinReward;
+        PlayerData.Instance.Exp += curKillAnimalRecord.expReward;
         GameMgr.Instance.GameResume();
         GameMgr.Instance.ShowFog(true);
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.TrophyPanel_Hide);
+        AdManager.Instance.PlayerAD(AdType.TrophyPanel_Hide);
         curAnimal.WaitForReborn();
 
         GameUIPanel.Instance.SetCheckTrophyBtnState(false);
@@ -257,6 +257,6 @@ public class TrophyPanel : BasePanel
 
     public void CloseBtnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.HidePanel();
+        UIManager.Instance.HidePanel();
     }
 }

@@ -31,7 +31,7 @@ public class UIBackGroundController : MonoSingletonBase<UIBackGroundController>
 
     public void SetBackGround(string spriteName)
     {
-        BgImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.BigUIAtlas, spriteName);
+        BgImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.BigUIAtlas, spriteName);
     }
 
     public void SetBgImageState(bool state)

@@ -56,7 +56,7 @@ public class UIManager : MonoSingletonBase<UIManager>
             layerDict[layerType] = GameObject.Find("UICanvas/" + layerType.ToString()).transform;
         }
 
-        MonoSingletonBase<UIModelController>.Instance.Init();
+        UIModelController.Instance.Init();
 
         bool isUIScene = SceneManager.GetActiveScene().name == "UIScene";
         List<UIPanelStruct> loadList = config[isUIScene ? "UIScene" : "GameScene"];
@@ -86,7 +86,7 @@ public class UIManager : MonoSingletonBase<UIManager>
             yield return null;
         }
         // 首个面板，再打开关卡返回时要打开的面板（用过就清掉）
-        PublicSceneObj publicSceneObj = MonoSingletonBase<PublicSceneObj>.Instance;
+        PublicSceneObj publicSceneObj = PublicSceneObj.Instance;
         ShowPanel(publicSceneObj.FirstShowPanel);
         PanelType returnPanel = publicSceneObj.ReturnShowPanel;
         publicSceneObj.ReturnShowPanel = PanelType.None;
@@ -101,7 +101,7 @@ public class UIManager : MonoSingletonBase<UIManager>
     /// </summary>
     private void LoadPanel(PanelType panelType)
     {
-        GameObject panelObj = MonoSingletonBase<ResourcesManager>.Instance.LoadUIPanel(panelType.ToString());
+        GameObject panelObj = ResourcesManager.Instance.LoadUIPanel(panelType.ToString());
         panelObj.name = panelType.ToString();
         panelObj.transform.SetParent(layerDict[GetLayerType(panelType)]);
         BasePanel panel = panelObj.GetComponent<BasePanel>();
@@ -139,7 +139,7 @@ public class UIManager : MonoSingletonBase<UIManager>
         // 引导层只是盖在上面，不换模型；模型要在面板Show之前切，面板Show里会选模型
         if (layerType != PanelLayerType.Guide)
         {
-            MonoSingletonBase<UIModelController>.Instance.Show(panelType);
+            UIModelController.Instance.Show(panelType);
         }
         if (layerType == PanelLayerType.None)
         {
@@ -194,7 +194,7 @@ public class UIManager : MonoSingletonBase<UIManager>
         BasePanel curPanel = panelDict[curUIPanelType];
         if (topLayerType != PanelLayerType.Guide)
         {
-            MonoSingletonBase<UIModelController>.Instance.Show(curUIPanelType);
+            UIModelController.Instance.Show(curUIPanelType);
         }
         if (topLayerType == PanelLayerType.None)
         {
@@ -210,7 +210,7 @@ public class UIManager : MonoSingletonBase<UIManager>
                 ShowInfoPanel();
             }
         }
-        else if (MonoSingletonBase<DataManager>.Instance.IsPopUpResumePanel(curUIPanelType))
+        else if (DataManager.Instance.IsPopUpResumePanel(curUIPanelType))
         {
             curPanel.OnResume();
         }
@@ -224,12 +224,12 @@ public class UIManager : MonoSingletonBase<UIManager>
         string backGroundName = panelStructDict[panelType].backGroundName;
         if (string.IsNullOrEmpty(backGroundName))
         {
-            MonoSingletonBase<UIBackGroundController>.Instance.SetBgImageState(false);
+            UIBackGroundController.Instance.SetBgImageState(false);
         }
         else
         {
-            MonoSingletonBase<UIBackGroundController>.Instance.SetBackGround(backGroundName);
-            MonoSingletonBase<UIBackGroundController>.Instance.SetBgImageState(true);
+            UIBackGroundController.Instance.SetBackGround(backGroundName);
+            UIBackGroundController.Instance.SetBgImageState(true);
         }
     }
 
@@ -252,7 +252,7 @@ public class UIManager : MonoSingletonBase<UIManager>
     {
         if (waitPanel == null)
         {
-            waitPanel = MonoSingletonBase<ResourcesManager>.Instance.LoadUIPanel("WaitPanel");
+            waitPanel = ResourcesManager.Instance.LoadUIPanel("WaitPanel");
             waitPanel.name = "WaitPanel";
             waitPanel.transform.SetParent(layerDict[PanelLayerType.Guide]);
         }

@@ -39,7 +39,7 @@ public class UIModelController : MonoSingletonBase<UIModelController>
     }
     private void CreateUIModel()
     {
-        GameObject[] prefabs = MonoSingletonBase<ResourcesManager>.Instance.LoadAllUIModel();
+        GameObject[] prefabs = ResourcesManager.Instance.LoadAllUIModel();
         for (int i = 0; i < prefabs.Length; i++)
         {
             GameObject hunter = Instantiate(prefabs[i]);
@@ -61,7 +61,7 @@ public class UIModelController : MonoSingletonBase<UIModelController>
     }
     private void CreateGunModel()
     {
-        GameObject[] prefabs = MonoSingletonBase<ResourcesManager>.Instance.LoadAllUIGun();
+        GameObject[] prefabs = ResourcesManager.Instance.LoadAllUIGun();
         for (int i = 0; i < prefabs.Length; i++)
         {
             GameObject gun = Instantiate(prefabs[i]);
@@ -83,7 +83,7 @@ public class UIModelController : MonoSingletonBase<UIModelController>
     }
     private void CreateAnimalModel()
     {
-        GameObject[] prefabs = MonoSingletonBase<ResourcesManager>.Instance.LoadAllUIAnimalModel();
+        GameObject[] prefabs = ResourcesManager.Instance.LoadAllUIAnimalModel();
         for (int i = 0; i < prefabs.Length; i++)
         {
             GameObject animal = Instantiate(prefabs[i]);
@@ -156,7 +156,7 @@ public class UIModelController : MonoSingletonBase<UIModelController>
     {
         // Any gun that lacks a model stays hidden after this, since everything is hidden first.
         HideAllModel();
-        string name = SingletonBase<GunData>.Instance.GetPrefabName(gunID);
+        string name = GunData.Instance.GetPrefabName(gunID);
         GameObject model;
         modelDict.TryGetValue(name, out model);
         if (model != null) model.SetActive(true);
@@ -164,7 +164,7 @@ public class UIModelController : MonoSingletonBase<UIModelController>
     public void SelectAnimal(int animalID, KillAnimalRecord param = null)
     {
         HideAllModel();
-        string name = SingletonBase<EnemyAnimalData>.Instance.GetPrefabName(animalID.ToString());
+        string name = EnemyAnimalData.Instance.GetPrefabName(animalID.ToString());
         GameObject model;
         modelDict.TryGetValue(name, out model);
         if (model != null)

@@ -160,7 +160,7 @@ public class WeaponPanel : BasePanel
     {
         // The 3D model is updated even for the same gun; the rest runs only when the selection
         // changes.
-        MonoSingletonBase<UIModelController>.Instance.SelectGun(gunID);
+        UIModelController.Instance.SelectGun(gunID);
         if (curGunID == gunID)
         {
             return;

@@ -69,9 +69,9 @@ namespace PayBuild
 
             payIndex = PayIndex;
 
-            Debug.Log("Pay " + SingletonBase<GiftData>.Instance.GetPayCode(PayIndex) + " " + SingletonBase<GiftData>.Instance.GetDesc(PayIndex));
+            Debug.Log("Pay " + GiftData.Instance.GetPayCode(PayIndex) + " " + GiftData.Instance.GetDesc(PayIndex));
 
-            MonoSingletonBase<UIManager>.Instance.ShowWaitPanel();
+            UIManager.Instance.ShowWaitPanel();
 
             if (BuildSetting.Instance.isFree)
             {
@@ -79,13 +79,13 @@ namespace PayBuild
                 return;
             }
 
-            androidJO.Call("Pay", SingletonBase<GiftData>.Instance.GetPayCode(PayIndex), gameObject.name, "CallBack");
+            androidJO.Call("Pay", GiftData.Instance.GetPayCode(PayIndex), gameObject.name, "CallBack");
         }
 
         public void CallBack(string result)
         {
             Debug.Log("Pay CallBack " + result);
-            MonoSingletonBase<UIManager>.Instance.HideWaitPanel();
+            UIManager.Instance.HideWaitPanel();
             if (payCallBack != null)
             {
                 payCallBack(result.CompareTo("Success") == 0);
@@ -95,7 +95,7 @@ namespace PayBuild
             {
                 try
                 {
-                    androidJO.Call("PayEvent", SingletonBase<GiftData>.Instance.GetGiftPrice(payIndex), 1.0f, 1);
+                    androidJO.Call("PayEvent", GiftData.Instance.GetGiftPrice(payIndex), 1.0f, 1);
                 }
                 catch (System.Exception)
                 {
@@ -108,7 +108,7 @@ namespace PayBuild
 
             }
 
-            SingletonBase<PlayerData>.Instance.SaveData();
+            PlayerData.Instance.SaveData();
 
             payIndex = 0;
             payingName = string.Empty;

@@ -6,8 +6,8 @@ using Xunit;
 /// </summary>
 public class AfterKillTests : EngineTest
 {
-    private static UIManager UI { get { return MonoSingletonBase<UIManager>.Instance; } }
-    private static PlayerData Player { get { return SingletonBase<PlayerData>.Instance; } }
+    private static UIManager UI { get { return UIManager.Instance; } }
+    private static PlayerData Player { get { return PlayerData.Instance; } }
 
     /// <summary>Starts the game on a save with the tutorial done and enters the level's hunt.</summary>
     private static void StartHunt(int levelId)
@@ -23,7 +23,7 @@ public class AfterKillTests : EngineTest
 
     private static EnemyAnimal Animal(int index)
     {
-        return MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList()[index];
+        return AnimalMgr.Instance.GetEnemyAnimalList()[index];
     }
 
     /// <summary>One bullet of the hunter's first gun hitting the part, as the bullet's ray hit calls it.</summary>
@@ -32,7 +32,7 @@ public class AfterKillTests : EngineTest
         GameObject bulletObj = new GameObject("Bullet");
         bulletObj.SetActive(false);
         AS_Bullet bullet = bulletObj.AddComponent<AS_Bullet>();
-        bullet.gunData = SingletonBase<GunData>.Instance.GetGunDataParam(11);
+        bullet.gunData = GunData.Instance.GetGunDataParam(11);
         animal.GetComponentInChildren<T>().OnHit(new RaycastHit(), bullet);
     }
 
@@ -69,7 +69,7 @@ public class AfterKillTests : EngineTest
         Assert.Equal("95%", trophy.integrityRungsGradeText.text);
         Assert.Equal("100%", trophy.quickHuntGradeText.text);
         Assert.EndsWith(" 512", trophy.totalScoreText.text);
-        Assert.Equal(MonoSingletonBase<DataManager>.Instance.GetBadgeText(BadgeType.Bronze), trophy.badgeText.text);
+        Assert.Equal(DataManager.Instance.GetBadgeText(BadgeType.Bronze), trophy.badgeText.text);
         Assert.True(trophy.badgeImage.gameObject.activeSelf);
 
         trophy.CloseBtnClick();
@@ -81,7 +81,7 @@ public class AfterKillTests : EngineTest
         // the corpse sinks for 8 s, then (no respawn in this level) goes back to the pool
         GameDriver.Step(250);
         Assert.False(animal.gameObject.activeSelf);
-        Assert.DoesNotContain(animal, MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList());
+        Assert.DoesNotContain(animal, AnimalMgr.Instance.GetEnemyAnimalList());
     }
 
     [Fact]
@@ -119,7 +119,7 @@ public class AfterKillTests : EngineTest
         pause.ContinueBtnClick();
         // its one target killed, a free level goes on
         Kill(Animal(0));
-        Assert.False(MonoSingletonBase<GameData>.Instance.isConclusion);
+        Assert.False(GameData.Instance.isConclusion);
 
         GameUIPanel.Instance.PauseBtnClick();
         GameDriver.Step();
@@ -195,7 +195,7 @@ public class AfterKillTests : EngineTest
         GameDriver.Open<LevelEndPanel>().RestartBtnClick();
         GameDriver.StepUntil(() => GameDriver.Open<StartGamePanel>() != null && !LoadingPanel.Instance.gameObject.activeSelf);
         Assert.Equal(0, Player.playerData.levelMissionInfo.targetAnimalParams[0].curKillAnimalCount);
-        Assert.Equal(3, MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList().Count);
+        Assert.Equal(3, AnimalMgr.Instance.GetEnemyAnimalList().Count);
 
         GameDriver.Open<StartGamePanel>().StartGameBtnClick();
         GameDriver.Step();
@@ -209,8 +209,8 @@ public class AfterKillTests : EngineTest
     [Fact]
     public void ScoresAreClampedAndFlooredAndTheirWordsChangeAtTheBandEdges()
     {
-        DataManager data = MonoSingletonBase<DataManager>.Instance;
-        LocalizationManager words = SingletonMonoBehaviour<LocalizationManager>.Instance;
+        DataManager data = DataManager.Instance;
+        LocalizationManager words = LocalizationManager.Instance;
         Assert.Equal(100, data.GetDinosaurIntegrityGrade(120f));
         Assert.Equal(0, data.GetDinosaurIntegrityGrade(-5f));
         Assert.Equal(89, data.GetDinosaurIntegrityGrade(89.9f));
@@ -241,7 +241,7 @@ public class AfterKillTests : EngineTest
         Assert.Equal("90%", trophy.integrityRungsGradeText.text);
         Assert.False(trophy.badgeImage.gameObject.activeSelf);
         Assert.False(trophy.badgeText.gameObject.activeSelf);
-        Assert.Equal(SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("DeadReason_KillByBullet_Body"), trophy.hitDesc.text);
+        Assert.Equal(LocalizationManager.Instance.GetText("DeadReason_KillByBullet_Body"), trophy.hitDesc.text);
         trophy.CloseBtnClick();
 
         // two tail shots leave 4 hp: the first bleeding tick kills
@@ -252,7 +252,7 @@ public class AfterKillTests : EngineTest
         GameDriver.Step(65);
         Assert.True(bleeding.isDead);
         trophy = OpenTrophy(bleeding);
-        Assert.Equal(SingletonMonoBehaviour<LocalizationManager>.Instance.GetText("DeadReason_KillByBleed"), trophy.hitDesc.text);
-        Assert.Equal(DeadType.KillByBleed, MonoSingletonBase<GameData>.Instance.killAnimalList[1].deadType);
+        Assert.Equal(LocalizationManager.Instance.GetText("DeadReason_KillByBleed"), trophy.hitDesc.text);
+        Assert.Equal(DeadType.KillByBleed, GameData.Instance.killAnimalList[1].deadType);
     }
 }

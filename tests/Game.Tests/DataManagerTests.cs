@@ -5,7 +5,7 @@ public class DataManagerTests : EngineTest
     [Fact]
     public void BadgeThresholdsIncludeTheUpperEdgeOfEachBand()
     {
-        DataManager dm = MonoSingletonBase<DataManager>.Instance;
+        DataManager dm = DataManager.Instance;
         Assert.Equal(BadgeType.None, dm.GetBadgeType(400));
         Assert.Equal(BadgeType.Bronze, dm.GetBadgeType(400.5f));
         Assert.Equal(BadgeType.Bronze, dm.GetBadgeType(600));

@@ -9,12 +9,12 @@ public class FrameworkTests : EngineTest
     [Fact]
     public void PanelsStackAndTheMenuUnderAFullPanelResumes()
     {
-        SingletonBase<PlayerData>.Instance.SetGuideActive(false);
-        SingletonBase<PlayerData>.Instance.SaveData();
+        PlayerData.Instance.SetGuideActive(false);
+        PlayerData.Instance.SaveData();
         ResetPlainSingletons();
         MainUIPanel main = GameDriver.StartToMainMenu();
         InfoPanel info = GameDriver.Open<InfoPanel>();
-        UIManager ui = MonoSingletonBase<UIManager>.Instance;
+        UIManager ui = UIManager.Instance;
         Assert.True(main.weaponRedPoint.activeSelf);
 
         main.WeaponBtnClick();
@@ -44,7 +44,7 @@ public class FrameworkTests : EngineTest
     [Fact]
     public void TimedTasksFireOnceOrRepeatAndWaitWhilePaused()
     {
-        TimeManager timer = MonoSingletonBase<TimeManager>.Instance;
+        TimeManager timer = TimeManager.Instance;
         int once = 0, repeats = 0;
         float left = -1f;
         timer.AddTimeTask(0.5f, false, () => once++, t => left = t);
@@ -89,8 +89,8 @@ public class FrameworkTests : EngineTest
     public void ARewardedAdReportsWatchedToTheCallersCallback()
     {
         bool? watched = null;
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.coinGift, ok => watched = ok);
-        MonoSingletonBase<AdManager>.Instance.PlayerAD(AdType.open_home_page);
+        AdManager.Instance.PlayerAD(AdType.coinGift, ok => watched = ok);
+        AdManager.Instance.PlayerAD(AdType.open_home_page);
         GameDriver.Step(2);
         Assert.True(watched);
     }

@@ -49,7 +49,7 @@ public static class GameDriver
         Open<MainUIPanel>().SelectLevelBtnClick();
         Step();
         LevelInfoPanel.Instance.SetData(levelId);
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.LevelInfoPanel);
+        UIManager.Instance.ShowPanel(PanelType.LevelInfoPanel);
         Step();
         LevelInfoPanel.Instance.StartBtnClick();
         StepUntil(() => Open<StartGamePanel>() != null && !LoadingPanel.Instance.gameObject.activeSelf);

@@ -9,7 +9,7 @@ public class GuideTests : EngineTest
     private static GuideDataParam SavedGuide()
     {
         ResetPlainSingletons();
-        return SingletonBase<PlayerData>.Instance.playerData.guideInfo;
+        return PlayerData.Instance.playerData.guideInfo;
     }
 
     [Fact]
@@ -20,14 +20,14 @@ public class GuideTests : EngineTest
         Assert.Equal(101, guide.curGuideId);
         guide.BgBtnClick();
         GameDriver.Step();
-        Assert.Equal(PanelType.SelectLevelPanel, MonoSingletonBase<UIManager>.Instance.curUIPanelType);
+        Assert.Equal(PanelType.SelectLevelPanel, UIManager.Instance.curUIPanelType);
         Assert.Equal(102, guide.curGuideId);
         // step 102 waits for a tap on its highlighted level
         guide.BgBtnClick();
         Assert.Equal(102, guide.curGuideId);
         guide.TargetBtnClick();
         GameDriver.Step();
-        Assert.Equal(PanelType.LevelInfoPanel, MonoSingletonBase<UIManager>.Instance.curUIPanelType);
+        Assert.Equal(PanelType.LevelInfoPanel, UIManager.Instance.curUIPanelType);
         guide.BgBtnClick();
         GameDriver.StepUntil(() => GameDriver.Open<StartGamePanel>() != null && !LoadingPanel.Instance.gameObject.activeSelf);
 
@@ -48,13 +48,13 @@ public class GuideTests : EngineTest
 
         // saved: the battle guide done and step 106's award
         Assert.True(SavedGuide().firstEnterGame);
-        Assert.Equal(1000, SingletonBase<PlayerData>.Instance.Coin);
+        Assert.Equal(1000, PlayerData.Instance.Coin);
     }
 
     [Fact]
     public void TraceAndTrophyGuidesPopUpOnceAndPauseTheHunt()
     {
-        PlayerData player = SingletonBase<PlayerData>.Instance;
+        PlayerData player = PlayerData.Instance;
         player.SetGuideActive(false);
         player.playerData.guideInfo.firstShowTraceGuide = false;
         player.playerData.guideInfo.firstShowTrophyGuide = false;
@@ -65,7 +65,7 @@ public class GuideTests : EngineTest
         GameDriver.Step();
 
         // near a dinosaur, it is heard within half a second
-        EnemyAnimal animal = MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList()[0];
+        EnemyAnimal animal = AnimalMgr.Instance.GetEnemyAnimalList()[0];
         FPSController.Instance.transform.position = animal.transform.position + new Vector3(10f, 0f, 0f);
         GameDriver.StepUntil(() => GameDriver.Open<DinosaurTraceGuidePanel>() != null, 30);
         Assert.Equal(GameMgr.State.Pause, GameMgr.Instance.gameState);
@@ -80,7 +80,7 @@ public class GuideTests : EngineTest
         GameDriver.Open<DinosaurTrophyGuidePanel>().CloseBtnClick();
         GameDriver.Step();
 
-        AfterKillTests.Kill(MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList()[0]);
+        AfterKillTests.Kill(AnimalMgr.Instance.GetEnemyAnimalList()[0]);
         GameDriver.Step(60);
         Assert.Null(GameDriver.Open<DinosaurTrophyGuidePanel>());
         Assert.Null(GameDriver.Open<DinosaurTraceGuidePanel>());

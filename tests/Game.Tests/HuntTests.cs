@@ -9,8 +9,8 @@ public class HuntTests : EngineTest
 {
     private static GameUIPanel StartHunt(int levelId)
     {
-        SingletonBase<PlayerData>.Instance.SetGuideActive(false);
-        SingletonBase<PlayerData>.Instance.SaveData();
+        PlayerData.Instance.SetGuideActive(false);
+        PlayerData.Instance.SaveData();
         ResetPlainSingletons();
         GameDriver.StartToMainMenu();
         GameDriver.EnterLevel(levelId).StartGameBtnClick();
@@ -20,7 +20,7 @@ public class HuntTests : EngineTest
 
     private static EnemyAnimal Animal(int i)
     {
-        return MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList()[i];
+        return AnimalMgr.Instance.GetEnemyAnimalList()[i];
     }
 
     /// <summary>Turns the view to the point by dragging the touch pad.</summary>
@@ -30,7 +30,7 @@ public class HuntTests : EngineTest
         Vector3 dir = target - eye.position;
         float yaw = Mathf.Atan2(dir.x, dir.z) * Mathf.Rad2Deg;
         float pitch = -Mathf.Atan2(dir.y, new Vector2(dir.x, dir.z).magnitude) * Mathf.Rad2Deg;
-        float k = FPSController.Instance.aimSpeed * SingletonBase<SettingData>.Instance.Sensitive;
+        float k = FPSController.Instance.aimSpeed * SettingData.Instance.Sensitive;
         ui.touchPad.onMove.Invoke(new Vector2(Turn(eye.eulerAngles.y, yaw) / k, -Turn(eye.eulerAngles.x, pitch) / k));
     }
 
@@ -63,19 +63,19 @@ public class HuntTests : EngineTest
     {
         GameUIPanel ui = StartHunt(101);
 
-        MapAnimalDataParam file = SingletonBase<LevelJsonData>.Instance.GetLevelData("101");
+        MapAnimalDataParam file = LevelJsonData.Instance.GetLevelData("101");
         Vector3 playerPos = FPSController.Instance.transform.position;
         Assert.Equal(new Vector2(file.playerPos.x, file.playerPos.z), new Vector2(playerPos.x, playerPos.z));
         Assert.Equal(0f, playerPos.y);
         List<MapAnimalSingleDataParam> spawns = file.AnimalGroupList[0].AnimalList;
-        Assert.Equal(spawns.Count, MonoSingletonBase<AnimalMgr>.Instance.GetEnemyAnimalList().Count);
+        Assert.Equal(spawns.Count, AnimalMgr.Instance.GetEnemyAnimalList().Count);
         for (int i = 0; i < spawns.Count; i++)
         {
             Assert.Equal("1", Animal(i).id);
             Assert.True(Vector3.Distance(spawns[i].pos, Animal(i).transform.position) < 0.01f);
         }
         Assert.Equal(GameMgr.State.Live, GameMgr.Instance.gameState);
-        Assert.Equal(PanelType.GameUIPanel, MonoSingletonBase<UIManager>.Instance.curUIPanelType);
+        Assert.Equal(PanelType.GameUIPanel, UIManager.Instance.curUIPanelType);
         Assert.Contains("(<color=red>0</color>/<color=green>2</color>)", ui.missionDescList[0].text);
         GameDriver.Step(30);
         Assert.Equal("19:59", ui.gameCountDownText.text);
@@ -133,7 +133,7 @@ public class HuntTests : EngineTest
 
         Shoot(ui, animal, new Vector3(0f, 1.1f, 0f));
         Assert.True(animal.isDead);
-        KillAnimalRecord kill = Assert.Single(MonoSingletonBase<GameData>.Instance.killAnimalList);
+        KillAnimalRecord kill = Assert.Single(GameData.Instance.killAnimalList);
         Assert.Equal(DeadType.KillByBullet, kill.deadType);
         Assert.Equal(50f, kill.expReward);
         Assert.Equal(100f, kill.coinReward);
@@ -229,7 +229,7 @@ public class HuntTests : EngineTest
         GameDriver.StepUntil(() => FPSController.Instance.isDead, 1500);
         Assert.Equal(GameMgr.State.End, GameMgr.Instance.gameState);
         GameDriver.Step(35);
-        Assert.Equal(PanelType.LevelEndPanel, MonoSingletonBase<UIManager>.Instance.curUIPanelType);
+        Assert.Equal(PanelType.LevelEndPanel, UIManager.Instance.curUIPanelType);
     }
 
     [Fact]
@@ -269,7 +269,7 @@ public class HuntTests : EngineTest
     [Fact]
     public void WithTheTraceSkillARoarNearbyPointsTheRadarsSoundArrowAtTheDinosaur()
     {
-        SingletonBase<PlayerData>.Instance.AddSkillPoint((int)SkillEffectType.All_TraceMapIconEnable);
+        PlayerData.Instance.AddSkillPoint((int)SkillEffectType.All_TraceMapIconEnable);
         GameUIPanel ui = StartHunt(101);
         // The radar sits in a corner of the HUD, away from the canvas's centre.
         ui.miniMapSystem.transform.position = new Vector3(-400f, 700f, 0f);

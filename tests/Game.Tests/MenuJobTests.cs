@@ -10,12 +10,12 @@ using Xunit;
 /// </summary>
 public class MenuJobTests : EngineTest
 {
-    static UIManager UI => MonoSingletonBase<UIManager>.Instance;
+    static UIManager UI => UIManager.Instance;
 
     /// <summary>Starts on a save with the guides done, level 8, 5000 coins and levels 101-103 open (103 never played).</summary>
     static MainUIPanel StartWith(Action<PlayerDataParam> edit = null)
     {
-        PlayerData data = SingletonBase<PlayerData>.Instance;
+        PlayerData data = PlayerData.Instance;
         data.SetGuideActive(false);
         data.playerData.playerInfo.playerLevel = 8;
         data.playerData.playerInfo.coin = 5000;
@@ -31,7 +31,7 @@ public class MenuJobTests : EngineTest
     {
         EngineHost.Quit();
         ResetPlainSingletons();
-        return SingletonBase<PlayerData>.Instance.playerData;
+        return PlayerData.Instance.playerData;
     }
 
     static T Open<T>(Func<T, bool> match) where T : Component
@@ -87,9 +87,9 @@ public class MenuJobTests : EngineTest
         GameDriver.Step(20);
         Assert.Equal(3, GameDriver.OpenCount<LevelInfoGunItem>()); // only the bought guns
         Open<LevelInfoGunItem>(g => g.curGunID == 12).OnItemClick();
-        Assert.Equal(new[] { 12, 21 }, SingletonBase<PlayerData>.Instance.GetCurEquippedGun());
+        Assert.Equal(new[] { 12, 21 }, PlayerData.Instance.GetCurEquippedGun());
         Open<LevelInfoGunItem>(g => g.curGunID == 21).OnItemClick(); // in the other slot: the two swap
-        Assert.Equal(new[] { 21, 12 }, SingletonBase<PlayerData>.Instance.GetCurEquippedGun());
+        Assert.Equal(new[] { 21, 12 }, PlayerData.Instance.GetCurEquippedGun());
         LevelInfoPanel.Instance.ExchangeGunBtnClick();
 
         Assert.Equal(new[] { 12, 21 }, Saved().WeaponInfo.equippedGunIDList);
@@ -104,7 +104,7 @@ public class MenuJobTests : EngineTest
         panel.ChangeTab(2);
         Open<GunItem>(g => g.gunID == 21).OnItemClick();
         panel.buyBtn.onClick.Invoke();
-        Assert.Equal(2000, SingletonBase<PlayerData>.Instance.Coin);
+        Assert.Equal(2000, PlayerData.Instance.Coin);
         Assert.Equal("装备", panel.buyBtnText.text);
         panel.buyBtn.onClick.Invoke();
         GameDriver.Step();
@@ -113,11 +113,11 @@ public class MenuJobTests : EngineTest
 
         Open<GunItem>(g => g.gunID == 23).OnItemClick(); // priced in the other type, paid with exp
         panel.buyBtn.onClick.Invoke();
-        Assert.Equal(50, SingletonBase<PlayerData>.Instance.Exp);
+        Assert.Equal(50, PlayerData.Instance.Exp);
 
         Open<GunItem>(g => g.gunID == 22).OnItemClick(); // 12000 coins: refused
         panel.buyBtn.onClick.Invoke();
-        Assert.False(SingletonBase<PlayerData>.Instance.GetGunIsBuy(22));
+        Assert.False(PlayerData.Instance.GetGunIsBuy(22));
         Assert.Equal("金币不足", TipsPanel.Instance.titleText.text);
         TipsPanel.Instance.SureClick();
         GameDriver.Step(2);
@@ -156,26 +156,26 @@ public class MenuJobTests : EngineTest
     {
         StartWith(d => d.rewardMissionInfo.rewardMissionInfoParams[0] = new RewardMissionInfoParam(MissionState.UnderWay, 1, 2, "0")).MissionBtnClick();
         GameDriver.Step();
-        RewardMissionInfoParam[] slots = SingletonBase<PlayerData>.Instance.playerData.rewardMissionInfo.rewardMissionInfoParams;
+        RewardMissionInfoParam[] slots = PlayerData.Instance.playerData.rewardMissionInfo.rewardMissionInfoParams;
         Assert.Equal(MissionState.UnderWay, slots[1].missionState); // level 8 opens slot 2: a mission is taken
         Assert.NotEqual(0, slots[1].missionID);
         Assert.Equal(MissionState.Lock, slots[2].missionState);
 
         slots[1].missionID = 2; // a bounty on any dinosaur
-        MonoSingletonBase<RewardMissionCheckManager>.Instance.MissionCheck(MissionType.Kill_Head, 1); // another mission type: counts for neither
-        MonoSingletonBase<RewardMissionCheckManager>.Instance.MissionCheck(MissionType.Kill_AllParts, 1); // the hunt's kill report
+        RewardMissionCheckManager.Instance.MissionCheck(MissionType.Kill_Head, 1); // another mission type: counts for neither
+        RewardMissionCheckManager.Instance.MissionCheck(MissionType.Kill_AllParts, 1); // the hunt's kill report
         ResetPlainSingletons(); // the report saved it
-        Assert.Equal(3, SingletonBase<PlayerData>.Instance.GetRewardMissionInfoParam(1).curKillCount);
-        Assert.Equal(1, SingletonBase<PlayerData>.Instance.GetRewardMissionInfoParam(2).curKillCount);
+        Assert.Equal(3, PlayerData.Instance.GetRewardMissionInfoParam(1).curKillCount);
+        Assert.Equal(1, PlayerData.Instance.GetRewardMissionInfoParam(2).curKillCount);
         UI.HidePanel();
         GameDriver.Open<MainUIPanel>().MissionBtnClick();
         RewardMissionItem item = GameDriver.Open<RewardMissionItem>(0);
         Assert.True(item.getRewardBtn.gameObject.activeSelf);
 
         item.GetRewardBtnClick();
-        Assert.Equal(5600, SingletonBase<PlayerData>.Instance.Coin);
-        Assert.Equal(120, SingletonBase<PlayerData>.Instance.Exp);
-        RewardMissionInfoParam slot = SingletonBase<PlayerData>.Instance.GetRewardMissionInfoParam(1);
+        Assert.Equal(5600, PlayerData.Instance.Coin);
+        Assert.Equal(120, PlayerData.Instance.Exp);
+        RewardMissionInfoParam slot = PlayerData.Instance.GetRewardMissionInfoParam(1);
         Assert.Equal(MissionState.CountDown, slot.missionState);
         Assert.InRange(Util.TimeStamp2DateTime(double.Parse(slot.countDownTimeStamp)), DateTime.Now.AddMinutes(9), DateTime.Now.AddMinutes(11));
 
@@ -211,7 +211,7 @@ public class MenuJobTests : EngineTest
             Assert.Equal(0.3f, panel.musicSlider.value);
             Assert.Equal(0.3f, AudioManager.Instance.MusicVolume);
             Assert.Equal(0.5f, panel.sensitiveSlider.value);
-            Assert.Equal(DevicesQualityLevel.Low, SingletonBase<SettingData>.Instance.QualityLevel);
+            Assert.Equal(DevicesQualityLevel.Low, SettingData.Instance.QualityLevel);
             Assert.Equal("Settings", panel.title.text);
 
             // A label that translates itself on enable keeps its key when shown again in another language.
@@ -254,24 +254,24 @@ public class MenuJobTests : EngineTest
 
         Assert.Equal(PanelType.GiftPanel, UI.curUIPanelType);
         ResetPlainSingletons(); // the pay answer saved
-        GiftDataParam gifts = SingletonBase<PlayerData>.Instance.playerData.giftInfo;
+        GiftDataParam gifts = PlayerData.Instance.playerData.giftInfo;
         Assert.False(gifts.weaponEnable);
-        Assert.Equal(new[] { 11 }, SingletonBase<PlayerData>.Instance.playerData.WeaponInfo.ownedGunIDList);
+        Assert.Equal(new[] { 11 }, PlayerData.Instance.playerData.WeaponInfo.ownedGunIDList);
     }
 
     [Fact]
     public void GiftPopUpWaitsForTheGuidesAndSkipsTheReviewVersionAndWhatIsOwned()
     {
         StartWith(d => d.guideInfo.firstShowTrophyGuide = false);
-        GiftCheckManager check = MonoSingletonBase<GiftCheckManager>.Instance;
+        GiftCheckManager check = GiftCheckManager.Instance;
         BuildSetting.Instance.giftVersionType = GiftVersionType.LiBaoHei; // pops up at the first trigger
         try
         {
             check.Init();
             check.CheckGift(GiftType.MapTips);
             Assert.Equal(PanelType.MainUIPanel, UI.curUIPanelType);
-            SingletonBase<PlayerData>.Instance.SetGuideActive(false);
-            SingletonBase<PlayerData>.Instance.playerData.giftInfo.mapTipsEnable = true;
+            PlayerData.Instance.SetGuideActive(false);
+            PlayerData.Instance.playerData.giftInfo.mapTipsEnable = true;
             check.CheckGift(GiftType.MapTips);
             Assert.Equal(PanelType.MainUIPanel, UI.curUIPanelType);
             check.CheckGift(GiftType.Coin_20000);
@@ -334,7 +334,7 @@ public class MenuJobTests : EngineTest
 
         GameDriver.EnterLevel(101);
         PathologicalGames.PoolManager.Pools["UIItemPool"].transform.position = new Vector3(0, 300, 0); // in the canvas, off the origin
-        PopUpManager popUps = MonoSingletonBase<PopUpManager>.Instance;
+        PopUpManager popUps = PopUpManager.Instance;
         popUps.ShowPopUpTip(PopUpType.Exp, "65", Vector3.zero);
         popUps.ShowPopUpTip(PopUpType.Coin, "380", Vector3.zero);
         GameDriver.Step();

@@ -6,7 +6,7 @@ using Xunit;
 /// </summary>
 public class PlayerDataTests : EngineTest
 {
-    private static PlayerData Save { get { return SingletonBase<PlayerData>.Instance; } }
+    private static PlayerData Save { get { return PlayerData.Instance; } }
 
     [Fact]
     public void AChangedSaveIsReadBackByANewPlayerData()

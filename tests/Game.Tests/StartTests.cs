@@ -5,7 +5,7 @@ public class StartTests : EngineTest
     [Fact]
     public void StartReachesTheMainMenuWithTheSavesCoinsAndLevel()
     {
-        PlayerData save = SingletonBase<PlayerData>.Instance;
+        PlayerData save = PlayerData.Instance;
         save.Coin = 4321;
         save.PlayerLevel = 3;
         save.Exp = 120;
@@ -17,7 +17,7 @@ public class StartTests : EngineTest
         MainUIPanel main = GameDriver.StartToMainMenu();
 
         InfoPanel info = GameDriver.Open<InfoPanel>();
-        Assert.Equal(PanelType.MainUIPanel, MonoSingletonBase<UIManager>.Instance.curUIPanelType);
+        Assert.Equal(PanelType.MainUIPanel, UIManager.Instance.curUIPanelType);
         Assert.Equal("4321", info.coinText.text);
         Assert.Equal("等级:3", info.playerGradeText.text);
         Assert.Equal("120/400", info.playerExpText.text);
@@ -27,13 +27,13 @@ public class StartTests : EngineTest
         Assert.True(main.weaponRedPoint.activeSelf);
         Assert.True(main.shopBtn.gameObject.activeSelf);
         // The first start unlocks the first level and gives the first gun.
-        Assert.True(SingletonBase<PlayerData>.Instance.GetLevelIsUnlock(101));
-        Assert.True(SingletonBase<PlayerData>.Instance.GetGunIsBuy(11));
+        Assert.True(PlayerData.Instance.GetLevelIsUnlock(101));
+        Assert.True(PlayerData.Instance.GetGunIsBuy(11));
 
         BuildSetting.Instance.shopEnable = false;
         try
         {
-            MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.MainUIPanel);
+            UIManager.Instance.ShowPanel(PanelType.MainUIPanel);
             Assert.False(main.shopBtn.gameObject.activeSelf);
         }
         finally
@@ -48,8 +48,8 @@ public class StartTests : EngineTest
         GameDriver.StartToMainMenu();
         InfoPanel info = GameDriver.Open<InfoPanel>();
 
-        SingletonBase<PlayerData>.Instance.Coin += 150;
-        SingletonBase<PlayerData>.Instance.Exp += 550;
+        PlayerData.Instance.Coin += 150;
+        PlayerData.Instance.Exp += 550;
         GameDriver.Step(40);
 
         Assert.Equal("150", info.coinText.text);
